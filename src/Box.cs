@@ -1,0 +1,6 @@
+/// <summary>
+/// Uses the base damage flow unchanged.
+/// </summary>
+public class Box : Damagable
+{
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CustomToggle : MonoBehaviour
+{
+    Toggle toggle;
+    public Sprite offSprite;
+    public Sprite onSprite;
+
+    void Awake()
+    {
+        // Needs a Toggle on the same GameObject, or GetComponent returns null.
+        toggle = GetComponent<Toggle>();
+        toggle.onValueChanged.AddListener(OnValueChanged);
+    }
+    void OnValueChanged(bool value)
+    {
+        
+    }
+}

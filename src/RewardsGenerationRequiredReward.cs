@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class RewardsGenerationRequiredReward
+{
+    public int slotIndex;
+    public RewardType type;
+}

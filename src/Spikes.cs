@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses RetractObstacle behaviour unchanged.
+/// </summary>
+public class Spikes : RetractObstacle
+{
+}
