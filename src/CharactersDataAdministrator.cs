@@ -47,13 +47,12 @@ public class CharactersDataAdministrator : ScriptableObject
 	{
 		get
 		{
-			// The loop body never returns, so this property always yields false whatever the data
-			// holds.
+			// True while any character is still locked.
 			foreach (var characterData in CharactersData)
 			{
-				if (!characterData.defaultUnlocked)
+				if (characterData.Lock)
 				{
-					continue;
+					return true;
 				}
 			}
 

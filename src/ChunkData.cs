@@ -1,5 +1,3 @@
-using NaughtyAttributes;
-using SimpleJSON;
 using System;
 using System.IO;
 using UnityEngine;
@@ -155,7 +153,7 @@ public class ChunkData : ScriptableObject
         for (int i = 0; i < neigbours.Length; i++)
         {
             var neighborData = RuntimeChunkData.GetPlatform(neigbours[i]);
-            var isEmpty = MountainData.GetPlatformById(neighborData.uniqueId).genericType == LevelElementGenericType.EMPTY;
+            var isEmpty = MountainData.GetPlatformById(neighborData.uniqueId).genericType == GenericLevelPlatformType.EMPTY;
 
             if (!isEmpty)
             {

@@ -50,7 +50,7 @@ public class CollectionItem : MonoBehaviour
 		animator.SetTrigger("Enter");
 	}
 
-	public void Hide(Action onAnimationEnd)
+	public void Hide(Action onAnimationEnd = null)
 	{
 		onExitAnimationEnd = onAnimationEnd;
 		button.onClick.RemoveListener(OnButtonPress);

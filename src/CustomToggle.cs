@@ -15,6 +15,6 @@ public class CustomToggle : MonoBehaviour
     }
     void OnValueChanged(bool value)
     {
-        
+        toggle.image.sprite = value ? onSprite : offSprite;
     }
 }

@@ -12,14 +12,23 @@ public class FreeLivesTimeCounter : MonoBehaviour
 
     private void Awake()
     {
+        animator = GetComponent<Animator>();
+        LivesManager.onFreeLivesChange.AddListener(OnFreeLivesChange);
     }
     private void Start()
     {
-
+        OnFreeLivesChange(LivesManager.FreeLives);
     }
 
+    /// <summary>
+    /// Each frame shows the time to the next free life, fills the slider toward it, and refreshes
+    /// the count, so a newly banked life shows at once.
+    /// </summary>
     private void Update()
     {
+        leftTimeText.text = LivesManager.LeftTimeForOneFreeLive.ToString("mm\\:ss");
+        leftTimeSlider.fillAmount = 1f - (float)LivesManager.LeftTimeForOneFreeLive.TotalSeconds / LivesManager.TimeForAddFreeLive;
+        OnFreeLivesChange(LivesManager.FreeLives);
     }
 
     /// <summary>

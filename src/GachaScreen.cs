@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using RensaVia.Admob;
 
 /// <summary>
 /// Gacha screen: coin display, unlock and retry buttons, and placement of the revealed character
@@ -92,11 +91,16 @@ public class GachaScreen : Singleton<GachaScreen>
     }
 
     /// <summary>
-    /// Re-centres the model vertically in its parent, measured from a zero local position so
-    /// earlier offsets don't build up.
+    /// Unlocks a random locked character and shows its mesh and texture, then re-centres the model
+    /// vertically in its parent, measured from a zero local position so earlier offsets don't
+    /// build up.
     /// </summary>
     public void UnlockRandomCharacter()
     {
+        var characterData = CharactersDataAdministrator.UnlockRandomCharacter();
+        characterModelMeshFilter.mesh = characterData.mesh;
+        characterModelMeshRenderer.material.mainTexture = characterData.texture;
+
         // Reset first: the renderer bounds are world space and would otherwise include the
         // previous offset.
         characterModelObject.transform.localPosition = Vector3.zero;

@@ -7,12 +7,6 @@ public enum GameMode
     Endless
 }
 
-public enum LoadedSceneType
-{
-    MainMenu,
-    Level
-}
-
 public class GameManager : MonoBehaviour
 {
     private static GameManager instance;

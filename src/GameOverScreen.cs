@@ -1,4 +1,3 @@
-using Coffee.UIExtensions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -48,9 +47,9 @@ public class GameOverScreen : MonoBehaviour
         cameraController.FramingTransposer.m_YDamping = 1;
         cameraController.FramingTransposer.m_ScreenY = 0.655f;
 
-        // Expects the loaded level to have a reward with RewardData set; a null value here throws
-        // before the screen opens.
-        levelProgressRewardImage.sprite = GameManager.LoadedLevelData.Reward.RewardData.icon;
+        // Endless mode has no loaded level, so the reward icon is only set in normal mode.
+        if (GameManager.GameMode == GameMode.Normal)
+            levelProgressRewardImage.sprite = GameManager.LoadedLevelData.Reward.RewardData.icon;
 
         // Must run before activation so the enter animation never shows stale continue buttons
         // from an earlier open.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using RensaVia.Admob;
 using RensaVia.CentrilizedManager;
 
 /// <summary>

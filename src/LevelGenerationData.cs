@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-/// <summary>
-/// Index 0 is Easy, so a cast of i + 1 maps 0 to Medium, 1 to Hard, 2 to a value outside the enum.
-/// </summary>
-public enum LevelDifficult { Easy, Medium, Hard }
-
 public class LevelGenerationData : ScriptableObject
 {
     public const int SubdivisionsForEndless = 6;

@@ -81,6 +81,8 @@ public class LevelManager : Singleton<LevelManager>
 
     public void AppearTombstone(Vector3 position)
     {
+        lastTombstone = Instantiate(tombstonePrefab, position, Quaternion.identity);
+        lastTombstone.Appear();
     }
 
     public void ContinueLevel()

@@ -1,10 +1,8 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using NaughtyAttributes;
 using RensaVia.AudioManagement;
 using Hyper;
-using SimpleJSON;
 
 
 public class LivesController : Singleton<LivesController>
@@ -25,6 +23,12 @@ public class LivesController : Singleton<LivesController>
     }
     private void Start()
     {
+        totalLivesButton.onClick.AddListener(OnTotalLivesButtonPress);
+        claimButton.onClick.AddListener(OnClaimButtonPress);
+        LivesManager.onInfiniteLivesObtain.AddListener(OnInfiniteLivesObtain);
+
+        if (LivesManager.InfiniteLives) OnInfiniteLivesObtain();
+        else UpdateTotalLivesOnUI();
     }
 
     private void OnDestroy()

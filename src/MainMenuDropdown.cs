@@ -1,3 +1,4 @@
+using Hyper;
 using RensaVia.AudioManagement;
 using UnityEngine;
 using UnityEngine.Events;

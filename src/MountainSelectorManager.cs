@@ -1,4 +1,3 @@
-using Doozy.Engine.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

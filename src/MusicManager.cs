@@ -1,15 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Hyper.AudioManager;
+using Hyper;
 using RensaVia.AudioManagement;
 using UnityEngine.Audio;
 
-public enum MusicType
-{
-    Level,
-    MainMenu
-}
 public class MusicManager : MonoBehaviour
 {
     public static MusicManager Instance
@@ -49,7 +44,7 @@ public class MusicManager : MonoBehaviour
             return;
         }
 
-        audioMixer = Hyper.AudioManager.AudioManager.Mixer;
+        audioMixer = AudioManager.Mixer;
     }
 
     public void PlayMusic(MusicType type)

@@ -1,7 +1,6 @@
 using System;
 using TMPro;
 using Hyper;
-using MoreMountains.NiceVibrations;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using RensaVia.AudioManagement;
-using SimpleJSON;
-using MoreMountains.NiceVibrations;
 
 public class RewardsRestockScreen : MonoBehaviour
 {

@@ -50,6 +50,12 @@ public class SettingsController : MonoBehaviour
 
     private void Awake()
     {
+        settingsButton.onClick.AddListener(OnSettingsButtonPress);
+        closeButton.onClick.AddListener(OnCloseButtonPress);
+        notificationsToggle.onValueChanged.AddListener(OnNotificationToggleChange);
+        musicToggle.onValueChanged.AddListener(OnMusicToggleChange);
+        sfxToggle.onValueChanged.AddListener(OnSFXToggleChange);
+        hyperButton.onClick.AddListener(OnHyperButtonPress);
     }
 
     private void Start()

@@ -1,4 +1,3 @@
-using Coffee.UIExtensions;
 using UnityEngine;
 
 /// <summary>
@@ -13,9 +12,9 @@ public class VignetteEffect : Singleton<VignetteEffect>
     public RectTransform canvas;
     public RectTransform circle;
     public RectTransform[] parts;
-    [Range(0f, 1f)]
+    [UnityEngine.Range(0f, 1f)]
     public float percent;
-    [Range(0f, 1f)]
+    [UnityEngine.Range(0f, 1f)]
     public float offset;
 
     private bool enabled;

@@ -1,11 +1,8 @@
 using RensaVia.CentrilizedManager;
 using RensaVia.AudioManagement;
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
-using MEC;
 using TMPro;
-using GameAnalyticsSDK;
 
 namespace RensaVia.NetPromo
 {

@@ -1,0 +1,297 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// The player's block. Swipes, the virtual flip buttons and the arrow keys ask for a flip; a flip
+/// turns the block 90 degrees around the edge in the flip direction and lands it on the diagonal
+/// neighbour platform, one floor up or down.
+/// </summary>
+public class Character : CharacterBase
+{
+    // Const and readonly
+
+    const float FlipAngle = 90;
+    // A flip covers one unit on the ground (two half-unit edge offsets) and half a unit of height
+    // per floor.
+    const float FloorHeight = .5f;
+    const float GroundCheckDistance = 1f;
+
+    // Variables
+
+    public float defaultFlipTime;
+    public Transform modelRoot;
+    public CharacterModel model;
+    [Space]
+    public VirtualSwipeZone swipeZone;
+    public LayerMask platformLayerMask = ~0;
+
+    [HideInInspector]
+    public bool canFlip = true;
+
+    // Made here rather than in Awake: other components subscribe to it in their own Awake.
+    [HideInInspector]
+    public UnityEvent onFlipEnd = new UnityEvent();
+
+    CharacterTrapInteraction trapInteraction;
+    CharacterDamagableInteraction damagableInteraction;
+    CharacterHoleInteraction holeInteraction;
+
+    VirtualButton leftButton;
+    VirtualButton rightButton;
+
+    Vector3 modelRootLocalPosition;
+    Vector3 modelRootLocalScale;
+
+
+    // Properties
+
+    public CharacterFlipInfo FlipInfo { get; private set; }
+    public Vector2Int PositionInLevel { get; private set; }
+    public Vector3 Position => transform.position;
+    /// <summary>
+    /// Follows the block's position but not its turns, for things that sit over the block.
+    /// </summary>
+    public Transform PositionTransform { get; private set; }
+    public Animator Animator { get; private set; }
+
+    LevelManager Level => LevelManager.Instance;
+    bool LevelEnded => Level != null && (Level.LevelFail || Level.LevelComplete);
+
+
+    // Life cycle
+
+    public override void Awake()
+    {
+        base.Awake();
+
+        // The edge offsets are taken from the starting transform, before any flip turns it.
+        FlipInfo = new CharacterFlipInfo(transform, defaultFlipTime);
+
+        Animator = GetComponentInChildren<Animator>();
+
+        trapInteraction = GetComponent<CharacterTrapInteraction>();
+        damagableInteraction = GetComponent<CharacterDamagableInteraction>();
+        holeInteraction = GetComponent<CharacterHoleInteraction>();
+
+        PositionTransform = new GameObject("PositionTransform").transform;
+        PositionTransform.SetParent(transform, false);
+        KeepPositionTransformUpright();
+
+        if (modelRoot != null)
+        {
+            modelRootLocalPosition = modelRoot.localPosition;
+            modelRootLocalScale = modelRoot.localScale;
+        }
+    }
+
+    void Start()
+    {
+        // The swipe zone turns drags and the arrow keys into swipes.
+        if (swipeZone == null) swipeZone = FindObjectOfType<VirtualSwipeZone>();
+        if (swipeZone != null) swipeZone.onSwipe.AddListener(OnSwipe);
+
+        // The buttons fire every frame while held; a held button flips again as each flip ends.
+        CharacterFlipButtonsController buttons = CharacterFlipButtonsController.Instance;
+        if (buttons != null)
+        {
+            leftButton = buttons.leftButton;
+            rightButton = buttons.rightButton;
+
+            if (leftButton != null) leftButton.onPress.AddListener(OnLeftButtonPress);
+            if (rightButton != null) rightButton.onPress.AddListener(OnRightButtonPress);
+        }
+
+        if (Level != null) Level.onLevelContinue.AddListener(OnLevelContinue);
+
+        // The scene puts the block over the middle platform of the spawn floor.
+        UpdatePositionInLevel(false);
+    }
+
+    void Update()
+    {
+        KeepPositionTransformUpright();
+    }
+
+    void OnDestroy()
+    {
+        if (swipeZone != null) swipeZone.onSwipe.RemoveListener(OnSwipe);
+        if (leftButton != null) leftButton.onPress.RemoveListener(OnLeftButtonPress);
+        if (rightButton != null) rightButton.onPress.RemoveListener(OnRightButtonPress);
+        if (Level != null) Level.onLevelContinue.RemoveListener(OnLevelContinue);
+    }
+
+
+    // Input
+
+    void OnSwipe(Vector2Int direction)
+    {
+        Flip(direction.x, direction.y);
+    }
+
+    void OnLeftButtonPress()
+    {
+        Flip(-1, FlipInfo.CurrentYDirection);
+    }
+
+    void OnRightButtonPress()
+    {
+        Flip(1, FlipInfo.CurrentYDirection);
+    }
+
+
+    // Flip
+
+    /// <summary>
+    /// x -1/1 flips left/right, y 1/-1 up/down. Mud under the block or an obstacle ahead may take
+    /// the flip over (a small stuck flip or a bounce back); otherwise the block turns onto the
+    /// neighbour platform.
+    /// </summary>
+    void Flip(int x, int y)
+    {
+        if (!canFlip || LevelEnded) return;
+
+        FlipInfo.Update(transform.position, x, y);
+
+        // The first flip starts the level
+        if (Level != null && !Level.LevelStart) Level.StartLevel();
+
+        // Stuck in mud
+        if (trapInteraction != null && trapInteraction.Check()) return;
+
+        // Obstacle ahead: bounce back
+        if (damagableInteraction != null && damagableInteraction.Check()) return;
+
+        StartFlip();
+    }
+
+    void StartFlip()
+    {
+        canFlip = false;
+
+        Vector3 startPosition = transform.position;
+        Quaternion startRotation = transform.rotation;
+        Vector3 pivot = FlipInfo.RotationPivot;
+        Vector3 axis = FlipInfo.RotationAxis.normalized;
+        float angle = FlipAngle * FlipInfo.Direction.y;
+
+        // The turn around the edge alone does not end on the neighbour, so the difference is
+        // spread over the flip and the block lands exactly one unit ahead and one floor up or down.
+        Vector3 targetPosition = startPosition + FlipInfo.Forward * 2 + Vector3.up * FloorHeight * FlipInfo.Direction.y;
+        Vector3 turnedPosition = pivot + Quaternion.AngleAxis(angle, axis) * (startPosition - pivot);
+        Vector3 correction = targetPosition - turnedPosition;
+
+        Tween.Create(gameObject, "Flip", false, 0, 1, FlipInfo.CurrentFlipTime, tween =>
+        {
+            Quaternion turn = Quaternion.AngleAxis(angle * tween.Value, axis);
+
+            transform.rotation = turn * startRotation;
+            transform.position = pivot + turn * (startPosition - pivot) + correction * tween.Value;
+
+            KeepPositionTransformUpright();
+        },
+        tween =>
+        {
+            // Land upright on the neighbour platform
+            transform.rotation = startRotation;
+            transform.position = targetPosition;
+
+            KeepPositionTransformUpright();
+
+            EndFlip();
+        });
+    }
+
+    void EndFlip()
+    {
+        UpdatePositionInLevel(true);
+
+        onFlipEnd.Invoke();
+
+        if (Level != null && Level.LevelFail) return;
+
+        // Fall in a hole
+        if (holeInteraction != null && holeInteraction.Check()) return;
+
+        // Landing on mud
+        if (trapInteraction != null) trapInteraction.CheckForFirstInteraction();
+
+        // No flips after a fail or a completion
+        if (LevelEnded) return;
+
+        canFlip = true;
+    }
+
+    /// <summary>
+    /// Reads the grid position from the platform below; with none found after a flip, steps to the
+    /// diagonal neighbour the flip went to.
+    /// </summary>
+    void UpdatePositionInLevel(bool afterFlip)
+    {
+        ChunkBasePlatform platform = CheckForObjectTypeBelow<ChunkBasePlatform>(platformLayerMask);
+
+        if (platform != null)
+        {
+            PositionInLevel = platform.position;
+        }
+        else if (afterFlip)
+        {
+            Vector2Int position = PositionInLevel;
+            bool oddFloor = position.y % 2 != 0;
+            int neighbourX = FlipInfo.Direction.x == -1 ? (oddFloor ? position.x : position.x - 1) : (oddFloor ? position.x + 1 : position.x);
+
+            PositionInLevel = new Vector2Int(neighbourX, position.y + FlipInfo.Direction.y);
+        }
+    }
+
+    void KeepPositionTransformUpright()
+    {
+        if (PositionTransform != null) PositionTransform.rotation = Quaternion.identity;
+    }
+
+
+    // Checks
+
+    /// <summary>
+    /// Casts a ray down from the block and gives the T on the first collider hit (or on its
+    /// parents), or null.
+    /// </summary>
+    public T CheckForObjectTypeBelow<T>(LayerMask layerMask)
+    {
+        Ray ray = new Ray(transform.position, Vector3.down);
+
+        if (Physics.Raycast(ray, out RaycastHit hit, GroundCheckDistance, (int)layerMask))
+        {
+            return hit.collider.GetComponentInParent<T>();
+        }
+
+        return default(T);
+    }
+
+    public IInteractable CheckForInteractableBelow(LayerMask layerMask)
+    {
+        return CheckForObjectTypeBelow<IInteractable>(layerMask);
+    }
+
+
+    // Continue
+
+    /// <summary>
+    /// The block is revived where it died and the tombstone of that death goes away.
+    /// </summary>
+    void OnLevelContinue()
+    {
+        // Undo the death animations on the model
+        if (modelRoot != null)
+        {
+            modelRoot.localPosition = modelRootLocalPosition;
+            modelRoot.localScale = modelRootLocalScale;
+        }
+        if (model != null) model.gameObject.SetActive(true);
+
+        Health.Revive();
+
+        if (Level.lastTombstone != null) Level.lastTombstone.Disappear();
+
+        canFlip = true;
+    }
+}

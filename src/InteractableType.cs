@@ -1,0 +1,8 @@
+/// <summary>
+/// Kind of ground interactable the character stands on.
+/// </summary>
+public enum InteractableType
+{
+    Mud,
+    Obstacle
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.RaycastHit: what a Physics.Raycast hit.
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        public Collider collider { get; internal set; }
+        public Vector3 point { get; internal set; }
+        public float distance { get; internal set; }
+    }
+}

@@ -1,0 +1,139 @@
+// Stand-in for Unity's UnityEngine.RectTransform: anchors, pivot, anchoredPosition, sizeDelta and world corners,
+// laid out inside the parent RectTransform's rect as Unity does (the localPosition is the pivot's place).
+namespace UnityEngine
+{
+    public sealed class RectTransform : Transform
+    {
+        Vector2 anchorMinValue = new Vector2(0.5f, 0.5f);
+        Vector2 anchorMaxValue = new Vector2(0.5f, 0.5f);
+        Vector2 pivotValue = new Vector2(0.5f, 0.5f);
+        internal Vector2 sizeDeltaValue = new Vector2(100f, 100f);
+
+        internal RectTransform()
+        {
+        }
+
+        // The parent's rect size (zero without a RectTransform parent).
+        Vector2 ParentSize
+        {
+            get
+            {
+                RectTransform parentRect = parentTransform as RectTransform;
+                return parentRect == null ? Vector2.zero : parentRect.RectSize;
+            }
+        }
+
+        // The point the anchoredPosition is measured from, in the parent's local space.
+        Vector2 AnchorReference
+        {
+            get
+            {
+                RectTransform parentRect = parentTransform as RectTransform;
+                if (parentRect == null)
+                {
+                    return Vector2.zero;
+                }
+                Vector2 parentMin = parentRect.RectMin;
+                Vector2 parentSize = parentRect.RectSize;
+                Vector2 anchor = new Vector2(Mathf.Lerp(anchorMinValue.x, anchorMaxValue.x, pivotValue.x),
+                    Mathf.Lerp(anchorMinValue.y, anchorMaxValue.y, pivotValue.y));
+                return new Vector2(parentMin.x + parentSize.x * anchor.x, parentMin.y + parentSize.y * anchor.y);
+            }
+        }
+
+        public Vector2 anchoredPosition
+        {
+            get
+            {
+                Vector2 reference = AnchorReference;
+                return new Vector2(localPositionValue.x - reference.x, localPositionValue.y - reference.y);
+            }
+            set
+            {
+                Vector2 reference = AnchorReference;
+                localPositionValue = new Vector3(reference.x + value.x, reference.y + value.y, localPositionValue.z);
+            }
+        }
+
+        public Vector2 sizeDelta
+        {
+            get { return sizeDeltaValue; }
+            set { sizeDeltaValue = value; }
+        }
+
+        // Changing anchors or pivot keeps anchoredPosition and sizeDelta, as setting them from a script does.
+        public Vector2 anchorMin
+        {
+            get { return anchorMinValue; }
+            set
+            {
+                Vector2 kept = anchoredPosition;
+                anchorMinValue = value;
+                anchoredPosition = kept;
+            }
+        }
+
+        public Vector2 anchorMax
+        {
+            get { return anchorMaxValue; }
+            set
+            {
+                Vector2 kept = anchoredPosition;
+                anchorMaxValue = value;
+                anchoredPosition = kept;
+            }
+        }
+
+        public Vector2 pivot
+        {
+            get { return pivotValue; }
+            set
+            {
+                Vector2 kept = anchoredPosition;
+                pivotValue = value;
+                anchoredPosition = kept;
+            }
+        }
+
+        // The rect's size: sizeDelta plus the anchors' span of the parent's rect.
+        internal Vector2 RectSize
+        {
+            get
+            {
+                Vector2 parentSize = ParentSize;
+                return new Vector2(sizeDeltaValue.x + parentSize.x * (anchorMaxValue.x - anchorMinValue.x),
+                    sizeDeltaValue.y + parentSize.y * (anchorMaxValue.y - anchorMinValue.y));
+            }
+        }
+
+        // The rect's lower left corner in local space (the pivot is at the origin).
+        internal Vector2 RectMin
+        {
+            get
+            {
+                Vector2 size = RectSize;
+                return new Vector2(-pivotValue.x * size.x, -pivotValue.y * size.y);
+            }
+        }
+
+        // The four corners of the rect in world space: bottom left, top left, top right, bottom right.
+        public void GetWorldCorners(Vector3[] fourCornersArray)
+        {
+            Vector2 min = RectMin;
+            Vector2 max = min + RectSize;
+            fourCornersArray[0] = TransformPoint(new Vector3(min.x, min.y, 0f));
+            fourCornersArray[1] = TransformPoint(new Vector3(min.x, max.y, 0f));
+            fourCornersArray[2] = TransformPoint(new Vector3(max.x, max.y, 0f));
+            fourCornersArray[3] = TransformPoint(new Vector3(max.x, min.y, 0f));
+        }
+
+        // Copies the layout values (for Instantiate and for a Transform turned RectTransform).
+        internal void CopyLayoutFrom(RectTransform other)
+        {
+            anchorMinValue = other.anchorMinValue;
+            anchorMaxValue = other.anchorMaxValue;
+            pivotValue = other.pivotValue;
+            sizeDeltaValue = other.sizeDeltaValue;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for Unity's UnityEngine.UI.Graphic and MaskableGraphic: the base of drawn UI elements (color).
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField]
+        private Color m_Color = Color.white;
+
+        public virtual Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+    }
+}

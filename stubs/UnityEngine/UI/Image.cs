@@ -1,0 +1,25 @@
+// Stand-in for Unity's UnityEngine.UI.Image: the sprite shown, its tint (color) and fill amount; draws nothing.
+namespace UnityEngine.UI
+{
+    public class Image : MaskableGraphic
+    {
+        [SerializeField]
+        private Sprite m_Sprite;
+
+        [SerializeField]
+        private float m_FillAmount = 1f;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
+
+        // Clamped to 0..1 as Unity does.
+        public float fillAmount
+        {
+            get { return m_FillAmount; }
+            set { m_FillAmount = Mathf.Clamp01(value); }
+        }
+    }
+}
