@@ -12,6 +12,8 @@ public class CustomToggle : MonoBehaviour
         // Needs a Toggle on the same GameObject, or GetComponent returns null.
         toggle = GetComponent<Toggle>();
         toggle.onValueChanged.AddListener(OnValueChanged);
+        // A toggle set while its screen was still inactive shows that state on its first awake.
+        OnValueChanged(toggle.isOn);
     }
     void OnValueChanged(bool value)
     {

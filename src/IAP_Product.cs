@@ -1,5 +1,5 @@
 /// <summary>
-/// Store products. The member name follows the "com.rensavia.goat." prefix to form the store id,
+/// Store products. The member name follows the store id prefix to form the store id,
 /// so names must match the store's product ids.
 /// </summary>
 public enum IAP_Product

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Text;
 using System.Text.Json;
 using UnityEngine.Events;
 
@@ -327,40 +326,13 @@ namespace UnityEngine
             bool active = true;
             foreach (JsonProperty property in data.EnumerateObject())
             {
-                JsonElement v = property.Value;
-                switch (property.Name)
+                try
                 {
-                    case "name":
-                    case "children":
-                    case "components":
-                        break;
-                    case "active":
-                        active = v.ValueKind != JsonValueKind.False;
-                        break;
-                    case "tag":
-                        go.tag = v.GetString();
-                        break;
-                    case "layer":
-                        go.layer = v.GetInt32();
-                        break;
-                    case "localPosition":
-                        go.transform.localPosition = (Vector3)ReadValue(v, typeof(Vector3), Vector3.zero, context, 0, where);
-                        break;
-                    case "localEulerAngles":
-                        go.transform.localEulerAngles = (Vector3)ReadValue(v, typeof(Vector3), Vector3.zero, context, 0, where);
-                        break;
-                    case "localRotation":
-                        go.transform.localRotation = (Quaternion)ReadValue(v, typeof(Quaternion), Quaternion.identity, context, 0, where);
-                        break;
-                    case "localScale":
-                        go.transform.localScale = (Vector3)ReadValue(v, typeof(Vector3), Vector3.one, context, 0, where);
-                        break;
-                    case "rect":
-                        FillObject(go.transform, v, context, 0);
-                        break;
-                    default:
-                        Debug.LogWarning("Resources.Load: " + where + ": unknown GameObject key '" + property.Name + "'.");
-                        break;
+                    active &= ReadGameObjectKey(go, property, context, where);
+                }
+                catch (Exception e) when (e is InvalidOperationException || e is FormatException)
+                {
+                    Debug.LogWarning("Resources.Load: " + where + ": cannot read '" + property.Name + "' (" + e.Message + ").");
                 }
             }
             if (data.TryGetProperty("components", out value) && value.ValueKind == JsonValueKind.Array)
@@ -382,6 +354,46 @@ namespace UnityEngine
                 go.SetActive(false);
             }
             return go;
+        }
+
+        // One GameObject key of a prefab; returns false for "active": false.
+        private static bool ReadGameObjectKey(GameObject go, JsonProperty property, ReadContext context, string where)
+        {
+            JsonElement v = property.Value;
+            switch (property.Name)
+            {
+                case "name":
+                case "children":
+                case "components":
+                    break;
+                case "active":
+                    return v.ValueKind != JsonValueKind.False;
+                case "tag":
+                    go.tag = v.GetString();
+                    break;
+                case "layer":
+                    go.layer = v.GetInt32();
+                    break;
+                case "localPosition":
+                    go.transform.localPosition = (Vector3)ReadValue(v, typeof(Vector3), Vector3.zero, context, 0, where);
+                    break;
+                case "localEulerAngles":
+                    go.transform.localEulerAngles = (Vector3)ReadValue(v, typeof(Vector3), Vector3.zero, context, 0, where);
+                    break;
+                case "localRotation":
+                    go.transform.localRotation = (Quaternion)ReadValue(v, typeof(Quaternion), Quaternion.identity, context, 0, where);
+                    break;
+                case "localScale":
+                    go.transform.localScale = (Vector3)ReadValue(v, typeof(Vector3), Vector3.one, context, 0, where);
+                    break;
+                case "rect":
+                    FillObject(go.transform, v, context, 0);
+                    break;
+                default:
+                    Debug.LogWarning("Resources.Load: " + where + ": unknown GameObject key '" + property.Name + "'.");
+                    break;
+            }
+            return true;
         }
 
         private static void AddComponent(GameObject go, JsonElement entry, List<PendingFields> pending, List<Component> created, string where)
@@ -949,7 +961,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsInitOnly || field.IsLiteral || field.IsNotSerialized)
+                    if (field.IsInitOnly || field.IsLiteral || (field.Attributes & FieldAttributes.NotSerialized) != 0)
                     {
                         continue;
                     }

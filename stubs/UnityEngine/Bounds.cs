@@ -63,68 +63,6 @@ namespace UnityEngine
             Encapsulate(bounds.max);
         }
 
-        public void Expand(float amount)
-        {
-            m_Extents += new Vector3(amount, amount, amount) * 0.5f;
-        }
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        // True when the boxes overlap (touching counts).
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 aMin = min, aMax = max, bMin = bounds.min, bMax = bounds.max;
-            return aMin.x <= bMax.x && aMax.x >= bMin.x && aMin.y <= bMax.y && aMax.y >= bMin.y && aMin.z <= bMax.z && aMax.z >= bMin.z;
-        }
-
-        public bool IntersectRay(Ray ray) => IntersectRay(ray, out _);
-
-        // Slab test; distance is along the ray from its origin (0 when the origin is inside).
-        public bool IntersectRay(Ray ray, out float distance)
-        {
-            float tMin = float.NegativeInfinity;
-            float tMax = float.PositiveInfinity;
-            Vector3 lo = min, hi = max, o = ray.origin, d = ray.direction;
-            for (int i = 0; i < 3; i++)
-            {
-                if (Math.Abs(d[i]) < 1e-12f)
-                {
-                    if (o[i] < lo[i] || o[i] > hi[i])
-                    {
-                        distance = 0f;
-                        return false;
-                    }
-                    continue;
-                }
-                float t1 = (lo[i] - o[i]) / d[i];
-                float t2 = (hi[i] - o[i]) / d[i];
-                if (t1 > t2)
-                {
-                    float swap = t1;
-                    t1 = t2;
-                    t2 = swap;
-                }
-                tMin = Math.Max(tMin, t1);
-                tMax = Math.Min(tMax, t2);
-                if (tMin > tMax)
-                {
-                    distance = 0f;
-                    return false;
-                }
-            }
-            if (tMax < 0f)
-            {
-                distance = 0f;
-                return false;
-            }
-            distance = Math.Max(tMin, 0f);
-            return true;
-        }
-
         public static bool operator ==(Bounds a, Bounds b) => a.center == b.center && a.extents == b.extents;
         public static bool operator !=(Bounds a, Bounds b) => !(a == b);
 

@@ -37,7 +37,7 @@ namespace UnityEngine
         {
             center = centerValue;
             float diameter = radiusValue * 2f;
-            float length = Mathf.Max(heightValue, diameter);
+            float length = System.Math.Max(heightValue, diameter);
             size = new Vector3(directionValue == 0 ? length : diameter, directionValue == 1 ? length : diameter,
                 directionValue == 2 ? length : diameter);
         }

@@ -1,5 +1,7 @@
 // Stand-in for Unity's UnityEngine.Collider: enabled, isTrigger, world bounds (an axis-aligned box) and
 // the Rigidbody it moves with.
+using System;
+
 namespace UnityEngine
 {
     public class Collider : Component
@@ -21,7 +23,7 @@ namespace UnityEngine
         }
 
         // The Rigidbody on this object or its nearest parent with one.
-        public Rigidbody attachedRigidbody
+        internal Rigidbody attachedRigidbody
         {
             get { return owner.GetComponentInParent<Rigidbody>(true); }
         }
@@ -36,15 +38,16 @@ namespace UnityEngine
                 GetLocalBox(out center, out size);
                 Vector3 half = size * 0.5f;
                 Transform t = transform;
-                Vector3 first = t.TransformPoint(center - half);
-                Bounds result = new Bounds(first, Vector3.zero);
-                for (int i = 1; i < 8; i++)
+                Vector3 min = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+                Vector3 max = -min;
+                for (int i = 0; i < 8; i++)
                 {
-                    Vector3 corner = new Vector3((i & 1) != 0 ? half.x : -half.x, (i & 2) != 0 ? half.y : -half.y,
-                        (i & 4) != 0 ? half.z : -half.z);
-                    result.Encapsulate(t.TransformPoint(center + corner));
+                    Vector3 corner = t.TransformPoint(center + new Vector3((i & 1) != 0 ? half.x : -half.x,
+                        (i & 2) != 0 ? half.y : -half.y, (i & 4) != 0 ? half.z : -half.z));
+                    min = new Vector3(Math.Min(min.x, corner.x), Math.Min(min.y, corner.y), Math.Min(min.z, corner.z));
+                    max = new Vector3(Math.Max(max.x, corner.x), Math.Max(max.y, corner.y), Math.Max(max.z, corner.z));
                 }
-                return result;
+                return new Bounds((min + max) * 0.5f, max - min);
             }
         }
 

@@ -54,11 +54,6 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return owner.GetComponents<T>();
@@ -92,26 +87,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>(bool includeInactive)
         {
             return owner.GetComponentInParent<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return owner.GetComponentsInParent<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            owner.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            owner.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            owner.SendMessage(methodName, value, options);
         }
     }
 }

@@ -166,13 +166,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            LifeCycle.CollectComponents(this, type, list);
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -183,13 +176,8 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
         // Depth first, this object first; inactive objects are skipped unless includeInactive.
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        Component GetComponentInChildren(Type type, bool includeInactive)
         {
             List<Component> list = new List<Component>();
             LifeCycle.CollectInChildren(this, type, includeInactive, list, true);
@@ -208,13 +196,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> list = new List<Component>();
-            LifeCycle.CollectInChildren(this, type, includeInactive, list, false);
-            return list.ToArray();
-        }
-
         public T GetComponentInParent<T>()
         {
             return GetComponentInParent<T>(false);
@@ -225,45 +206,19 @@ namespace UnityEngine
             return (T)(object)GetComponentInParent(typeof(T), includeInactive);
         }
 
-        public Component GetComponentInParent(Type type)
-        {
-            return GetComponentInParent(type, false);
-        }
-
         // This object then its parents; inactive objects are skipped unless includeInactive.
-        public Component GetComponentInParent(Type type, bool includeInactive)
+        Component GetComponentInParent(Type type, bool includeInactive)
         {
             List<Component> list = new List<Component>();
             LifeCycle.CollectInParents(this, type, includeInactive, list, true);
             return list.Count > 0 ? list[0] : null;
         }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> list = new List<T>();
-            LifeCycle.CollectInParents(this, typeof(T), includeInactive, list, false);
-            return list.ToArray();
-        }
         #endregion
 
         #region Messages
-        // Calls the named method (any access) on every component of this object that has it.
+        // Calls the named method (any access, no parameters) on every component of this object that has it;
+        // Unity logs an error when none has it.
         public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (destroyed)
             {
@@ -276,25 +231,18 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                MethodInfo method = LifeCycle.FindMessage(component.GetType(), methodName, value);
+                MethodInfo method = LifeCycle.FindMethod(component.GetType(), methodName, Type.EmptyTypes);
                 if (method != null)
                 {
                     received = true;
-                    object[] args = method.GetParameters().Length == 0 ? null : new object[] { value };
-                    LifeCycle.Invoke(component, method, args);
+                    LifeCycle.Invoke(component, method, null);
                 }
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
         #endregion
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
     }
 }

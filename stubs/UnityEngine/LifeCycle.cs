@@ -361,37 +361,6 @@ namespace UnityEngine
             return found;
         }
 
-        // A SendMessage receiver: a method of that name taking nothing or the value.
-        internal static MethodInfo FindMessage(Type type, string methodName, object value)
-        {
-            for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
-            {
-                MethodInfo withoutValue = null;
-                foreach (MethodInfo method in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic
-                    | BindingFlags.DeclaredOnly))
-                {
-                    if (method.Name != methodName)
-                    {
-                        continue;
-                    }
-                    ParameterInfo[] parameters = method.GetParameters();
-                    if (parameters.Length == 1 && value != null && parameters[0].ParameterType.IsInstanceOfType(value))
-                    {
-                        return method;
-                    }
-                    if (parameters.Length == 0)
-                    {
-                        withoutValue = method;
-                    }
-                }
-                if (withoutValue != null)
-                {
-                    return withoutValue;
-                }
-            }
-            return null;
-        }
-
         internal static object Send(Component component, string methodName)
         {
             MethodInfo method = FindMethod(component.GetType(), methodName, Type.EmptyTypes);
@@ -445,7 +414,7 @@ namespace UnityEngine
                     Send(component, "OnDestroy");
                 }
                 component.destroyed = true;
-                component.owner.components.Remove(component);
+                component.owner.components.RemoveAll(c => ReferenceEquals(c, component));
                 Object.allObjects.Remove(component);
             }
             else
@@ -486,7 +455,7 @@ namespace UnityEngine
             Transform parent = go.transformComponent.parentTransform;
             if (parent != null)
             {
-                parent.children.Remove(go.transformComponent);
+                parent.children.RemoveAll(t => ReferenceEquals(t, go.transformComponent));
             }
             foreach (GameObject g in all)
             {
@@ -497,8 +466,13 @@ namespace UnityEngine
                 }
                 g.destroyed = true;
                 Object.allObjects.Remove(g);
-                sceneObjects.Remove(g);
             }
+        }
+
+        // Drops destroyed objects from the scene list (they are skipped until then).
+        internal static void Compact()
+        {
+            sceneObjects.RemoveAll(go => go.destroyed);
         }
         #endregion
 
@@ -581,11 +555,11 @@ namespace UnityEngine
             int index = 0;
             foreach (GameObject go in sceneObjects)
             {
-                if (go.transformComponent == t)
+                if (ReferenceEquals(go.transformComponent, t))
                 {
                     return index;
                 }
-                if (go.transformComponent.parentTransform == null && go.sceneName == t.gameObject.sceneName)
+                if (!go.destroyed && go.transformComponent.parentTransform == null && go.sceneName == t.gameObject.sceneName)
                 {
                     index++;
                 }

@@ -36,18 +36,6 @@ namespace UnityEngine
             }
         }
 
-        // Stops the coroutine started with this enumerator.
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in coroutines.ToArray())
-            {
-                if (coroutine.root == routine)
-                {
-                    coroutine.Stop();
-                }
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine coroutine in coroutines.ToArray())

@@ -94,31 +94,6 @@ namespace UnityEngine
         #endregion
 
         #region Instantiate
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Clone(original, null, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Clone(original, parent, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Clone(original, null, false, null, null);
@@ -138,27 +113,16 @@ namespace UnityEngine
         {
             return (T)Cloner.Clone(original, null, true, position, rotation);
         }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, true, position, rotation);
-        }
         #endregion
 
         #region Destroy
-        // Destroyed at the end of the current frame (after a delay of t seconds of scaled time when given).
-        public static void Destroy(Object obj, float t = 0f)
+        // Destroyed at the end of the current frame.
+        public static void Destroy(Object obj)
         {
-            if (IsNull(obj))
+            if (!IsNull(obj))
             {
-                return;
+                StandIn.QueueDestroy(obj);
             }
-            if (t > 0f)
-            {
-                StandIn.ScheduleScaled(t, () => Destroy(obj));
-                return;
-            }
-            StandIn.QueueDestroy(obj);
         }
 
         public static void DestroyImmediate(Object obj)
@@ -203,34 +167,14 @@ namespace UnityEngine
         #endregion
 
         #region Find
-        // First component of the type on an active scene object (creation order).
+        // The first object of the type on an active scene object (creation order).
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object found in LifeCycle.FindSceneObjects(type, false))
-            {
-                return found;
-            }
-            return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
             foreach (Object found in LifeCycle.FindSceneObjects(typeof(T), false))
             {
-                list.Add((T)found);
+                return (T)found;
             }
-            return list.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(LifeCycle.FindSceneObjects(type, false)).ToArray();
+            return null;
         }
         #endregion
     }

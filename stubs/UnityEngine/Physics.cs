@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.Physics: raycasts against the world boxes of active, enabled colliders, and
 // trigger contacts: when a collider moving with a Rigidbody starts to overlap a trigger collider (or the reverse),
 // OnTriggerEnter(Collider other) goes to both objects' scripts. No forces, no gravity.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -29,10 +30,7 @@ namespace UnityEngine
                     && distance <= maxDistance && distance < best)
                 {
                     best = distance;
-                    hitInfo = new RaycastHit
-                    {
-                        collider = collider, distance = distance, point = ray.origin + direction * distance
-                    };
+                    hitInfo = new RaycastHit { collider = collider };
                 }
             }
             return hitInfo.collider != null;
@@ -46,22 +44,22 @@ namespace UnityEngine
             distance = 0f;
             for (int axis = 0; axis < 3; axis++)
             {
-                float o = origin[axis];
-                float d = direction[axis];
-                if (Mathf.Abs(d) < 1e-8f)
+                float o = Axis(origin, axis);
+                float d = Axis(direction, axis);
+                float low = Axis(min, axis);
+                float high = Axis(max, axis);
+                if (Math.Abs(d) < 1e-8f)
                 {
-                    if (o < min[axis] || o > max[axis])
+                    if (o < low || o > high)
                     {
                         return false;
                     }
                     continue;
                 }
-                float t1 = (min[axis] - o) / d;
-                float t2 = (max[axis] - o) / d;
-                float near = Mathf.Min(t1, t2);
-                float far = Mathf.Max(t1, t2);
-                enter = Mathf.Max(enter, near);
-                exit = Mathf.Min(exit, far);
+                float t1 = (low - o) / d;
+                float t2 = (high - o) / d;
+                enter = Math.Max(enter, Math.Min(t1, t2));
+                exit = Math.Min(exit, Math.Max(t1, t2));
             }
             if (enter > exit || enter < 0f)
             {
@@ -69,6 +67,11 @@ namespace UnityEngine
             }
             distance = enter;
             return true;
+        }
+
+        static float Axis(Vector3 v, int axis)
+        {
+            return axis == 0 ? v.x : axis == 1 ? v.y : v.z;
         }
 
         // Enabled colliders on active scene objects.

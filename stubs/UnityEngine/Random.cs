@@ -36,21 +36,6 @@ namespace UnityEngine
             return minInclusive + (maxInclusive - minInclusive) * NextInclusive01();
         }
 
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f)
-                    {
-                        return v;
-                    }
-                }
-            }
-        }
-
         private static float NextInclusive01()
         {
             const int steps = 1 << 24;

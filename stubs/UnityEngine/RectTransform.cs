@@ -35,8 +35,8 @@ namespace UnityEngine
                 }
                 Vector2 parentMin = parentRect.RectMin;
                 Vector2 parentSize = parentRect.RectSize;
-                Vector2 anchor = new Vector2(Mathf.Lerp(anchorMinValue.x, anchorMaxValue.x, pivotValue.x),
-                    Mathf.Lerp(anchorMinValue.y, anchorMaxValue.y, pivotValue.y));
+                Vector2 anchor = new Vector2(anchorMinValue.x + (anchorMaxValue.x - anchorMinValue.x) * pivotValue.x,
+                    anchorMinValue.y + (anchorMaxValue.y - anchorMinValue.y) * pivotValue.y);
                 return new Vector2(parentMin.x + parentSize.x * anchor.x, parentMin.y + parentSize.y * anchor.y);
             }
         }

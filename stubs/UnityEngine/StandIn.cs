@@ -139,7 +139,7 @@ namespace UnityEngine
             {
                 foreach (Component component in go.components.ToArray())
                 {
-                    if (component is MonoBehaviour && go.activeInHierarchy)
+                    if (component is MonoBehaviour && !go.destroyed && go.activeInHierarchy)
                     {
                         LifeCycle.SendWithArgument(component, "OnApplicationPause", paused, typeof(bool));
                     }
@@ -234,6 +234,7 @@ namespace UnityEngine
                     LifeCycle.DestroyNow(obj);
                 }
             }
+            LifeCycle.Compact();
         }
         #endregion
 
@@ -272,6 +273,8 @@ namespace UnityEngine
                 LifeCycle.EndDefer();
             }
             SceneManager.RaiseSceneLoaded(name, mode);
+            // Objects destroyed in the new scene's Awake go before any Start (the end of the loading frame).
+            FlushDestroys();
         }
 
         internal static bool InAssetScope

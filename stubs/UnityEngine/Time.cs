@@ -15,11 +15,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; internal set; }
 
-        public static float unscaledTime
-        {
-            get { return (float)unscaledTimeAsDouble; }
-        }
-
         public static float unscaledDeltaTime { get; internal set; }
 
         public static float timeScale
@@ -28,7 +23,8 @@ namespace UnityEngine
             set { timeScaleValue = value < 0f ? 0f : value; }
         }
 
-        public static int frameCount { get; internal set; }
+        // Frames stepped since the reset (stand-in internal: coroutines and scheduled calls wait on it).
+        internal static int frameCount { get; set; }
 
         internal static void Reset()
         {

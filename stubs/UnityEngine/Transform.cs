@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.Transform: hierarchy (parent, children, sibling order, Find) and
 // local/world position, rotation and scale with real math.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,7 +10,7 @@ namespace UnityEngine
         Self = 1
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -67,7 +66,7 @@ namespace UnityEngine
             bool wasActive = owner.activeInHierarchy;
             if (parentTransform != null)
             {
-                parentTransform.children.Remove(this);
+                parentTransform.children.RemoveAll(t => ReferenceEquals(t, this));
             }
             parentTransform = parent;
             if (parent != null)
@@ -104,7 +103,7 @@ namespace UnityEngine
             }
             List<Transform> siblings = parentTransform.children;
             siblings.Remove(this);
-            siblings.Insert(Mathf.Clamp(index, 0, siblings.Count), this);
+            siblings.Insert(System.Math.Clamp(index, 0, siblings.Count), this);
         }
 
         // Finds a child by name, or by a path of names separated by '/'.
@@ -130,12 +129,6 @@ namespace UnityEngine
             }
             return current;
         }
-
-        // foreach (Transform child in transform) goes over the direct children.
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(children).GetEnumerator();
-        }
         #endregion
 
         #region Local values
@@ -148,7 +141,7 @@ namespace UnityEngine
         public Quaternion localRotation
         {
             get { return localRotationValue; }
-            set { localRotationValue = value.normalized; }
+            set { localRotationValue = Normalize(value); }
         }
 
         public Vector3 localEulerAngles
@@ -176,9 +169,7 @@ namespace UnityEngine
             get { return parentTransform == null ? localRotationValue : parentTransform.rotation * localRotationValue; }
             set
             {
-                localRotationValue = parentTransform == null
-                    ? value.normalized
-                    : (Quaternion.Inverse(parentTransform.rotation) * value).normalized;
+                localRotationValue = Normalize(parentTransform == null ? value : Inverse(parentTransform.rotation) * value);
             }
         }
 
@@ -189,11 +180,11 @@ namespace UnityEngine
         }
 
         // The world scale as the product of the local scales (exact without rotated non-uniform scales).
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get
             {
-                return parentTransform == null ? localScaleValue : Vector3.Scale(parentTransform.lossyScale, localScaleValue);
+                return parentTransform == null ? localScaleValue : Multiply(parentTransform.lossyScale, localScaleValue);
             }
         }
 
@@ -207,11 +198,6 @@ namespace UnityEngine
             get { return rotation * Vector3.right; }
         }
 
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
         {
             this.position = position;
@@ -222,25 +208,32 @@ namespace UnityEngine
         #region Space conversion
         public Vector3 TransformPoint(Vector3 position)
         {
-            Vector3 p = localRotationValue * Vector3.Scale(localScaleValue, position) + localPositionValue;
+            Vector3 p = localRotationValue * Multiply(localScaleValue, position) + localPositionValue;
             return parentTransform == null ? p : parentTransform.TransformPoint(p);
         }
 
         public Vector3 InverseTransformPoint(Vector3 position)
         {
             Vector3 p = parentTransform == null ? position : parentTransform.InverseTransformPoint(position);
-            p = Quaternion.Inverse(localRotationValue) * (p - localPositionValue);
+            p = Inverse(localRotationValue) * (p - localPositionValue);
             return new Vector3(Divide(p.x, localScaleValue.x), Divide(p.y, localScaleValue.y), Divide(p.z, localScaleValue.z));
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
+        // The inverse of a unit rotation (its conjugate).
+        static Quaternion Inverse(Quaternion q)
         {
-            return rotation * direction;
+            return new Quaternion(-q.x, -q.y, -q.z, q.w);
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
+        static Quaternion Normalize(Quaternion q)
         {
-            return Quaternion.Inverse(rotation) * direction;
+            float length = (float)System.Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return length < 1e-12f ? Quaternion.identity : new Quaternion(q.x / length, q.y / length, q.z / length, q.w / length);
+        }
+
+        static Vector3 Multiply(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         }
 
         static float Divide(float value, float scale)
@@ -250,19 +243,9 @@ namespace UnityEngine
         #endregion
 
         #region Movement
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
-        }
-
         public void Translate(Vector3 translation, Space relativeTo)
         {
-            position += relativeTo == Space.World ? translation : TransformDirection(translation);
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
+            position += relativeTo == Space.World ? translation : rotation * translation;
         }
 
         public void Rotate(Vector3 eulers)
@@ -281,23 +264,6 @@ namespace UnityEngine
             else
             {
                 rotation = delta * rotation;
-            }
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self)
-            {
-                localRotation = localRotationValue * Quaternion.AngleAxis(angle, axis);
-            }
-            else
-            {
-                rotation = Quaternion.AngleAxis(angle, axis) * rotation;
             }
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for Unity IAP's UnityEngine.Purchasing product types: a store controller's products by id, each with
 // its definition and store metadata (localized title and price). The billing stand-in fills them.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
@@ -56,24 +57,23 @@ namespace UnityEngine.Purchasing
 
     public class ProductCollection
     {
-        private readonly List<Product> products;
+        private readonly Dictionary<string, Product> products = new Dictionary<string, Product>();
+        private readonly Func<string, Product> makeProduct;
 
-        internal ProductCollection(IEnumerable<Product> products)
+        // The store makes each product the first time its id is asked for.
+        internal ProductCollection(Func<string, Product> makeProduct)
         {
-            this.products = new List<Product>(products);
+            this.makeProduct = makeProduct;
         }
 
-        // The product with this id, else null.
         public Product WithID(string id)
         {
-            foreach (Product product in products)
+            if (!products.TryGetValue(id, out Product product))
             {
-                if (product.definition.id == id)
-                {
-                    return product;
-                }
+                product = makeProduct(id);
+                products[id] = product;
             }
-            return null;
+            return product;
         }
     }
 
