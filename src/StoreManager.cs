@@ -76,6 +76,7 @@ public class StoreManager : MonoBehaviour
         }
 
         closeButton.onClick.AddListener(OnCloseButtonPress);
+        selector.onSelectionChange.AddListener((previous, current) => OnSelectionChange(current));
         CurrencyManager.onCoinCountChange.AddListener(OnCoinCountChange);
 
         // Each loaded scene has its own main camera, so the canvas is reattached to it.

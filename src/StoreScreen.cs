@@ -40,6 +40,7 @@ public class StoreScreen : MonoBehaviour
     public virtual void Open(Action onEnd = null)
     {
         onOpenAnimationEnd = onEnd;
+        gameObject.SetActive(true);
     }
 
     public virtual void Close(Action onEnd = null)
