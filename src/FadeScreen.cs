@@ -17,6 +17,10 @@ public static class FadeScreen
     // Its alpha is the fade: 0 clear, 1 black.
     private static CanvasGroup overlay;
 
+    // True from a FadeIn until its onEnd; a FadeOut asked meanwhile (such as the boot scene's own
+    // load event) is left out, since the load that onEnd starts fades out again.
+    private static bool fadingIn;
+
     private static CanvasGroup Overlay
     {
         get
@@ -44,9 +48,11 @@ public static class FadeScreen
     {
         CanvasGroup fade = Overlay;
         fade.blocksRaycasts = true;
+        fadingIn = true;
 
         Fade(fade, 1f, tween =>
         {
+            fadingIn = false;
             if (onEnd != null) onEnd();
         });
     }
@@ -56,6 +62,8 @@ public static class FadeScreen
     /// </summary>
     public static void FadeOut()
     {
+        if (fadingIn && overlay != null) return;
+
         CanvasGroup fade = Overlay;
 
         Fade(fade, 0f, tween =>
