@@ -13,12 +13,14 @@ namespace UnityEngine
         // While above zero (a scene builder or an Instantiate runs), new components wait in pendingAwake.
         internal static int deferDepth;
         static readonly List<Component> pendingAwake = new List<Component>();
-        static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+        static readonly HashSet<Component> pendingSet = new HashSet<Component>(ReferenceEqualityComparer.Instance);
+        static readonly Dictionary<(Type, string, Type), MethodInfo> methodCache = new Dictionary<(Type, string, Type), MethodInfo>();
 
         internal static void Clear()
         {
             sceneObjects.Clear();
             pendingAwake.Clear();
+            pendingSet.Clear();
             deferDepth = 0;
         }
 
@@ -45,10 +47,10 @@ namespace UnityEngine
             Transform old = go.transformComponent;
             rect.owner = go;
             rect.isAsset = go.isAsset;
-            rect.localPositionValue = old.localPositionValue;
+            rect.parentTransform = old.parentTransform;
+            rect.SetLocalPosition(old.localPositionValue);
             rect.localRotationValue = old.localRotationValue;
             rect.localScaleValue = old.localScaleValue;
-            rect.parentTransform = old.parentTransform;
             if (old.parentTransform != null)
             {
                 List<Transform> siblings = old.parentTransform.children;
@@ -76,12 +78,20 @@ namespace UnityEngine
             }
             if (deferDepth > 0)
             {
-                pendingAwake.Add(component);
+                AddPending(component);
                 return;
             }
             if (component.owner.activeInHierarchy)
             {
                 Activate(component);
+            }
+        }
+
+        static void AddPending(Component component)
+        {
+            if (pendingSet.Add(component))
+            {
+                pendingAwake.Add(component);
             }
         }
 
@@ -103,6 +113,7 @@ namespace UnityEngine
             {
                 Component[] waiting = pendingAwake.ToArray();
                 pendingAwake.Clear();
+                pendingSet.Clear();
                 foreach (Component component in waiting)
                 {
                     if (!component.destroyed && component.owner.activeInHierarchy)
@@ -193,10 +204,7 @@ namespace UnityEngine
                     {
                         if (!component.awoken && deferDepth > 0)
                         {
-                            if (!pendingAwake.Contains(component))
-                            {
-                                pendingAwake.Add(component);
-                            }
+                            AddPending(component);
                             continue;
                         }
                         Activate(component);
@@ -226,10 +234,7 @@ namespace UnityEngine
             }
             else if (!behaviour.awoken && deferDepth > 0)
             {
-                if (!pendingAwake.Contains(behaviour))
-                {
-                    pendingAwake.Add(behaviour);
-                }
+                AddPending(behaviour);
             }
             else
             {
@@ -341,8 +346,7 @@ namespace UnityEngine
         // The most derived instance method of that name and parameter types, any access.
         internal static MethodInfo FindMethod(Type type, string methodName, Type[] parameterTypes)
         {
-            string key = type.AssemblyQualifiedName + "|" + methodName + "|" + parameterTypes.Length
-                + (parameterTypes.Length > 0 ? parameterTypes[0].FullName : "");
+            (Type, string, Type) key = (type, methodName, parameterTypes.Length > 0 ? parameterTypes[0] : null);
             MethodInfo found;
             if (methodCache.TryGetValue(key, out found))
             {

@@ -8,7 +8,7 @@ namespace UnityEngine
     public class Object
     {
         // Every live object, so StandIn.Reset can destroy assets too.
-        internal static readonly HashSet<Object> allObjects = new HashSet<Object>();
+        internal static readonly HashSet<Object> allObjects = new HashSet<Object>(ReferenceEqualityComparer.Instance);
         static int nextInstanceId = 1;
 
         string objectName = "";

@@ -127,7 +127,7 @@ namespace UnityEngine
             }
             else
             {
-                clone.localPositionValue = source.position;
+                clone.localPosition = source.position;
                 clone.localRotationValue = source.rotation;
                 clone.localScaleValue = source.lossyScale;
                 clone.SetParent(parent, true);
@@ -180,7 +180,7 @@ namespace UnityEngine
             {
                 return true;
             }
-            if (field.IsNotSerialized)
+            if (field.IsDefined(typeof(NonSerializedAttribute), false))
             {
                 return false;
             }
@@ -265,7 +265,7 @@ namespace UnityEngine
                 copy = CopyUnityEvent(value, map, depth);
                 return true;
             }
-            if (type.IsDefined(typeof(SerializableAttribute), false) || type.Assembly == standInAssembly)
+            if (type.Assembly == standInAssembly || type.IsDefined(typeof(SerializableAttribute), false) && !IsFrameworkType(type))
             {
                 object instance = CreateInstance(type);
                 map[value] = instance;
@@ -292,6 +292,12 @@ namespace UnityEngine
                 }
             }
             return copy;
+        }
+
+        // .NET's own types (Dictionary, HashSet...) are not serialized by Unity even when marked [Serializable].
+        static bool IsFrameworkType(Type type)
+        {
+            return type.Namespace != null && (type.Namespace == "System" || type.Namespace.StartsWith("System."));
         }
 
         static bool HasReferenceFields(Type type)

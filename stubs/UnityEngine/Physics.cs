@@ -102,10 +102,20 @@ namespace UnityEngine
             int count = colliders.Count;
             Bounds[] boxes = new Bounds[count];
             Rigidbody[] bodies = new Rigidbody[count];
+            bool anyBody = false;
+            for (int i = 0; i < count; i++)
+            {
+                bodies[i] = colliders[i].attachedRigidbody;
+                anyBody |= bodies[i] != null;
+            }
+            if (!anyBody)
+            {
+                contacts = new HashSet<long>();
+                return;
+            }
             for (int i = 0; i < count; i++)
             {
                 boxes[i] = colliders[i].bounds;
-                bodies[i] = colliders[i].attachedRigidbody;
             }
             HashSet<long> now = new HashSet<long>();
             List<KeyValuePair<Collider, Collider>> entered = new List<KeyValuePair<Collider, Collider>>();

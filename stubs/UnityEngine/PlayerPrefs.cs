@@ -98,7 +98,7 @@ namespace UnityEngine
         internal static void Load(string file)
         {
             values.Clear();
-            if (string.IsNullOrEmpty(file) || !File.Exists(file))
+            if (!File.Exists(file))
             {
                 return;
             }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.RectTransform: anchors, pivot, anchoredPosition, sizeDelta and world corners,
-// laid out inside the parent RectTransform's rect as Unity does (the localPosition is the pivot's place).
+// laid out inside the parent RectTransform's rect as Unity does (the localPosition is the pivot's place in it).
 namespace UnityEngine
 {
     public sealed class RectTransform : Transform
@@ -7,7 +7,9 @@ namespace UnityEngine
         Vector2 anchorMinValue = new Vector2(0.5f, 0.5f);
         Vector2 anchorMaxValue = new Vector2(0.5f, 0.5f);
         Vector2 pivotValue = new Vector2(0.5f, 0.5f);
-        internal Vector2 sizeDeltaValue = new Vector2(100f, 100f);
+        Vector2 sizeDeltaValue = new Vector2(100f, 100f);
+        // Kept as Unity keeps it: the localPosition (x, y) follows from it and the parent's rect; z is localPosition.z.
+        Vector2 anchoredPositionValue = Vector2.zero;
 
         internal RectTransform()
         {
@@ -43,16 +45,21 @@ namespace UnityEngine
 
         public Vector2 anchoredPosition
         {
-            get
-            {
-                Vector2 reference = AnchorReference;
-                return new Vector2(localPositionValue.x - reference.x, localPositionValue.y - reference.y);
-            }
-            set
-            {
-                Vector2 reference = AnchorReference;
-                localPositionValue = new Vector3(reference.x + value.x, reference.y + value.y, localPositionValue.z);
-            }
+            get { return anchoredPositionValue; }
+            set { anchoredPositionValue = value; }
+        }
+
+        internal override Vector3 GetLocalPosition()
+        {
+            Vector2 reference = AnchorReference;
+            return new Vector3(reference.x + anchoredPositionValue.x, reference.y + anchoredPositionValue.y, localPositionValue.z);
+        }
+
+        internal override void SetLocalPosition(Vector3 value)
+        {
+            Vector2 reference = AnchorReference;
+            anchoredPositionValue = new Vector2(value.x - reference.x, value.y - reference.y);
+            localPositionValue = new Vector3(0f, 0f, value.z);
         }
 
         public Vector2 sizeDelta
@@ -61,38 +68,23 @@ namespace UnityEngine
             set { sizeDeltaValue = value; }
         }
 
-        // Changing anchors or pivot keeps anchoredPosition and sizeDelta, as setting them from a script does.
+        // Changing anchors or pivot keeps anchoredPosition and sizeDelta (the rect moves), as in Unity.
         public Vector2 anchorMin
         {
             get { return anchorMinValue; }
-            set
-            {
-                Vector2 kept = anchoredPosition;
-                anchorMinValue = value;
-                anchoredPosition = kept;
-            }
+            set { anchorMinValue = value; }
         }
 
         public Vector2 anchorMax
         {
             get { return anchorMaxValue; }
-            set
-            {
-                Vector2 kept = anchoredPosition;
-                anchorMaxValue = value;
-                anchoredPosition = kept;
-            }
+            set { anchorMaxValue = value; }
         }
 
         public Vector2 pivot
         {
             get { return pivotValue; }
-            set
-            {
-                Vector2 kept = anchoredPosition;
-                pivotValue = value;
-                anchoredPosition = kept;
-            }
+            set { pivotValue = value; }
         }
 
         // The rect's size: sizeDelta plus the anchors' span of the parent's rect.
@@ -127,13 +119,14 @@ namespace UnityEngine
             fourCornersArray[3] = TransformPoint(new Vector3(max.x, min.y, 0f));
         }
 
-        // Copies the layout values (for Instantiate and for a Transform turned RectTransform).
+        // Copies the layout values (Instantiate).
         internal void CopyLayoutFrom(RectTransform other)
         {
             anchorMinValue = other.anchorMinValue;
             anchorMaxValue = other.anchorMaxValue;
             pivotValue = other.pivotValue;
             sizeDeltaValue = other.sizeDeltaValue;
+            anchoredPositionValue = other.anchoredPositionValue;
         }
     }
 }

@@ -30,14 +30,18 @@ namespace UnityEngine
 
         public static string ResourcesRoot { get; set; } = Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
 
-        // null = prefs in memory only. Setting it loads the file when it exists; PlayerPrefs.Save writes it.
+        // null = prefs in memory only. Setting a file replaces the prefs in memory with the file's content (none when
+        // it does not exist yet); PlayerPrefs.Save writes it.
         public static string PrefsFile
         {
             get { return prefsFile; }
             set
             {
                 prefsFile = value;
-                PlayerPrefs.Load(value);
+                if (!string.IsNullOrEmpty(value))
+                {
+                    PlayerPrefs.Load(value);
+                }
             }
         }
 

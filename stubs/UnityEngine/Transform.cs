@@ -132,10 +132,21 @@ namespace UnityEngine
         #endregion
 
         #region Local values
+        // The position in the parent's space (a RectTransform derives it from its anchoredPosition).
+        internal virtual Vector3 GetLocalPosition()
+        {
+            return localPositionValue;
+        }
+
+        internal virtual void SetLocalPosition(Vector3 value)
+        {
+            localPositionValue = value;
+        }
+
         public Vector3 localPosition
         {
-            get { return localPositionValue; }
-            set { localPositionValue = value; }
+            get { return GetLocalPosition(); }
+            set { SetLocalPosition(value); }
         }
 
         public Quaternion localRotation
@@ -160,8 +171,8 @@ namespace UnityEngine
         #region World values
         public Vector3 position
         {
-            get { return parentTransform == null ? localPositionValue : parentTransform.TransformPoint(localPositionValue); }
-            set { localPositionValue = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+            get { return parentTransform == null ? GetLocalPosition() : parentTransform.TransformPoint(GetLocalPosition()); }
+            set { SetLocalPosition(parentTransform == null ? value : parentTransform.InverseTransformPoint(value)); }
         }
 
         public Quaternion rotation
@@ -208,14 +219,14 @@ namespace UnityEngine
         #region Space conversion
         public Vector3 TransformPoint(Vector3 position)
         {
-            Vector3 p = localRotationValue * Multiply(localScaleValue, position) + localPositionValue;
+            Vector3 p = localRotationValue * Multiply(localScaleValue, position) + GetLocalPosition();
             return parentTransform == null ? p : parentTransform.TransformPoint(p);
         }
 
         public Vector3 InverseTransformPoint(Vector3 position)
         {
             Vector3 p = parentTransform == null ? position : parentTransform.InverseTransformPoint(position);
-            p = Inverse(localRotationValue) * (p - localPositionValue);
+            p = Inverse(localRotationValue) * (p - GetLocalPosition());
             return new Vector3(Divide(p.x, localScaleValue.x), Divide(p.y, localScaleValue.y), Divide(p.z, localScaleValue.z));
         }
 
