@@ -56,7 +56,7 @@ namespace Example
             return 0;
         }
 
-        static void Execute(string line)
+        public static void Execute(string line)
         {
             string[] words = line.Split(new[] { ' ', '\t' }, 2, StringSplitOptions.RemoveEmptyEntries);
             string argument = words.Length > 1 ? words[1].Trim() : "";
