@@ -117,9 +117,8 @@ public class CharactersData : ScriptableObject
 
     CharacterData GetLastUnlockedCharacter()
     {
-        // Fallback is the first locked character and wins only when no index exceeds 0; this
-        // throws when no character is still locked.
-        CharacterData lastUnlock = GetUnlockeableCharacters()[0];
+        // Fallback is the first character and wins only when no index exceeds 0.
+        CharacterData lastUnlock = characters[0];
         int lastIndex = 0;
 
         foreach (CharacterData data in characters)

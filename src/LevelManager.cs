@@ -128,6 +128,9 @@ public class LevelManager : Singleton<LevelManager>
 
     public void InstantiateCoin(Vector3 position)
     {
+        // In the tutorial level its own counter takes the coin, and shows on the first one.
+        if (LevelTutorialManager.Instance != null) { LevelTutorialManager.Instance.InstantiateCoin(position); return; }
+
         // Spawned coins are collected immediately, with no pickup by the player.
         GameObject coin = Instantiate(coinPrefab, position, Quaternion.identity);
 

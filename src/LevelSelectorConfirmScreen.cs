@@ -60,6 +60,7 @@ public class LevelSelectorConfirmScreen : MonoBehaviour
     {
         LevelSelectorElement selectedLevel = Singleton<LevelSelectorManager>.Instance.SelectedLevel;
         levelFaceImage.sprite = selectedLevel.LevelData.mountainFaceSprite;
+        climbButton.gameObject.SetActive(!Singleton<CharacterSelectorManager>.Instance.CurrentCharacter.characterData.Lock);
 
         // The reward icon is hidden when the level has no reward, so the sprite is only read when
         // there is one.

@@ -14,4 +14,26 @@ public class BootTests
         Assert.Same(MountainsAdministrator.TutorialLevelData, GameManager.LoadedLevelData);
         Assert.Same(mountain.CharactersData.Characters[0], GameManager.LoadedCharacterData);
     }
+
+    [Fact]
+    public void OldBuildFlagWipesPrefsOnceAndAReturningPlayerBootsToTheMenu()
+    {
+        const string OldBuild = "Build 29.05.19", NewBuild = "Build 12.06.19";
+        Play.Fresh();
+        ExtendedPlayerPrefs.SetBool(OldBuild, true);
+        TutorialManager.Blocks[TutorialKey.TutorialLevelCompleted].ForceFinish();
+        Play.Boot();
+
+        // Wiped: the finished tutorial level is forgotten, so it is a first launch; the new flag stays.
+        Assert.Equal("Game", StandIn.ActiveSceneName);
+        Assert.False(ExtendedPlayerPrefs.GetBool(OldBuild));
+        Assert.True(ExtendedPlayerPrefs.GetBool(NewBuild));
+
+        // With the new flag kept nothing is wiped again, and a finished tutorial level boots to the menu.
+        ExtendedPlayerPrefs.SetBool(OldBuild, true);
+        TutorialManager.Blocks[TutorialKey.TutorialLevelCompleted].ForceFinish();
+        Play.Boot();
+        Assert.Equal("MainMenu", StandIn.ActiveSceneName);
+        Assert.True(ExtendedPlayerPrefs.GetBool(OldBuild));
+    }
 }

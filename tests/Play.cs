@@ -16,6 +16,8 @@ static class Play
     public static void Fresh()
     {
         StandIn.Reset();
+        // The game mode is static and outlives a reset, as it outlives scene loads.
+        typeof(GameManager).GetProperty("GameMode").GetSetMethod(true).Invoke(null, new object[] { GameMode.Normal });
         Random.InitState(7);
         Scenes.Register();
     }
