@@ -1,5 +1,5 @@
-// Stand-in for the maker's SDK audio device, Hyper.AudioManager: plays nothing; remembers the last sound, the music
-// playing and each track's volume (0 dB until set).
+// Stand-in for the maker's SDK audio device, Hyper.AudioManager: plays nothing; remembers each track's volume
+// (0 dB until set).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,17 +19,9 @@ namespace Hyper
             {
                 trackVolumes.Clear();
                 mixer = null;
-                LastSound = null;
-                Music = null;
                 MusicCollection.Clear();
             };
         }
-
-        // Stand-in-only: the last sound asked for (the game's ACollectionType), null before any.
-        public static Enum LastSound { get; private set; }
-
-        // Stand-in-only: the name of the music playing, null when stopped.
-        public static string Music { get; private set; }
 
         // A blank placeholder mixer, made on first use.
         public static AudioMixer Mixer
@@ -47,17 +39,14 @@ namespace Hyper
 
         public static void PlaySoundFromCollection(Enum type)
         {
-            LastSound = type;
         }
 
         public static void PlayMusic(string name, float fadeTime)
         {
-            Music = name;
         }
 
         public static void StopMusic(float fadeTime)
         {
-            Music = null;
         }
 
         public static void SetVolumeLevelForTrack(Enum track, float volume, float fadeTime = 0f)

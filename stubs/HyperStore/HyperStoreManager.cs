@@ -14,14 +14,14 @@ namespace HyperStore
 
         public static IStoreController m_StoreController = new StoreController();
 
-        // A consumable titled after the last part of its id; the coin packs' number sets a placeholder price.
+        // A product titled after the last part of its id; the coin packs' number sets a placeholder price.
         private static Product MakeProduct(string id)
         {
             string name = id.Substring(id.LastIndexOf('.') + 1);
             int.TryParse(name.Substring(name.Length - 1), out int pack);
             decimal price = pack <= 1 ? 0.99m : pack * 2.5m - 0.01m;
-            ProductMetadata metadata = new ProductMetadata("$" + price.ToString(CultureInfo.InvariantCulture), name, "", "USD", price);
-            return new Product(new ProductDefinition(id, ProductType.Consumable), metadata);
+            ProductMetadata metadata = new ProductMetadata("$" + price.ToString(CultureInfo.InvariantCulture), name);
+            return new Product(metadata);
         }
     }
 }

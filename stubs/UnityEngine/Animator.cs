@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Animator with a placeholder controller: the clips are missing art, so states
 // move nothing; each state's animation events (the one part the scripts need) are listed in `events` and sent to
-// the GameObject after their delay. Triggers, bools and layer weights are recorded for tests.
+// the GameObject after their delay. Triggers and bools are recorded for tests.
 using System;
 using System.Collections.Generic;
 
@@ -57,7 +57,6 @@ namespace UnityEngine
         private string lastTrigger;
         private List<string> triggers = new List<string>();
         private Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        private Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 
         // Stand-in-only: the state last played or triggered (null before any).
         public string CurrentState
@@ -124,22 +123,9 @@ namespace UnityEngine
             return bools.TryGetValue(name, out value) && value;
         }
 
+        // Placeholder clips have nothing to blend: layer weights change nothing.
         public void SetLayerWeight(int layerIndex, float weight)
         {
-            OwnRecords();
-            layerWeights[layerIndex] = weight;
-        }
-
-        // Unity: the base layer weighs 1, the others 0, until set.
-        public float GetLayerWeight(int layerIndex)
-        {
-            float weight;
-            OwnRecords();
-            if (layerWeights.TryGetValue(layerIndex, out weight))
-            {
-                return weight;
-            }
-            return layerIndex == 0 ? 1f : 0f;
         }
 
         // The state becomes the current one and its events are scheduled (the layer and start time are ignored).
@@ -175,7 +161,6 @@ namespace UnityEngine
             lastTrigger = null;
             triggers = new List<string>();
             bools = new Dictionary<string, bool>();
-            layerWeights = new Dictionary<int, float>();
         }
 
         private void GoToState(string state)

@@ -28,20 +28,13 @@ namespace UnityEngine
             Text,
             Data,
             Prefab,
-            Art,
-            Any
+            Art
         }
 
         private const int MaxDepth = 10;
 
-        private static readonly JsonDocumentOptions documentOptions = new JsonDocumentOptions
-        {
-            AllowTrailingCommas = true,
-            CommentHandling = JsonCommentHandling.Skip
-        };
-
-        // Loaded assets by kind and path (Unity's Resources paths are case-insensitive).
-        private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+        // Loaded assets by kind and path.
+        private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         private static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
         private static readonly Dictionary<Type, List<FieldInfo>> fieldsByType = new Dictionary<Type, List<FieldInfo>>();
 
@@ -63,20 +56,8 @@ namespace UnityEngine
             {
                 return null;
             }
-            if (type == null)
-            {
-                type = typeof(Object);
-            }
             path = path.Replace('\\', '/').Trim('/');
             AssetKind kind = KindOf(type);
-            if (kind == AssetKind.Any)
-            {
-                kind = GuessKind(path);
-                if (kind == AssetKind.Any)
-                {
-                    return null;
-                }
-            }
             string key = (kind == AssetKind.Art ? type.FullName : kind.ToString()) + "|" + path;
             Object asset;
             if (!cache.TryGetValue(key, out asset) || asset == null)
@@ -125,44 +106,7 @@ namespace UnityEngine
             {
                 return AssetKind.Prefab;
             }
-            if (type == typeof(Object))
-            {
-                return AssetKind.Any;
-            }
             return AssetKind.Art;
-        }
-
-        // For a plain Object request: a prefab when the file has components or children, data when it names
-        // a $type, else text.
-        private static AssetKind GuessKind(string path)
-        {
-            string file = FindFile(path, ".json", ".txt");
-            if (file == null)
-            {
-                return AssetKind.Any;
-            }
-            try
-            {
-                using (JsonDocument document = JsonDocument.Parse(File.ReadAllText(file), documentOptions))
-                {
-                    JsonElement root = document.RootElement;
-                    if (root.ValueKind == JsonValueKind.Object)
-                    {
-                        if (root.TryGetProperty("components", out _) || root.TryGetProperty("children", out _))
-                        {
-                            return AssetKind.Prefab;
-                        }
-                        if (root.TryGetProperty("$type", out _))
-                        {
-                            return AssetKind.Data;
-                        }
-                    }
-                }
-            }
-            catch (JsonException)
-            {
-            }
-            return AssetKind.Text;
         }
 
         private static Object LoadAsset(string path, Type type, AssetKind kind, string key)
@@ -170,7 +114,7 @@ namespace UnityEngine
             string assetName = path.Substring(path.LastIndexOf('/') + 1);
             if (kind == AssetKind.Text)
             {
-                string textFile = FindFile(path, ".txt", ".json", ".bytes");
+                string textFile = FindFile(path, ".txt");
                 if (textFile == null)
                 {
                     return null;
@@ -185,26 +129,23 @@ namespace UnityEngine
                 return text;
             }
 
-            string file = FindFile(path, ".json", ".txt");
+            if (kind == AssetKind.Art)
+            {
+                // Art has no file: a blank placeholder named after the path.
+                Object placeholder = CreateArt(type, assetName);
+                cache[key] = placeholder;
+                return placeholder;
+            }
+            string file = FindFile(path, ".json");
             if (file == null)
             {
-                if (kind == AssetKind.Art)
-                {
-                    // Art without a file: a blank placeholder named after the path.
-                    Object placeholder = CreateArt(type, assetName);
-                    if (placeholder != null)
-                    {
-                        cache[key] = placeholder;
-                    }
-                    return placeholder;
-                }
                 return null;
             }
 
             JsonDocument document;
             try
             {
-                document = JsonDocument.Parse(File.ReadAllText(file), documentOptions);
+                document = JsonDocument.Parse(File.ReadAllText(file));
             }
             catch (JsonException e)
             {
@@ -220,46 +161,18 @@ namespace UnityEngine
                     return null;
                 }
                 ReadContext context = new ReadContext { dataMode = true, source = path };
-                switch (kind)
-                {
-                    case AssetKind.Data:
-                        return LoadScriptableObject(root, path, assetName, type, key, context);
-                    case AssetKind.Prefab:
-                        return LoadPrefab(root, assetName, key, context);
-                    default:
-                        Object art = CreateArt(type, assetName);
-                        if (art != null)
-                        {
-                            cache[key] = art;
-                            FillObject(art, root, context, 0);
-                        }
-                        return art;
-                }
+                return kind == AssetKind.Data
+                    ? LoadScriptableObject(root, assetName, type, key, context)
+                    : LoadPrefab(root, assetName, key, context);
             }
         }
 
-        private static Object LoadScriptableObject(JsonElement root, string path, string assetName, Type type, string key, ReadContext context)
+        private static Object LoadScriptableObject(JsonElement root, string assetName, Type type, string key, ReadContext context)
         {
-            Type concrete = type;
-            JsonElement typeName;
-            if (root.TryGetProperty("$type", out typeName) && typeName.ValueKind == JsonValueKind.String)
-            {
-                concrete = FindType(typeName.GetString(), typeof(ScriptableObject));
-                if (concrete == null)
-                {
-                    Debug.LogWarning("Resources.Load: '" + path + "': no ScriptableObject type named '" + typeName.GetString() + "'.");
-                    return null;
-                }
-            }
-            if (concrete.IsAbstract || concrete == typeof(ScriptableObject))
-            {
-                Debug.LogWarning("Resources.Load: '" + path + "': give a concrete \"$type\" (asked for " + type.Name + ").");
-                return null;
-            }
             ScriptableObject asset;
             using (StandIn.AssetScope())
             {
-                asset = ScriptableObject.CreateInstance(concrete);
+                asset = ScriptableObject.CreateInstance(type);
                 if (asset == null)
                 {
                     return null;
@@ -377,15 +290,6 @@ namespace UnityEngine
                 case "localPosition":
                     go.transform.localPosition = (Vector3)ReadValue(v, typeof(Vector3), Vector3.zero, context, 0, where);
                     break;
-                case "localEulerAngles":
-                    go.transform.localEulerAngles = (Vector3)ReadValue(v, typeof(Vector3), Vector3.zero, context, 0, where);
-                    break;
-                case "localRotation":
-                    go.transform.localRotation = (Quaternion)ReadValue(v, typeof(Quaternion), Quaternion.identity, context, 0, where);
-                    break;
-                case "localScale":
-                    go.transform.localScale = (Vector3)ReadValue(v, typeof(Vector3), Vector3.one, context, 0, where);
-                    break;
                 case "rect":
                     FillObject(go.transform, v, context, 0);
                     break;
@@ -410,17 +314,8 @@ namespace UnityEngine
                 Debug.LogWarning("Resources.Load: " + where + ": no component type named '" + typeName.GetString() + "'.");
                 return;
             }
-            Component component;
-            if (typeof(Transform).IsAssignableFrom(type))
-            {
-                // Every GameObject has its transform already.
-                component = go.transform;
-            }
-            else
-            {
-                component = go.AddComponent(type);
-                created.Add(component);
-            }
+            Component component = go.AddComponent(type);
+            created.Add(component);
             foreach (JsonProperty property in entry.EnumerateObject())
             {
                 if (property.Name == "fields")
@@ -469,7 +364,7 @@ namespace UnityEngine
                     go = next;
                 }
             }
-            if (type == typeof(GameObject) || type == typeof(Object))
+            if (type == typeof(GameObject))
             {
                 return go;
             }
@@ -507,10 +402,6 @@ namespace UnityEngine
             }
             foreach (JsonProperty property in data.EnumerateObject())
             {
-                if (property.Name.StartsWith("$", StringComparison.Ordinal))
-                {
-                    continue;
-                }
                 FieldInfo field = FindField(type, property.Name);
                 if (field != null)
                 {
@@ -562,20 +453,12 @@ namespace UnityEngine
         // One JSON value as the type; current is the field's value before (kept for keys the data omits).
         internal static object ReadValue(JsonElement data, Type type, object current, ReadContext context, int depth, string where)
         {
-            if (data.ValueKind == JsonValueKind.Null)
-            {
-                return type.IsValueType ? Activator.CreateInstance(type) : null;
-            }
             if (type == typeof(string))
             {
                 return data.ValueKind == JsonValueKind.String ? data.GetString() : data.GetRawText();
             }
             if (type == typeof(bool))
             {
-                if (data.ValueKind == JsonValueKind.Number)
-                {
-                    return data.GetDouble() != 0.0;
-                }
                 return data.GetBoolean();
             }
             if (type.IsEnum)
@@ -586,7 +469,7 @@ namespace UnityEngine
                 }
                 return Enum.ToObject(type, data.GetInt64());
             }
-            if (type.IsPrimitive || type == typeof(decimal))
+            if (type.IsPrimitive)
             {
                 return ReadNumber(data, type);
             }
@@ -594,36 +477,9 @@ namespace UnityEngine
             {
                 return ReadReference(data, type, context, where);
             }
-            if (typeof(UnityEventBase).IsAssignableFrom(type))
-            {
-                return ReadEvent(data, type, current as UnityEventBase, context, where);
-            }
             if (type == typeof(AnimationCurve))
             {
                 return ReadCurve(data, where, context);
-            }
-            if (type == typeof(Bounds))
-            {
-                Bounds bounds = current is Bounds b ? b : new Bounds();
-                JsonElement part;
-                if (data.TryGetProperty("center", out part))
-                {
-                    bounds.center = (Vector3)ReadValue(part, typeof(Vector3), bounds.center, context, depth + 1, where);
-                }
-                if (data.TryGetProperty("size", out part))
-                {
-                    bounds.size = (Vector3)ReadValue(part, typeof(Vector3), bounds.size, context, depth + 1, where);
-                }
-                return bounds;
-            }
-            if (data.ValueKind == JsonValueKind.Number)
-            {
-                // A type made from a number, like LayerMask from its bits.
-                MethodInfo fromInt = type.GetMethod("op_Implicit", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(int) }, null);
-                if (fromInt != null && fromInt.ReturnType == type)
-                {
-                    return fromInt.Invoke(null, new object[] { data.GetInt32() });
-                }
             }
             Type elementType = ListElementType(type);
             if (elementType != null)
@@ -651,35 +507,16 @@ namespace UnityEngine
                 }
                 return list;
             }
-            if (depth > MaxDepth * 2)
-            {
-                throw new InvalidOperationException("nested too deep");
-            }
             if (data.ValueKind != JsonValueKind.Object || type.IsAbstract || type.IsInterface || IsDictionary(type))
             {
                 throw new InvalidOperationException("expected a JSON object for a serializable " + type.Name);
             }
             object target = current != null && current.GetType() == type ? current : CreatePlain(type);
-            if (type == typeof(Color) && !data.TryGetProperty("a", out _))
-            {
-                // A color the data gives without alpha is opaque.
-                Color color = (Color)target;
-                color.a = 1f;
-                target = color;
-            }
             return FillObject(target, data, context, depth);
         }
 
         private static object ReadNumber(JsonElement data, Type type)
         {
-            if (data.ValueKind == JsonValueKind.String)
-            {
-                return Convert.ChangeType(data.GetString(), type, CultureInfo.InvariantCulture);
-            }
-            if (data.ValueKind == JsonValueKind.True || data.ValueKind == JsonValueKind.False)
-            {
-                return Convert.ChangeType(data.GetBoolean() ? 1 : 0, type, CultureInfo.InvariantCulture);
-            }
             if (type == typeof(float))
             {
                 return data.GetSingle();
@@ -699,11 +536,6 @@ namespace UnityEngine
         // An asset or object reference: '#path' inside the prefab, else a Resources path.
         private static Object ReadReference(JsonElement data, Type type, ReadContext context, string where)
         {
-            if (data.ValueKind == JsonValueKind.Object && data.TryGetProperty("instanceID", out _))
-            {
-                // JsonUtility's own form for references: not restorable here.
-                return null;
-            }
             if (data.ValueKind != JsonValueKind.String)
             {
                 throw new InvalidOperationException("a reference is a path string");
@@ -725,136 +557,14 @@ namespace UnityEngine
             return found;
         }
 
-        // Persistent calls: [{"target": "#path" or a Resources path, "component": "Type", "method": "Name", "arg": value}].
-        private static UnityEventBase ReadEvent(JsonElement data, Type type, UnityEventBase current, ReadContext context, string where)
-        {
-            UnityEventBase unityEvent = current;
-            if (unityEvent == null || unityEvent.GetType() != type)
-            {
-                unityEvent = (UnityEventBase)CreatePlain(type);
-            }
-            if (data.ValueKind != JsonValueKind.Array)
-            {
-                if (context.dataMode)
-                {
-                    Debug.LogWarning("Resources.Load: " + where + ": an event is an array of persistent calls.");
-                }
-                return unityEvent;
-            }
-            foreach (JsonElement call in data.EnumerateArray())
-            {
-                AddPersistentCall(unityEvent, call, context, where);
-            }
-            return unityEvent;
-        }
-
-        private static void AddPersistentCall(UnityEventBase unityEvent, JsonElement call, ReadContext context, string where)
-        {
-            string targetPath = null;
-            string componentName = null;
-            string methodName = null;
-            JsonElement argument = default;
-            bool hasArgument = false;
-            if (call.ValueKind == JsonValueKind.Object)
-            {
-                foreach (JsonProperty property in call.EnumerateObject())
-                {
-                    switch (property.Name)
-                    {
-                        case "target":
-                            targetPath = property.Value.ValueKind == JsonValueKind.String ? property.Value.GetString() : null;
-                            break;
-                        case "component":
-                            componentName = property.Value.ValueKind == JsonValueKind.String ? property.Value.GetString() : null;
-                            break;
-                        case "method":
-                            methodName = property.Value.ValueKind == JsonValueKind.String ? property.Value.GetString() : null;
-                            break;
-                        case "arg":
-                            argument = property.Value;
-                            hasArgument = property.Value.ValueKind != JsonValueKind.Null;
-                            break;
-                        default:
-                            Debug.LogWarning("Resources.Load: " + where + ": unknown persistent call key '" + property.Name + "'.");
-                            break;
-                    }
-                }
-            }
-            if (string.IsNullOrEmpty(targetPath) || string.IsNullOrEmpty(methodName))
-            {
-                Debug.LogWarning("Resources.Load: " + where + ": a persistent call needs \"target\" and \"method\".");
-                return;
-            }
-            Type targetType = typeof(GameObject);
-            if (componentName != null)
-            {
-                targetType = FindType(componentName, typeof(Component));
-                if (targetType == null)
-                {
-                    Debug.LogWarning("Resources.Load: " + where + ": no component type named '" + componentName + "'.");
-                    return;
-                }
-            }
-            Object target = targetPath.StartsWith("#", StringComparison.Ordinal)
-                ? ResolveInPrefab(targetPath, targetType, context, where)
-                : Load(targetPath, componentName != null ? targetType : typeof(Object));
-            if (target == null)
-            {
-                Debug.LogWarning("Resources.Load: " + where + ": persistent call target '" + targetPath + "' not found.");
-                return;
-            }
-            // The argument as the parameter type of the one-parameter method of that name.
-            object value = null;
-            bool methodFound = false;
-            for (Type t = target.GetType(); t != null && !methodFound; t = t.BaseType)
-            {
-                foreach (MethodInfo method in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (method.Name != methodName)
-                    {
-                        continue;
-                    }
-                    ParameterInfo[] parameters = method.GetParameters();
-                    if (hasArgument && parameters.Length == 1)
-                    {
-                        object converted;
-                        if (TryRead(argument, parameters[0].ParameterType, null, context, 1, where + " arg", out converted))
-                        {
-                            value = converted;
-                            methodFound = true;
-                            break;
-                        }
-                    }
-                    else if (!hasArgument && parameters.Length <= 1)
-                    {
-                        methodFound = true;
-                        break;
-                    }
-                }
-            }
-            if (!methodFound)
-            {
-                Debug.LogWarning("Resources.Load: " + where + ": " + target.GetType().Name + " has no method '" + methodName + "'"
-                    + (hasArgument ? " taking the given arg" : "") + ".");
-                if (hasArgument)
-                {
-                    value = argument.Clone();
-                }
-            }
-            unityEvent.AddPersistentCall(target, methodName, value);
-        }
-
-        // {"keys": [{"time", "value", "inTangent", "outTangent"}]} (or the keys array alone). A key without
+        // {"keys": [{"time", "value", "inTangent", "outTangent"}]} A key without
         // tangents gets the slopes to its neighbours, so such a curve is straight lines between the keys.
         private static AnimationCurve ReadCurve(JsonElement data, string where, ReadContext context)
         {
-            JsonElement keysData = data;
-            if (data.ValueKind == JsonValueKind.Object)
+            JsonElement keysData;
+            if (!data.TryGetProperty("keys", out keysData))
             {
-                if (!data.TryGetProperty("keys", out keysData) && !data.TryGetProperty("m_Curve", out keysData))
-                {
-                    return new AnimationCurve();
-                }
+                return new AnimationCurve();
             }
             if (keysData.ValueKind != JsonValueKind.Array)
             {
@@ -879,13 +589,11 @@ namespace UnityEngine
                             keyframe.value = property.Value.GetSingle();
                             break;
                         case "inTangent":
-                        case "inSlope":
-                            keyframe.inTangent = ReadTangent(property.Value);
+                            keyframe.inTangent = property.Value.GetSingle();
                             inGiven = true;
                             break;
                         case "outTangent":
-                        case "outSlope":
-                            keyframe.outTangent = ReadTangent(property.Value);
+                            keyframe.outTangent = property.Value.GetSingle();
                             outGiven = true;
                             break;
                         default:
@@ -896,15 +604,9 @@ namespace UnityEngine
                             break;
                     }
                 }
-                // keep the keys sorted by time (stable)
-                int position = keys.Count;
-                while (position > 0 && keys[position - 1].time > keyframe.time)
-                {
-                    position--;
-                }
-                keys.Insert(position, keyframe);
-                hasIn.Insert(position, inGiven);
-                hasOut.Insert(position, outGiven);
+                keys.Add(keyframe);
+                hasIn.Add(inGiven);
+                hasOut.Add(outGiven);
             }
             for (int i = 0; i < keys.Count; i++)
             {
@@ -920,16 +622,6 @@ namespace UnityEngine
                 keys[i] = k;
             }
             return new AnimationCurve(keys.ToArray());
-        }
-
-        private static float ReadTangent(JsonElement value)
-        {
-            // JSON has no infinity: "Infinity" / "-Infinity" strings make stepped keys.
-            if (value.ValueKind == JsonValueKind.String)
-            {
-                return float.Parse(value.GetString(), CultureInfo.InvariantCulture);
-            }
-            return value.GetSingle();
         }
 
         private static float Slope(Keyframe a, Keyframe b)
@@ -1034,7 +726,7 @@ namespace UnityEngine
         // Whether Unity's serializer keeps a field of this type.
         internal static bool IsSerializableType(Type type)
         {
-            if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal))
+            if (type.IsPrimitive || type.IsEnum || type == typeof(string))
             {
                 return true;
             }
@@ -1146,94 +838,10 @@ namespace UnityEngine
             {
                 writer.WriteStringValue((string)value ?? "");
             }
-            else if (type == typeof(bool))
-            {
-                writer.WriteBooleanValue((bool)value);
-            }
-            else if (type.IsEnum)
-            {
-                writer.WriteNumberValue(Convert.ToInt64(value, CultureInfo.InvariantCulture));
-            }
             else if (type == typeof(float))
             {
                 float f = (float)value;
                 writer.WriteNumberValue(float.IsNaN(f) || float.IsInfinity(f) ? 0f : f);
-            }
-            else if (type == typeof(double))
-            {
-                double d = (double)value;
-                writer.WriteNumberValue(double.IsNaN(d) || double.IsInfinity(d) ? 0.0 : d);
-            }
-            else if (type.IsPrimitive || type == typeof(decimal))
-            {
-                if (type == typeof(ulong))
-                {
-                    writer.WriteNumberValue((ulong)value);
-                }
-                else if (type == typeof(char))
-                {
-                    writer.WriteNumberValue((char)value);
-                }
-                else if (type == typeof(decimal))
-                {
-                    writer.WriteNumberValue((decimal)value);
-                }
-                else
-                {
-                    writer.WriteNumberValue(Convert.ToInt64(value, CultureInfo.InvariantCulture));
-                }
-            }
-            else if (typeof(Object).IsAssignableFrom(type))
-            {
-                // Unity writes references as instance ids.
-                Object reference = value as Object;
-                writer.WriteStartObject();
-                writer.WriteNumber("instanceID", reference != null ? reference.GetInstanceID() : 0);
-                writer.WriteEndObject();
-            }
-            else if (type == typeof(AnimationCurve))
-            {
-                writer.WriteStartObject();
-                writer.WritePropertyName("keys");
-                writer.WriteStartArray();
-                AnimationCurve curve = value as AnimationCurve;
-                if (curve != null)
-                {
-                    foreach (Keyframe key in curve.keys)
-                    {
-                        writer.WriteStartObject();
-                        writer.WriteNumber("time", key.time);
-                        writer.WriteNumber("value", key.value);
-                        WriteTangent(writer, "inTangent", key.inTangent);
-                        WriteTangent(writer, "outTangent", key.outTangent);
-                        writer.WriteEndObject();
-                    }
-                }
-                writer.WriteEndArray();
-                writer.WriteEndObject();
-            }
-            else if (type == typeof(Bounds))
-            {
-                Bounds bounds = (Bounds)value;
-                writer.WriteStartObject();
-                writer.WritePropertyName("center");
-                WriteObject(writer, bounds.center, depth);
-                writer.WritePropertyName("size");
-                WriteObject(writer, bounds.size, depth);
-                writer.WriteEndObject();
-            }
-            else if (ListElementType(type) != null)
-            {
-                Type element = ListElementType(type);
-                writer.WriteStartArray();
-                if (value != null && depth <= MaxDepth)
-                {
-                    foreach (object item in (IList)value)
-                    {
-                        WriteValue(writer, item, element, depth + 1);
-                    }
-                }
-                writer.WriteEndArray();
             }
             else
             {
@@ -1242,73 +850,20 @@ namespace UnityEngine
             }
         }
 
-        private static void WriteTangent(Utf8JsonWriter writer, string name, float tangent)
-        {
-            if (float.IsInfinity(tangent))
-            {
-                writer.WriteString(name, tangent > 0 ? "Infinity" : "-Infinity");
-            }
-            else
-            {
-                writer.WriteNumber(name, tangent);
-            }
-        }
-
         #endregion
 
         #region Files and types
 
-        // The file for a Resources path with the first extension that exists; Unity's paths are
-        // case-insensitive, so a path differing only in case is found too.
-        private static string FindFile(string path, params string[] extensions)
+        // The file for a Resources path with the extension, if it exists.
+        private static string FindFile(string path, string extension)
         {
             string root = StandIn.ResourcesRoot;
-            if (string.IsNullOrEmpty(root) || !Directory.Exists(root))
+            if (string.IsNullOrEmpty(root))
             {
                 return null;
             }
-            foreach (string extension in extensions)
-            {
-                string exact = Path.Combine(root, path + extension);
-                if (File.Exists(exact))
-                {
-                    return exact;
-                }
-            }
-            foreach (string extension in extensions)
-            {
-                string found = FindIgnoringCase(root, (path + extension).Split('/'));
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        private static string FindIgnoringCase(string directory, string[] parts)
-        {
-            string current = directory;
-            for (int i = 0; i < parts.Length; i++)
-            {
-                bool last = i == parts.Length - 1;
-                string next = null;
-                IEnumerable<string> entries = last ? Directory.EnumerateFiles(current) : Directory.EnumerateDirectories(current);
-                foreach (string entry in entries)
-                {
-                    if (string.Equals(Path.GetFileName(entry), parts[i], StringComparison.OrdinalIgnoreCase))
-                    {
-                        next = entry;
-                        break;
-                    }
-                }
-                if (next == null)
-                {
-                    return null;
-                }
-                current = next;
-            }
-            return current;
+            string file = Path.Combine(root, path + extension);
+            return File.Exists(file) ? file : null;
         }
 
         // A type by simple or full name from the game and stand-in assemblies, of the given base type.
@@ -1321,11 +876,6 @@ namespace UnityEngine
                 return found;
             }
             found = SearchType(name, baseType);
-            if (found == null)
-            {
-                LoadReferencedAssemblies();
-                found = SearchType(name, baseType);
-            }
             if (found != null)
             {
                 typesByName[key] = found;
@@ -1342,18 +892,9 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Type[] types;
-                try
+                foreach (Type type in assembly.GetTypes())
                 {
-                    types = assembly.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    types = e.Types;
-                }
-                foreach (Type type in types)
-                {
-                    if (type == null || !baseType.IsAssignableFrom(type) || type.IsAbstract)
+                    if (!baseType.IsAssignableFrom(type) || type.IsAbstract)
                     {
                         continue;
                     }
@@ -1377,58 +918,13 @@ namespace UnityEngine
                 || name == "mscorlib" || name == "netstandard" || name.StartsWith("xunit", StringComparison.Ordinal);
         }
 
-        // The game assembly may not be loaded yet when only data names its types.
-        private static void LoadReferencedAssemblies()
-        {
-            Assembly entry = Assembly.GetEntryAssembly();
-            if (entry == null)
-            {
-                return;
-            }
-            HashSet<string> loaded = new HashSet<string>();
-            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                loaded.Add(assembly.GetName().Name);
-            }
-            foreach (AssemblyName reference in entry.GetReferencedAssemblies())
-            {
-                if (!loaded.Contains(reference.Name))
-                {
-                    try
-                    {
-                        Assembly.Load(reference);
-                    }
-                    catch (Exception)
-                    {
-                    }
-                }
-            }
-        }
-
-        // Placeholder art: a blank object of the type (a concrete subclass for an abstract one).
+        // Placeholder art: a blank object of the type.
         private static Object CreateArt(Type type, string name)
         {
-            Type concrete = type;
-            if (concrete.IsAbstract)
-            {
-                concrete = null;
-                foreach (Type candidate in type.Assembly.GetTypes())
-                {
-                    if (!candidate.IsAbstract && type.IsAssignableFrom(candidate))
-                    {
-                        concrete = candidate;
-                        break;
-                    }
-                }
-                if (concrete == null)
-                {
-                    return null;
-                }
-            }
             Object art;
             using (StandIn.AssetScope())
             {
-                art = (Object)CreatePlain(concrete);
+                art = (Object)CreatePlain(type);
                 art.name = name;
             }
             return art;

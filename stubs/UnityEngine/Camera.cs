@@ -29,18 +29,6 @@ namespace UnityEngine
             set { m_OrthographicSize = value; }
         }
 
-        public float fieldOfView
-        {
-            get { return m_FieldOfView; }
-            set { m_FieldOfView = value; }
-        }
-
-        public float aspect
-        {
-            get { return m_Aspect; }
-            set { m_Aspect = value; }
-        }
-
         // The first enabled camera on an active object tagged MainCamera, else any enabled active camera.
         public static Camera main
         {

@@ -18,9 +18,6 @@ namespace UnityEngine
         [SerializeField]
         private bool m_BlocksRaycasts = true;
 
-        [SerializeField]
-        private bool m_IgnoreParentGroups;
-
         public float alpha
         {
             get { return m_Alpha; }
@@ -38,12 +35,6 @@ namespace UnityEngine
         {
             get { return m_BlocksRaycasts; }
             set { m_BlocksRaycasts = value; }
-        }
-
-        public bool ignoreParentGroups
-        {
-            get { return m_IgnoreParentGroups; }
-            set { m_IgnoreParentGroups = value; }
         }
     }
 }

@@ -25,7 +25,7 @@ namespace UnityEngine
         // The Rigidbody on this object or its nearest parent with one.
         internal Rigidbody attachedRigidbody
         {
-            get { return owner.GetComponentInParent<Rigidbody>(true); }
+            get { return (Rigidbody)LifeCycle.FindInParents(owner, typeof(Rigidbody), true); }
         }
 
         // The world axis-aligned box around the collider's local box.

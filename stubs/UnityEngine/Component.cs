@@ -81,12 +81,7 @@ namespace UnityEngine
 
         public T GetComponentInParent<T>()
         {
-            return owner.GetComponentInParent<T>(false);
-        }
-
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            return owner.GetComponentInParent<T>(includeInactive);
+            return owner.GetComponentInParent<T>();
         }
     }
 }

@@ -196,22 +196,10 @@ namespace UnityEngine
             return list.ToArray();
         }
 
+        // This object then its parents; inactive objects are skipped.
         public T GetComponentInParent<T>()
         {
-            return GetComponentInParent<T>(false);
-        }
-
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            return (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        }
-
-        // This object then its parents; inactive objects are skipped unless includeInactive.
-        Component GetComponentInParent(Type type, bool includeInactive)
-        {
-            List<Component> list = new List<Component>();
-            LifeCycle.CollectInParents(this, type, includeInactive, list, true);
-            return list.Count > 0 ? list[0] : null;
+            return (T)(object)LifeCycle.FindInParents(this, typeof(T), false);
         }
         #endregion
 

@@ -20,12 +20,6 @@ namespace UnityEngine
             return held.Contains(key) && !heldBefore.Contains(key);
         }
 
-        // True in the first frame after the key is released.
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return !held.Contains(key) && heldBefore.Contains(key);
-        }
-
         internal static void Hold(KeyCode[] keys)
         {
             heldNext = new HashSet<KeyCode>(keys ?? new KeyCode[0]);

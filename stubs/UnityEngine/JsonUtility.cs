@@ -11,11 +11,6 @@ namespace UnityEngine
     {
         public static string ToJson(object obj)
         {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
             if (obj == null)
             {
                 return "";
@@ -28,7 +23,7 @@ namespace UnityEngine
             }
             using (MemoryStream stream = new MemoryStream())
             {
-                using (Utf8JsonWriter writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = prettyPrint, IndentSize = 4 }))
+                using (Utf8JsonWriter writer = new Utf8JsonWriter(stream, new JsonWriterOptions()))
                 {
                     AssetLoader.WriteObject(writer, obj, 0);
                 }

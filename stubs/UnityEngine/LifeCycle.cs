@@ -514,34 +514,33 @@ namespace UnityEngine
             return false;
         }
 
-        internal static void CollectInParents<T>(GameObject go, Type type, bool includeInactive, List<T> list, bool firstOnly)
+        // The first component of the type on the object or its parents; inactive objects are skipped unless
+        // includeInactive.
+        internal static Component FindInParents(GameObject go, Type type, bool includeInactive)
         {
+            List<Component> list = new List<Component>();
             for (Transform t = go.transformComponent; t != null; t = t.parentTransform)
             {
-                if (!includeInactive && !t.gameObject.activeInHierarchy)
+                if (includeInactive || t.gameObject.activeInHierarchy)
                 {
-                    continue;
-                }
-                CollectComponents(t.gameObject, type, list);
-                if (firstOnly && list.Count > 0)
-                {
-                    return;
+                    CollectComponents(t.gameObject, type, list);
+                    if (list.Count > 0)
+                    {
+                        return list[0];
+                    }
                 }
             }
+            return null;
         }
 
-        // Objects (GameObjects or components of the type) on scene objects, active ones unless includeInactive.
-        internal static IEnumerable<Object> FindSceneObjects(Type type, bool includeInactive)
+        // Components of the type on active scene objects.
+        internal static IEnumerable<Object> FindSceneObjects(Type type)
         {
             foreach (GameObject go in sceneObjects.ToArray())
             {
-                if (go.destroyed || (!includeInactive && !go.activeInHierarchy))
+                if (go.destroyed || !go.activeInHierarchy)
                 {
                     continue;
-                }
-                if (type.IsInstanceOfType(go))
-                {
-                    yield return go;
                 }
                 foreach (Component component in go.components.ToArray())
                 {

@@ -170,7 +170,7 @@ namespace UnityEngine
         // The first object of the type on an active scene object (creation order).
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (Object found in LifeCycle.FindSceneObjects(typeof(T), false))
+            foreach (Object found in LifeCycle.FindSceneObjects(typeof(T)))
             {
                 return (T)found;
             }

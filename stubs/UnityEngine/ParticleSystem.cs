@@ -10,8 +10,7 @@ namespace UnityEngine
     {
         None = 0,
         Disable = 1,
-        Destroy = 2,
-        Callback = 3
+        Destroy = 2
     }
 
     public sealed class ParticleSystem : Component
@@ -116,18 +115,6 @@ namespace UnityEngine
                 set { system.m_Duration = value; }
             }
 
-            public bool loop
-            {
-                get { return system.m_Looping; }
-                set { system.m_Looping = value; }
-            }
-
-            public bool playOnAwake
-            {
-                get { return system.m_PlayOnAwake; }
-                set { system.m_PlayOnAwake = value; }
-            }
-
             public ParticleSystemStopAction stopAction
             {
                 get { return system.m_StopAction; }
@@ -154,11 +141,6 @@ namespace UnityEngine
                 }
                 list[index] = burst;
                 system.bursts = list;
-            }
-
-            public Burst GetBurst(int index)
-            {
-                return system.bursts[index];
             }
         }
 

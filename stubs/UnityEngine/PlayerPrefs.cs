@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.PlayerPrefs: ints, floats and strings kept in memory; written to
+// Stand-in for Unity's UnityEngine.PlayerPrefs: ints and strings kept in memory; written to
 // StandIn.PrefsFile (JSON) on Save when the host gives a file.
 using System.Collections.Generic;
 using System.IO;
@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        // Each key holds one value: int, float or string (reading it as another type gives the default, as Unity).
+        // Each key holds one value: int or string (reading it as another type gives the default, as Unity).
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static void SetInt(string key, int value)
@@ -20,17 +20,6 @@ namespace UnityEngine
         {
             object value;
             return values.TryGetValue(key, out value) && value is int i ? i : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            values[key] = value;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object value;
-            return values.TryGetValue(key, out value) && value is float f ? f : defaultValue;
         }
 
         public static void SetString(string key, string value)
@@ -59,7 +48,7 @@ namespace UnityEngine
             values.Clear();
         }
 
-        // Writes the prefs to StandIn.PrefsFile as {"ints":{..},"floats":{..},"strings":{..}}; nothing without a file.
+        // Writes the prefs to StandIn.PrefsFile as {"ints":{..},"strings":{..}}; nothing without a file.
         public static void Save()
         {
             string file = StandIn.PrefsFile;
@@ -68,17 +57,12 @@ namespace UnityEngine
                 return;
             }
             SortedDictionary<string, int> ints = new SortedDictionary<string, int>();
-            SortedDictionary<string, float> floats = new SortedDictionary<string, float>();
             SortedDictionary<string, string> strings = new SortedDictionary<string, string>();
             foreach (KeyValuePair<string, object> pair in values)
             {
                 if (pair.Value is int i)
                 {
                     ints[pair.Key] = i;
-                }
-                else if (pair.Value is float f)
-                {
-                    floats[pair.Key] = f;
                 }
                 else
                 {
@@ -87,7 +71,7 @@ namespace UnityEngine
             }
             Dictionary<string, object> document = new Dictionary<string, object>
             {
-                { "ints", ints }, { "floats", floats }, { "strings", strings }
+                { "ints", ints }, { "strings", strings }
             };
             string directory = Path.GetDirectoryName(Path.GetFullPath(file));
             Directory.CreateDirectory(directory);
@@ -111,13 +95,6 @@ namespace UnityEngine
                     foreach (JsonProperty property in section.EnumerateObject())
                     {
                         values[property.Name] = property.Value.GetInt32();
-                    }
-                }
-                if (root.TryGetProperty("floats", out section))
-                {
-                    foreach (JsonProperty property in section.EnumerateObject())
-                    {
-                        values[property.Name] = property.Value.GetSingle();
                     }
                 }
                 if (root.TryGetProperty("strings", out section))

@@ -53,20 +53,6 @@ namespace UnityEngine
             set { sharedMaterial = value; }
         }
 
-        // Every material slot; like material, reading makes the renderer's own copies.
-        public Material[] materials
-        {
-            get
-            {
-                if (m_Materials.Length > 0)
-                {
-                    sharedMaterial = material;
-                }
-                return (Material[])m_Materials.Clone();
-            }
-            set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
-        }
-
         // World axis-aligned box around the local bounds moved by the transform.
         public Bounds bounds
         {

@@ -13,7 +13,6 @@ namespace UnityEngine
         static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly List<Scheduled> scheduled = new List<Scheduled>();
         static string pendingScene;
-        static LoadSceneMode pendingSceneMode;
         static int assetDepth;
         static string prefsFile;
 
@@ -104,7 +103,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("No scene registered with the name " + name);
             }
-            LoadSceneNow(name, LoadSceneMode.Single);
+            LoadSceneNow(name);
         }
 
         // Keys held from the next Step on (no keys: all released).
@@ -153,10 +152,10 @@ namespace UnityEngine
 
         #region Frame
         // One frame: time, input, Start, Update, coroutines, scheduled calls, trigger contacts,
-        // then the end of frame: pending destroys and a pending scene load.
-        public static void Step(float deltaTime = 1f / 60f)
+        // then the end of frame: pending destroys and a pending scene load. A frame lasts 1/60 s.
+        public static void Step()
         {
-            Time.Advance(deltaTime);
+            Time.Advance(1f / 60f);
             Input.NextFrame();
             LifeCycle.CallStarts();
             LifeCycle.CallUpdates();
@@ -168,17 +167,17 @@ namespace UnityEngine
             {
                 string name = pendingScene;
                 pendingScene = null;
-                LoadSceneNow(name, pendingSceneMode);
+                LoadSceneNow(name);
             }
         }
 
         // Steps frames until `seconds` of unscaled time have passed.
-        public static void Run(float seconds, float deltaTime = 1f / 60f)
+        public static void Run(float seconds)
         {
             double end = Time.unscaledTimeAsDouble + seconds - 1e-6;
             while (Time.unscaledTimeAsDouble < end)
             {
-                Step(deltaTime);
+                Step();
             }
         }
 
@@ -243,7 +242,7 @@ namespace UnityEngine
         #endregion
 
         #region Scenes and assets
-        internal static void RequestSceneLoad(string name, LoadSceneMode mode)
+        internal static void RequestSceneLoad(string name)
         {
             if (!sceneBuilders.ContainsKey(name))
             {
@@ -251,22 +250,18 @@ namespace UnityEngine
                 return;
             }
             pendingScene = name;
-            pendingSceneMode = mode;
         }
 
-        static void LoadSceneNow(string name, LoadSceneMode mode)
+        static void LoadSceneNow(string name)
         {
-            if (mode == LoadSceneMode.Single)
+            foreach (GameObject go in LifeCycle.sceneObjects.ToArray())
             {
-                foreach (GameObject go in LifeCycle.sceneObjects.ToArray())
+                if (!go.destroyed && go.transformComponent.parentTransform == null && !go.dontDestroyOnLoad)
                 {
-                    if (!go.destroyed && go.transformComponent.parentTransform == null && !go.dontDestroyOnLoad)
-                    {
-                        LifeCycle.DestroyNow(go);
-                    }
+                    LifeCycle.DestroyNow(go);
                 }
-                ActiveSceneName = name;
             }
+            ActiveSceneName = name;
             LifeCycle.BeginDefer();
             try
             {
@@ -276,7 +271,7 @@ namespace UnityEngine
             {
                 LifeCycle.EndDefer();
             }
-            SceneManager.RaiseSceneLoaded(name, mode);
+            SceneManager.RaiseSceneLoaded(name, LoadSceneMode.Single);
             // Objects destroyed in the new scene's Awake go before any Start (the end of the loading frame).
             FlushDestroys();
         }

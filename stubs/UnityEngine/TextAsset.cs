@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.TextAsset: the text of a .txt or .json file under Resources.
+// Stand-in for Unity's UnityEngine.TextAsset: the text of a .txt file under Resources.
 namespace UnityEngine
 {
     public class TextAsset : Object

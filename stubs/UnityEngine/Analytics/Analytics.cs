@@ -6,14 +6,7 @@ namespace UnityEngine.Analytics
 {
     public enum AnalyticsResult
     {
-        Ok = 0,
-        NotInitialized = 1,
-        AnalyticsDisabled = 2,
-        TooManyItems = 3,
-        SizeLimitReached = 4,
-        TooManyRequests = 5,
-        InvalidData = 6,
-        UnsupportedPlatform = 7
+        Ok = 0
     }
 
     public static class Analytics
@@ -27,22 +20,13 @@ namespace UnityEngine.Analytics
             StandIn.OnReset += () =>
             {
                 Events.Clear();
-                enabled = true;
             };
         }
 
-        public static bool enabled { get; set; } = true;
+        public static bool enabled => true;
 
         public static AnalyticsResult CustomEvent(string customEventName)
         {
-            if (!enabled)
-            {
-                return AnalyticsResult.AnalyticsDisabled;
-            }
-            if (string.IsNullOrEmpty(customEventName))
-            {
-                return AnalyticsResult.InvalidData;
-            }
             Events.Add((customEventName, new Dictionary<string, object>()));
             return AnalyticsResult.Ok;
         }

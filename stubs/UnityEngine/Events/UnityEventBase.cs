@@ -1,21 +1,18 @@
-// Stand-in for Unity's UnityEngine.Events.UnityEventBase: persistent calls (the inspector's wiring, set by the
-// prefab loader or a scene builder) and runtime listeners; Invoke calls persistent calls first, then listeners.
+// Stand-in for Unity's UnityEngine.Events.UnityEventBase: persistent calls (the inspector's wiring, set by a
+// scene builder) and runtime listeners; Invoke calls persistent calls first, then listeners.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Reflection;
-using System.Text.Json;
 
 namespace UnityEngine.Events
 {
     // One inspector-wired call: a method (or property setter such as "set_enabled") on a target object,
-    // with a fixed argument, or with the event's own arguments when argument is null.
+    // with the event's own arguments.
     [Serializable]
     internal class PersistentCall
     {
         public UnityEngine.Object target;
         public string methodName;
-        public object argument;
     }
 
     [Serializable]
@@ -40,24 +37,13 @@ namespace UnityEngine.Events
         }
 
         // Stand-in-only: wires a persistent call as the inspector would.
-        public void AddPersistentCall(UnityEngine.Object target, string methodName, object argument = null)
+        public void AddPersistentCall(UnityEngine.Object target, string methodName)
         {
             if (persistentCalls == null)
             {
                 persistentCalls = new List<PersistentCall>();
             }
-            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return persistentCalls == null ? 0 : persistentCalls.Count;
-        }
-
-        // Removes the runtime listeners only; persistent calls stay (Unity).
-        public void RemoveAllListeners()
-        {
-            Listeners.Clear();
+            persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
         }
 
         protected void AddDelegate(Delegate call)
@@ -106,7 +92,7 @@ namespace UnityEngine.Events
             }
             MethodInfo method;
             object[] callArgs;
-            if (!FindMethod(call.target.GetType(), call.methodName, call.argument, args, out method, out callArgs))
+            if (!FindMethod(call.target.GetType(), call.methodName, args, out method, out callArgs))
             {
                 Debug.LogError("UnityEvent: no method " + call.methodName + " on " + call.target.GetType().Name);
                 return;
@@ -121,9 +107,8 @@ namespace UnityEngine.Events
             }
         }
 
-        // With a fixed argument: a one-parameter method it converts to. Without: a method taking the event's
-        // arguments, else a method with no parameters.
-        private static bool FindMethod(Type type, string name, object argument, object[] eventArgs,
+        // A method taking the event's arguments, else a method with no parameters.
+        private static bool FindMethod(Type type, string name, object[] eventArgs,
             out MethodInfo found, out object[] callArgs)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -138,17 +123,7 @@ namespace UnityEngine.Events
                         continue;
                     }
                     ParameterInfo[] parameters = method.GetParameters();
-                    if (argument != null)
-                    {
-                        object converted;
-                        if (parameters.Length == 1 && TryConvert(argument, parameters[0].ParameterType, out converted))
-                        {
-                            found = method;
-                            callArgs = new object[] { converted };
-                            return true;
-                        }
-                    }
-                    else if (parameters.Length == eventArgs.Length && parameters.Length > 0 && Matches(parameters, eventArgs))
+                    if (parameters.Length == eventArgs.Length && parameters.Length > 0 && Matches(parameters, eventArgs))
                     {
                         found = method;
                         callArgs = eventArgs;
@@ -175,41 +150,6 @@ namespace UnityEngine.Events
                 }
             }
             return true;
-        }
-
-        // Fixed arguments come from data: numbers, bools, strings (enum names too), or raw JSON values.
-        private static bool TryConvert(object value, Type type, out object result)
-        {
-            result = null;
-            try
-            {
-                if (value is JsonElement json)
-                {
-                    result = json.ValueKind == JsonValueKind.String && type.IsEnum
-                        ? Enum.Parse(type, json.GetString())
-                        : JsonSerializer.Deserialize(json.GetRawText(), type);
-                    return true;
-                }
-                if (type.IsInstanceOfType(value))
-                {
-                    result = value;
-                    return true;
-                }
-                if (type.IsEnum)
-                {
-                    result = value is string s ? Enum.Parse(type, s) : Enum.ToObject(type, Convert.ToInt64(value, CultureInfo.InvariantCulture));
-                    return true;
-                }
-                if (value is IConvertible && typeof(IConvertible).IsAssignableFrom(type))
-                {
-                    result = Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-                    return true;
-                }
-            }
-            catch (Exception)
-            {
-            }
-            return false;
         }
     }
 }

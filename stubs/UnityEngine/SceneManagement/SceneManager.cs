@@ -8,20 +8,10 @@ namespace UnityEngine.SceneManagement
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
+        // Unloads every object not kept by DontDestroyOnLoad (LoadSceneMode.Single).
         public static void LoadScene(string sceneName)
         {
-            LoadScene(sceneName, LoadSceneMode.Single);
-        }
-
-        // Single unloads every object not kept by DontDestroyOnLoad; Additive keeps them.
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
-        {
-            StandIn.RequestSceneLoad(sceneName, mode);
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene(StandIn.ActiveSceneName);
+            StandIn.RequestSceneLoad(sceneName);
         }
 
         internal static void RaiseSceneLoaded(string sceneName, LoadSceneMode mode)

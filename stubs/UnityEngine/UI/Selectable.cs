@@ -45,21 +45,13 @@ namespace UnityEngine.UI
             {
                 return false;
             }
-            // A CanvasGroup above (or on) this object with interactable off blocks it, up to one that ignores
-            // parent groups.
+            // A CanvasGroup above (or on) this object with interactable off blocks it.
             for (Transform t = transform; t != null; t = t.parent)
             {
                 CanvasGroup group = t.GetComponent<CanvasGroup>();
-                if (group != null && group.enabled)
+                if (group != null && group.enabled && !group.interactable)
                 {
-                    if (!group.interactable)
-                    {
-                        return false;
-                    }
-                    if (group.ignoreParentGroups)
-                    {
-                        break;
-                    }
+                    return false;
                 }
             }
             return true;

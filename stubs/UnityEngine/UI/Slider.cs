@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Slider: value kept within minValue..maxValue; a change fires onValueChanged.
+// Stand-in for Unity's UnityEngine.UI.Slider: value kept within its serialized min..max; a change fires onValueChanged.
 using System;
 using UnityEngine.Events;
 
@@ -21,18 +21,6 @@ namespace UnityEngine.UI
         private float m_Value;
 
         public SliderEvent onValueChanged = new SliderEvent();
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value); }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; Set(m_Value); }
-        }
 
         public float value
         {

@@ -13,9 +13,6 @@ namespace UnityEngine.UI
         {
         }
 
-        // The checkmark graphic.
-        public Graphic graphic;
-
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         [SerializeField]
