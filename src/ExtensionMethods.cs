@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
@@ -11,19 +10,7 @@ public static class ExtensionMethods
     /// </summary>
     public static T[] GetComponentsInCore<T>(this Transform transform)
     {
-        List<T> result = new List<T>();
-        AddComponentsInCore(transform, result);
-        return result.ToArray();
-    }
-
-    private static void AddComponentsInCore<T>(Transform transform, List<T> result)
-    {
-        result.AddRange(transform.GetComponents<T>());
-
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            AddComponentsInCore(transform.GetChild(i), result);
-        }
+        return transform.GetComponentsInChildren<T>(true);
     }
 
     /// <summary>

@@ -26,8 +26,9 @@ public class FreeLivesTimeCounter : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        leftTimeText.text = LivesManager.LeftTimeForOneFreeLive.ToString("mm\\:ss");
-        leftTimeSlider.fillAmount = 1f - (float)LivesManager.LeftTimeForOneFreeLive.TotalSeconds / LivesManager.TimeForAddFreeLive;
+        System.TimeSpan leftTime = LivesManager.LeftTimeForOneFreeLive;
+        leftTimeText.text = leftTime.ToString("mm\\:ss");
+        leftTimeSlider.fillAmount = 1f - (float)leftTime.TotalSeconds / LivesManager.TimeForAddFreeLive;
         OnFreeLivesChange(LivesManager.FreeLives);
     }
 
