@@ -4,16 +4,14 @@ using UnityEngine.Events;
 /// <summary>
 /// The player's block. Swipes, the virtual flip buttons and the arrow keys ask for a flip; a flip
 /// turns the block 90 degrees around the edge in the flip direction and lands it on the diagonal
-/// neighbour platform, one floor up or down.
+/// neighbour platform, one floor up or down; with no platform there the block stays.
 /// </summary>
 public class Character : CharacterBase
 {
     // Const and readonly
 
     const float FlipAngle = 90;
-    // A flip covers one unit on the ground (two half-unit edge offsets) and half a unit of height
-    // per floor.
-    const float FloorHeight = .5f;
+    // A flip covers one unit on the ground (two half-unit edge offsets).
     const float GroundCheckDistance = 1f;
 
     // Variables
@@ -104,7 +102,7 @@ public class Character : CharacterBase
         if (Level != null) Level.onLevelContinue.AddListener(OnLevelContinue);
 
         // The scene puts the block over the middle platform of the spawn floor.
-        UpdatePositionInLevel(false);
+        UpdatePositionInLevel();
     }
 
     void Update()
@@ -144,7 +142,7 @@ public class Character : CharacterBase
     /// <summary>
     /// x -1/1 flips left/right, y 1/-1 up/down. Mud under the block or an obstacle ahead may take
     /// the flip over (a small stuck flip or a bounce back); otherwise the block turns onto the
-    /// neighbour platform.
+    /// neighbour platform, if one stands there.
     /// </summary>
     void Flip(int x, int y)
     {
@@ -161,10 +159,17 @@ public class Character : CharacterBase
         // Obstacle ahead: bounce back
         if (damagableInteraction != null && damagableInteraction.Check()) return;
 
-        StartFlip();
+        // No platform at the target: the block stays. The ray from over the target reaches a
+        // platform a floor up or down.
+        ChunkBasePlatform platform = CheckForObjectTypeBelow<ChunkBasePlatform>(platformLayerMask);
+        Vector3 overTarget = transform.position + FlipInfo.Forward * 2 + Vector3.up * GroundCheckDistance;
+        ChunkBasePlatform target = CheckForObjectTypeBelow<ChunkBasePlatform>(overTarget, GroundCheckDistance * 2, platformLayerMask);
+        if (platform == null || target == null) return;
+
+        StartFlip(target.transform.position.y - platform.transform.position.y);
     }
 
-    void StartFlip()
+    void StartFlip(float height)
     {
         canFlip = false;
 
@@ -175,8 +180,9 @@ public class Character : CharacterBase
         float angle = FlipAngle * FlipInfo.Direction.y;
 
         // The turn around the edge alone does not end on the neighbour, so the difference is
-        // spread over the flip and the block lands exactly one unit ahead and one floor up or down.
-        Vector3 targetPosition = startPosition + FlipInfo.Forward * 2 + Vector3.up * FloorHeight * FlipInfo.Direction.y;
+        // spread over the flip and the block lands exactly one unit ahead, at the same height over
+        // the target platform as over this one.
+        Vector3 targetPosition = startPosition + FlipInfo.Forward * 2 + Vector3.up * height;
         Vector3 turnedPosition = pivot + Quaternion.AngleAxis(angle, axis) * (startPosition - pivot);
         Vector3 correction = targetPosition - turnedPosition;
 
@@ -203,7 +209,7 @@ public class Character : CharacterBase
 
     void EndFlip()
     {
-        UpdatePositionInLevel(true);
+        UpdatePositionInLevel();
 
         onFlipEnd.Invoke();
 
@@ -222,25 +228,13 @@ public class Character : CharacterBase
     }
 
     /// <summary>
-    /// Reads the grid position from the platform below; with none found after a flip, steps to the
-    /// diagonal neighbour the flip went to.
+    /// Reads the grid position from the platform below.
     /// </summary>
-    void UpdatePositionInLevel(bool afterFlip)
+    void UpdatePositionInLevel()
     {
         ChunkBasePlatform platform = CheckForObjectTypeBelow<ChunkBasePlatform>(platformLayerMask);
 
-        if (platform != null)
-        {
-            PositionInLevel = platform.position;
-        }
-        else if (afterFlip)
-        {
-            Vector2Int position = PositionInLevel;
-            bool oddFloor = position.y % 2 != 0;
-            int neighbourX = FlipInfo.Direction.x == -1 ? (oddFloor ? position.x : position.x - 1) : (oddFloor ? position.x + 1 : position.x);
-
-            PositionInLevel = new Vector2Int(neighbourX, position.y + FlipInfo.Direction.y);
-        }
+        if (platform != null) PositionInLevel = platform.position;
     }
 
     void KeepPositionTransformUpright()
@@ -252,14 +246,19 @@ public class Character : CharacterBase
     // Checks
 
     /// <summary>
-    /// Casts a ray down from the block and gives the T on the first collider hit (or on its
-    /// parents), or null.
+    /// Casts a ray down from the block (or from origin) and gives the T on the first collider hit
+    /// (or on its parents), or null.
     /// </summary>
     public T CheckForObjectTypeBelow<T>(LayerMask layerMask)
     {
-        Ray ray = new Ray(transform.position, Vector3.down);
+        return CheckForObjectTypeBelow<T>(transform.position, GroundCheckDistance, layerMask);
+    }
 
-        if (Physics.Raycast(ray, out RaycastHit hit, GroundCheckDistance, (int)layerMask))
+    T CheckForObjectTypeBelow<T>(Vector3 origin, float distance, LayerMask layerMask)
+    {
+        Ray ray = new Ray(origin, Vector3.down);
+
+        if (Physics.Raycast(ray, out RaycastHit hit, distance, (int)layerMask))
         {
             return hit.collider.GetComponentInParent<T>();
         }

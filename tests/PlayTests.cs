@@ -39,6 +39,16 @@ public class PlayTests
         return level;
     }
 
+    // Endless mode for a player past the tutorial level, mountain 1 restocked.
+    static void StartEndless()
+    {
+        Play.Fresh();
+        TutorialManager.Blocks[TutorialKey.TutorialLevelCompleted].ForceFinish();
+        Mountain.Restock();
+        GameManager.LoadEndlessLevel(Mountain.CharactersData.Characters[0]);
+        StandIn.Run(1f);
+    }
+
     // Each entry: keys held for a frame (e.g. "Up Left"), then the flip's time.
     static void Flips(params string[] keys)
     {
@@ -108,6 +118,29 @@ public class PlayTests
         StandIn.HoldKeys();
         AssertOn(4, 9);
         Assert.Equal(1f / level.GenerationDataa.PlayableLenght, Level.LevelProgress, 4);
+    }
+
+    [Fact]
+    public void ADownFlipRestsTheBlockOnTheLowerPlatformAtItsHeight()
+    {
+        StartLevel(CoinsLevel, MediumLayout);
+        float rest = Block.Position.y - PlatformAt(4, 8).transform.position.y;
+        Flips("Down Left");
+        AssertOn(3, 7);
+        Assert.Equal(rest, Block.Position.y - PlatformAt(3, 7).transform.position.y, 3);
+    }
+
+    [Fact]
+    public void AFlipWithNoPlatformAtItsTargetLeavesTheBlockWhereItIs()
+    {
+        StartEndless();
+        Vector3 start = Block.Position;
+        Flips("Down Left");
+        Assert.Equal(new Vector2Int(4, 0), Block.PositionInLevel);
+        Assert.Equal(start, Block.Position);
+        Assert.False(Level.LevelFail);
+        Flips("Up Right");
+        Assert.Equal(new Vector2Int(4, 1), Block.PositionInLevel);
     }
 
     [Fact]
@@ -320,12 +353,7 @@ public class PlayTests
     [Fact]
     public void EndlessModeShowsEasySubChunksAsTheBlockClimbsAndADeathOpensGameOver()
     {
-        Play.Fresh();
-        TutorialManager.Blocks[TutorialKey.TutorialLevelCompleted].ForceFinish();
-        Mountain.Restock();
-        GameManager.LoadEndlessLevel(Mountain.CharactersData.Characters[0]);
-        StandIn.Run(1f);
-
+        StartEndless();
         EndlessLevelGenerator generator = EndlessLevelGenerator.Instance;
         EndlessLevelGeneratorChunk first = generator.currentChunk;
         EndlessLevelGeneratorChunk[] chunks = generator.GetComponentsInChildren<EndlessLevelGeneratorChunk>(true);
