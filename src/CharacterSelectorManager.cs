@@ -27,6 +27,13 @@ public class CharacterSelectorManager : Singleton<CharacterSelectorManager>
 	{
 		base.Awake();
 		scroll.onElementSelectionChange.AddListener(OnCharacterSelectionChange);
+		CharactersDataAdministrator.OnCharacterUnlocked.AddListener(OnCharacterUnlocked);
+	}
+
+	// The administrator outlives the scene.
+	private void OnDestroy()
+	{
+		CharactersDataAdministrator.OnCharacterUnlocked.RemoveListener(OnCharacterUnlocked);
 	}
 
 	private void Start()
@@ -78,6 +85,11 @@ public class CharacterSelectorManager : Singleton<CharacterSelectorManager>
 
 		scroll.elements = dropdownElementsTransform.GetComponentsInChildren<CharacterSelectorElement>().ToList();
 		scroll.UpdateUI();
+	}
+
+	private void OnCharacterUnlocked(CharacterData characterData)
+	{
+		foreach (var element in scroll.elements) element.UpdateLockState();
 	}
 
 	private void OnCharacterSelectionChange(CharacterSelectorElement lastCharacter, CharacterSelectorElement currentCharacter)

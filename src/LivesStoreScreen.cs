@@ -80,12 +80,12 @@ public class LivesStoreScreen : StoreScreen
 
     void OnInfiniteLivesButtonPress()
     {
-        // The purchase result is not inspected; the callback alone grants unlimited lives and
-        // closes the store.
+        // A paid purchase grants unlimited lives and closes the store.
         Hyper.IAP.PurchaseProduct(
             IAP_Product.coinpack4,
             (result) =>
             {
+                if (!result) return;
                 LivesManager.InfiniteLives = true;
                 Manager.Close();
             });

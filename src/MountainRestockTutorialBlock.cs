@@ -39,6 +39,14 @@ public class MountainRestockTutorialBlock : TutorialBlockBase
 		UIArranger.BringToFront(restockCounter.transform, tappyHand.transform);
     }
 
+    public override void OnFinish()
+    {
+        base.OnFinish();
+
+		screen.SetActive(false);
+		UIArranger.Reset(restockCounter.transform);
+    }
+
 	void OnFakeRestockButtonPress()
     {
 		fakeRestockButton.gameObject.SetActive(false);

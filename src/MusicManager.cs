@@ -68,7 +68,7 @@ public class MusicManager : MonoBehaviour
     public void StopMusic()
     {
         // -80 dB is the silent end of the range used in SetVolume; when muted, the music stops and
-        // the volume is restored to full with no fade.
+        // the volume is restored to full with no fade (SetVolume keeps a saved mute).
         if(AudioManager.GetVolumeForTrack(ACollectionGroup.MUSIC) == -80f)
         {
             if (levelMusicRoutine != null)
@@ -107,7 +107,9 @@ public class MusicManager : MonoBehaviour
 
     public void SetVolume(float volume, float fadeTime)
     {
-        // Volume 0..1 maps linearly to -80..0 dB. For example, 0.5 gives -40 dB.
+        // Volume 0..1 maps linearly to -80..0 dB. For example, 0.5 gives -40 dB. A saved music
+        // mute keeps the track at -80 dB.
+        if (ExtendedPlayerPrefs.GetBool(SettingsController.MusicMuteStateKey)) volume = 0;
         AudioManager.SetVolumeLevelForTrack(ACollectionGroup.MUSIC, Mathf.Lerp(-80f, 0f, volume), fadeTime);
     }
 }

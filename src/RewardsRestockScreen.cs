@@ -73,6 +73,9 @@ public class RewardsRestockScreen : MonoBehaviour
     }    
     private void OnFreeRestockButtonPress()
     {
+        // The free restock is the restock tutorial's: its step finishes first, so restock
+        // listeners see it done.
+        TutorialManager.Finish(TutorialKey.MountainRestock);
         MountainData.Restock();
 
         OnCloseButtonPress();

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Deals the given elements in random order without repeats; when all have been dealt, the
-/// elements are shuffled again and dealing starts over. Uses UnityEngine.Random, so a seeded
-/// Random gives the same order.
+/// elements are shuffled again and dealing starts over, never with the element dealt last. Uses
+/// UnityEngine.Random, so a seeded Random gives the same order.
 /// </summary>
 public class ShuffleList<T>
 {
@@ -28,7 +28,19 @@ public class ShuffleList<T>
     {
         if (elements.Count == 0) return default(T);
 
-        if (nextIndex >= elements.Count) Shuffle();
+        if (nextIndex >= elements.Count)
+        {
+            T last = elements[elements.Count - 1];
+            Shuffle();
+
+            // A new round does not start with the element that ended the last one
+            if (elements.Count > 1 && EqualityComparer<T>.Default.Equals(elements[0], last))
+            {
+                int j = UnityEngine.Random.Range(1, elements.Count);
+                elements[0] = elements[j];
+                elements[j] = last;
+            }
+        }
 
         return elements[nextIndex++];
     }

@@ -179,7 +179,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void TheRestockScreenIsFreeWhileTheRestockTutorialRuns()
+    public void TheRestockScreenIsFreeWhileTheRestockTutorialRunsAndItsFreeRestockEndsTheStep()
     {
         Play.Fresh();
         Menu(TakeAllRewards);
@@ -194,6 +194,9 @@ public class MenuTests
         Play.Input("click " + RestockScreen + "FreeRestockButton", "wait 3");
         Assert.Equal(restocks + 1, Mountain.RestockTimes);
         Assert.False(Active(RestockScreen));
+        Assert.True(TutorialManager.Finished(TutorialKey.MountainRestock));
+        Assert.False(Active("Canvas/Tutorials/MountainRestock/Screen"));
+        Assert.NotNull(StandIn.Find(Selector + "RestockButton"));
     }
 
     // MountainData's restock timer: not started while a reward is left; a started timer keeps its
@@ -411,6 +414,8 @@ public class MenuTests
         Assert.Same(unlocked.texture, model.GetComponent<MeshRenderer>().material.mainTexture);
         Animator screen = Play.Find<Animator>(Gacha + "Screen");
         Assert.Equal("Activate", screen.LastTrigger);
+        // The menu's selector shows it unlocked
+        Assert.False(Active(Characters + "Character" + unlocked.UniqueId + "/Padlock"));
 
         foreach (CharacterData character in Mountain.CharactersData.Characters) character.Lock = false;
         int triggers = screen.Triggers.Count;

@@ -388,6 +388,24 @@ public class PlayTests
     }
 
     [Fact]
+    public void EndlessModeChainsAnotherChunkAfterARoundOfTheShuffleEnds()
+    {
+        StartEndless();
+        EndlessLevelGenerator generator = EndlessLevelGenerator.Instance;
+        List<EndlessLevelGeneratorChunk> chain = new List<EndlessLevelGeneratorChunk> { generator.currentChunk };
+        for (int i = 0; i < 150 && chain.Count < 3 && !Level.LevelFail; i++)
+        {
+            Flips(i % 2 == 0 ? "Up Right" : "Up Left");
+            if (generator.currentChunk == chain[chain.Count - 1]) continue;
+            chain.Add(generator.currentChunk);
+            // A seed whose shuffle of the next round deals the chunk that ended this one first
+            Random.InitState(1);
+        }
+        // The third chunk of the chain (the first chunk again) went on
+        Assert.Equal(3, chain.Count);
+    }
+
+    [Fact]
     public void ContinueOfferIsFreeInItsTutorialThenAlternatesCoinsAndAdWhileAffordable()
     {
         Play.Fresh();

@@ -229,6 +229,16 @@ public class ScreenTests
     }
 
     [Fact]
+    public void MutedMusicStaysSilentInALevel()
+    {
+        ToMenu(() => ExtendedPlayerPrefs.SetBool(SettingsController.MusicMuteStateKey, true));
+        Play.Input("click Canvas/LevelSelector/Mountains/Mountain1/Levels/Level1/SelectButton", "wait 0.5",
+            "click Canvas/LevelSelector/ConfirmScreen/ClimbButton", "wait 1");
+        Assert.Equal("Game", StandIn.ActiveSceneName);
+        Assert.Equal(-80f, AudioManager.GetVolumeForTrack(ACollectionGroup.MUSIC));
+    }
+
+    [Fact]
     public void NotificationsAreScheduledOnPauseCancelledOnResumeAndNoneWhenDisabled()
     {
         Play.ToMainMenu();

@@ -1,5 +1,5 @@
-// Stand-in for the maker's SDK billing, Hyper.IAP: answers unpaid, so a purchase never reaches its result callback,
-// unless a test's own SetPaid(true) lets purchases succeed.
+// Stand-in for the maker's SDK billing, Hyper.IAP: answers unpaid, so every purchase's result is false, unless a
+// test's own SetPaid(true) lets purchases succeed.
 using System;
 using UnityEngine;
 
@@ -27,19 +27,16 @@ namespace Hyper
             paid = isPaid;
         }
 
-        // Paid: onResult(true). Unpaid: only onFailed, never onResult (some callers grant on any result).
+        // Paid: onResult(true). Unpaid: onResult(false), then onFailed.
         public static void PurchaseProduct(Enum product, Action<bool> onResult, Action onFailed = null)
         {
             LastProduct = product;
 
-            if (paid)
+            if (onResult != null)
             {
-                if (onResult != null)
-                {
-                    onResult(true);
-                }
+                onResult(paid);
             }
-            else if (onFailed != null)
+            if (!paid && onFailed != null)
             {
                 onFailed();
             }
