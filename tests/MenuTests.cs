@@ -93,6 +93,14 @@ public class MenuTests
         Assert.Same(Character(177), GameManager.LoadedCharacterData);
     }
 
+    [Fact]
+    public void TheCoinCounterShowsTheSavedCountAfterABoot()
+    {
+        Play.Fresh();
+        Menu(() => CurrencyManager.CoinCount = 42);
+        Assert.Equal("42", Text(Selector + "CoinsCounter/Text"));
+    }
+
     // The climb button follows the character chosen before the confirm screen first opens too.
     [Fact]
     public void ClimbIsHiddenForALockedCharacterChosenBeforeTheConfirmScreenFirstOpens()

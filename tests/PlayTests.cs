@@ -144,7 +144,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void BoxBouncesTheBlockBreaksWithItsHiddenItemAndSpikesKill()
+    public void BoxBouncesTheBlockAndBreaksWithTheLevelGoingOnAndSpikesKill()
     {
         StartLevel(CoinsLevel, MediumLayout);
         Box box = PlatformAt(3, 9).GetComponentInChildren<Box>();
@@ -156,9 +156,11 @@ public class PlayTests
         Flips("Up Left", "Up Left");
         AssertOn(4, 8);
         Assert.True(box == null);
-        Assert.NotNull(Object.FindObjectOfType<CoinsBagRewardItem>());
+        Flips("Up Left");
+        AssertOn(3, 9);
+        Assert.False(Level.LevelComplete);
 
-        Flips("Up Right", "Up Right");
+        Flips("Down Right", "Up Right", "Up Right");
         AssertOn(5, 10);
         Assert.True(Level.LevelFail);
         AssertDeadWithTombstone();

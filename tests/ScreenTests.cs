@@ -34,6 +34,14 @@ public class ScreenTests
         Play.Boot();
     }
 
+    // From the menu into the first level, through its confirm screen.
+    static void ClimbLevel1()
+    {
+        Play.Input("click Canvas/LevelSelector/Mountains/Mountain1/Levels/Level1/SelectButton", "wait 0.5",
+            "click Canvas/LevelSelector/ConfirmScreen/ClimbButton", "wait 1");
+        Assert.Equal("Game", StandIn.ActiveSceneName);
+    }
+
     static void OpenFromDropdown(string entry)
     {
         Play.Input("click Canvas/Dropdown/MenuButton", "click " + Menu + entry, "wait 1");
@@ -232,9 +240,7 @@ public class ScreenTests
     public void MutedMusicStaysSilentInALevel()
     {
         ToMenu(() => ExtendedPlayerPrefs.SetBool(SettingsController.MusicMuteStateKey, true));
-        Play.Input("click Canvas/LevelSelector/Mountains/Mountain1/Levels/Level1/SelectButton", "wait 0.5",
-            "click Canvas/LevelSelector/ConfirmScreen/ClimbButton", "wait 1");
-        Assert.Equal("Game", StandIn.ActiveSceneName);
+        ClimbLevel1();
         Assert.Equal(-80f, AudioManager.GetVolumeForTrack(ACollectionGroup.MUSIC));
     }
 
@@ -253,6 +259,15 @@ public class ScreenTests
 
         Play.Input("click Canvas/Settings/SettingsButton", "click " + Settings + "NotificationsToggle", "background");
         Assert.Empty(Notifications.Scheduled);
+    }
+
+    [Fact]
+    public void NotificationsAreScheduledOnPauseInALevelToo()
+    {
+        ToMenu();
+        ClimbLevel1();
+        Play.Input("background");
+        Assert.Equal(7, Notifications.Scheduled.Count);
     }
 
     [Fact]
