@@ -51,7 +51,7 @@ public class CharacterDamagableInteraction : CharacterBase
             transform.RotateAround(
                 FlipInfo.RotationPivot,
                 FlipInfo.RotationAxis,
-                startTween.DeltaValue * 90 * FlipInfo.Direction.y
+                startTween.DeltaValue * 45 * FlipInfo.Direction.y
             );
         },
         startTween =>
@@ -65,7 +65,7 @@ public class CharacterDamagableInteraction : CharacterBase
                 transform.RotateAround(
                     FlipInfo.RotationPivot,
                     FlipInfo.RotationAxis,
-                    -endTween.DeltaValue * 90 * FlipInfo.Direction.y
+                    -endTween.DeltaValue * 45 * FlipInfo.Direction.y
                 );
 
             },

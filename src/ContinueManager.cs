@@ -42,6 +42,10 @@ static public class ContinueManager
             {
                 continueType = ContinueType.Coins;
             }
+            else if (CanBeAd())
+            {
+                continueType = ContinueType.Ad;
+            }
             else continueType = ContinueType.None;
         }
         // None is stored too, so the next call tries Coins.

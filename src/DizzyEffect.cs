@@ -17,9 +17,10 @@ public class DizzyEffect : Singleton<DizzyEffect> {
 
 	public void Enable () {
 		// Stops any fade that is still running, so it cannot hide content that was just shown
-		// again.
+		// again, and brings the faded layer back to full weight.
 		if (disableTween != null) {
 			disableTween.Stop(TweenStopAction.Nothing);
+			animator.SetLayerWeight(2, 1);
 		}
 		if (!content.activeSelf) {
 			content.SetActive(true);

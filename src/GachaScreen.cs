@@ -52,9 +52,14 @@ public class GachaScreen : Singleton<GachaScreen>
         characterModelMeshFilter = characterModelObject.GetComponent<MeshFilter>();
         characterModelMeshRenderer = characterModelObject.GetComponent<MeshRenderer>();
 
-        // Subscribed in Awake and never removed, so the counter follows every coin change for this
-        // object's lifetime.
+        // Subscribed in Awake and removed in OnDestroy, so the counter follows every coin change for
+        // this object's lifetime.
         CurrencyManager.onCoinCountChange.AddListener(OnCoinCountChange);
+    }
+
+    void OnDestroy()
+    {
+        CurrencyManager.onCoinCountChange.RemoveListener(OnCoinCountChange);
     }
 
     void Start()

@@ -45,10 +45,9 @@ public class JigsawBox : Damagable
     {
         counterText.text = leftHits.ToString();
 
-        // This divides two ints before converting. For example, maxHits 9 with 2 textures gives 3.
-        // With maxHits 2 and 2 textures it gives 0, and the division in the next line yields
-        // infinity.
-        float hitsForDamage = maxHits / (damageTextures.Length + 1);
+        // Hits per damage stage. For example, maxHits 9 with 2 textures gives 3, and maxHits 2 with
+        // 2 textures gives 0.67.
+        float hitsForDamage = (float)maxHits / (damageTextures.Length + 1);
         int damageTextureIndex = (int)Mathf.Floor(leftHits / hitsForDamage);
         if (damageTextureIndex < damageTextures.Length)
         {

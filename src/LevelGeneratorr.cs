@@ -80,7 +80,7 @@ public class LevelGeneratorr : Singleton<LevelGeneratorr>
             {
                 // y is the floor index, which matches this floor's position in floors, the list
                 // GetChunkBasePlatform reads.
-                platformBase.position = new Vector2Int(platformIndex, index);
+                platformBase.position = new Vector2Int(chunkFloor.platforms.Count, index);
 
                 if (platformData.randomPlatformTexture)
                 {

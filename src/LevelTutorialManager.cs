@@ -51,6 +51,11 @@ public class LevelTutorialManager : Singleton<LevelTutorialManager>
 		CurrencyManager.onCoinCountChange.AddListener(OnCoinCountChange);
     }
 
+    void OnDestroy()
+    {
+		CurrencyManager.onCoinCountChange.RemoveListener(OnCoinCountChange);
+    }
+
     void Start()
     {
         // Coins are reset to 0 at the start of this tutorial level.

@@ -10,6 +10,7 @@ public class RetractObstacle : MonoBehaviour
 {
     public RetractObstacleSettings settings;
 
+    private Coroutine behaviourCoroutine;
     private Coroutine appearCoroutine;
     private Coroutine disappearCoroutine;
 
@@ -24,7 +25,7 @@ public class RetractObstacle : MonoBehaviour
     {
         // Jumps to the end of the disappear clip, so the obstacle starts hidden.
         animator.Play(settings.disappear.StateName, 0, 1);
-        StartCoroutine(StartBehaviour());
+        behaviourCoroutine = StartCoroutine(StartBehaviour());
     }
 
     private IEnumerator StartBehaviour()
@@ -74,6 +75,10 @@ public class RetractObstacle : MonoBehaviour
 
     public void ForceAppearAndStop()
     {
+        if (behaviourCoroutine != null)
+        {
+            StopCoroutine(behaviourCoroutine);
+        }
         if (appearCoroutine != null)
         {
             StopCoroutine(appearCoroutine);
@@ -83,13 +88,17 @@ public class RetractObstacle : MonoBehaviour
             StopCoroutine(disappearCoroutine);
         }
 
-        // Both loop coroutines are stopped first, so the forced state is not overwritten by the
-        // next cycle.
+        // The initial delay and both loop coroutines are stopped first, so the forced state is not
+        // overwritten by the next cycle.
         StartCoroutine(Appear(false, false));
     }
 
     public void ForceDisappearAndStop()
     {
+        if (behaviourCoroutine != null)
+        {
+            StopCoroutine(behaviourCoroutine);
+        }
         if (appearCoroutine != null)
         {
             StopCoroutine(appearCoroutine);

@@ -69,9 +69,8 @@ public class TransformLerper : MonoBehaviour
         endPosition.z = startPosition.z;
 
         // Duration is proportional to the vertical travel. For example, travelling half the view
-        // height with timeBetweenBottomAndTop 1 gives 0.5 seconds. Moving downward yields a
-        // negative value.
-        float moveDuration = ((endPosition.y - startPosition.y) / Instance.distanceBetweenBottomAndTop) * Instance.timeBetweenBottomAndTop;
+        // height with timeBetweenBottomAndTop 1 gives 0.5 seconds, upward or downward.
+        float moveDuration = Mathf.Abs((endPosition.y - startPosition.y) / Instance.distanceBetweenBottomAndTop) * Instance.timeBetweenBottomAndTop;
 
         Quaternion startRotation = transform.rotation;
         Vector3 startScale = transform.localScale;
@@ -139,7 +138,7 @@ public class TransformLerper : MonoBehaviour
         Vector3 startPos = canvasTransform.TransformPoint(startPosition);
         Vector3 endPos = canvasTransform.TransformPoint(endPosition);
 
-        float moveDuration = ((endPos.y - startPos.y) / Instance.distanceBetweenBottomAndTop) * Instance.timeBetweenBottomAndTop;
+        float moveDuration = Mathf.Abs((endPos.y - startPos.y) / Instance.distanceBetweenBottomAndTop) * Instance.timeBetweenBottomAndTop;
 
         Quaternion startRotation = transform.rotation;
         Vector3 startScale = transform.localScale;

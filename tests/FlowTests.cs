@@ -105,6 +105,10 @@ public class FlowTests
         Assert.True(TutorialManager.Finished(TutorialKey.LevelPlayed));
         Assert.Equal("Game", StandIn.ActiveSceneName);
         Assert.Same(Mountain.LevelsData[0], GameManager.LoadedLevelData);
+        // The tutorial level's counter, gone with its scene, follows the coins no more
+        string shown = level.coinsCounterText.text;
+        CurrencyManager.CoinCount = 7;
+        Assert.Equal(shown, level.coinsCounterText.text);
     }
 
     [Fact]

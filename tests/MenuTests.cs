@@ -430,5 +430,13 @@ public class MenuTests
         Play.Input("click " + Gacha + "Screen/UnlockButton", "click " + Gacha + "Screen/RetryButton");
         Assert.Equal(triggers, screen.Triggers.Count);
         Assert.Same(unlocked.mesh, model.mesh);
+
+        // A menu gone with its scene follows the coins no more
+        TextMeshProUGUI coins = Play.Find<TextMeshProUGUI>(Gacha + "Screen/Coins");
+        string shown = coins.text;
+        GameManager.LoadMainMenu();
+        Play.Input("wait 1");
+        CurrencyManager.CoinCount = 7;
+        Assert.Equal(shown, coins.text);
     }
 }

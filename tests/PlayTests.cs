@@ -26,7 +26,7 @@ public class PlayTests
 
     // A player past the tutorial level, mountain 1 restocked, starts the level with the layout set
     // as a restock sets it; the level loads as from the menu.
-    static LevelData StartLevel(int levelId, int layoutId)
+    static LevelData StartLevel(int levelId, int layoutId, float loadTime = 1f)
     {
         Play.Fresh();
         TutorialManager.Blocks[TutorialKey.TutorialLevelCompleted].ForceFinish();
@@ -35,7 +35,7 @@ public class PlayTests
         level.UpdateGenerationDataId(layoutId);
         level.Initialize(out bool _);
         GameManager.LoadLevel(level, Mountain.CharactersData.Characters[0]);
-        StandIn.Run(1f);
+        StandIn.Run(loadTime);
         return level;
     }
 
@@ -167,11 +167,41 @@ public class PlayTests
     }
 
     [Fact]
+    public void JigsawBoxCountsItsHitsDownWithADamageStageEvenForFewMaxHits()
+    {
+        StartLevel(CoinsLevel, 132); // jigsaw box (3,9)
+        JigsawBox box = PlatformAt(3, 9).GetComponentInChildren<JigsawBox>();
+        TextMeshProUGUI counter = box.GetComponentInChildren<TextMeshProUGUI>();
+        box.maxHits = 2;
+        Flips("Up Left", "Up Left");
+        AssertOn(4, 8);
+        Assert.Equal("1", counter.text);
+        Assert.Same(box.damageTextures[0], box.GetComponentInChildren<MeshRenderer>().material.mainTexture);
+        Flips("Up Left");
+        Assert.True(box == null);
+    }
+
+    [Fact]
+    public void SpikesForcedDownInTheirInitialDelayStayDown()
+    {
+        StartLevel(CoinsLevel, MediumLayout, FadeScreen.FadeTime + 0.1f);
+        Spikes spikes = PlatformAt(5, 10).GetComponent<Spikes>();
+        spikes.ForceDisappearAndStop();
+        Play.Input("wait 2");
+        Assert.Equal("Disappear", spikes.GetComponent<Animator>().CurrentState);
+    }
+
+    [Fact]
     public void SolidObstacleOnlyBouncesAndAHoleSwallowsTheBlock()
     {
         StartLevel(CoinsLevel, MediumLayout);
         SolidObstacle solid = PlatformAt(3, 11).GetComponentInChildren<SolidObstacle>();
-        Flips("Up Right", "Up Left", "Up Left", "Up Left", "Up Left");
+        Flips("Up Right", "Up Left", "Up Left", "Up Left");
+        // The bounce tilts the block by half a flip, 45 degrees, and back
+        float lowestUp = 1;
+        Play.Input("Up Left");
+        for (int i = 0; i < 24; i++, StandIn.Step()) lowestUp = Mathf.Min(lowestUp, Vector3.Dot(Block.transform.rotation * Vector3.up, Vector3.up));
+        Assert.Equal(Mathf.Sqrt(0.5f), lowestUp, 3);
         AssertOn(4, 10);
         Assert.True(solid != null);
         Assert.Equal(3, solid.GetComponent<Animator>().Triggers.Count(t => t == "HitBounce"));
@@ -425,7 +455,7 @@ public class PlayTests
 
         CurrencyManager.CoinCount = ContinueManager.ContinuePrice - 1;
         Assert.Equal(ContinueType.Ad, ContinueManager.GetContinueType());
-        Assert.Equal(ContinueType.None, ContinueManager.GetContinueType());
+        Assert.Equal(ContinueType.Ad, ContinueManager.GetContinueType()); // too few coins: the ad again
         CurrencyManager.CoinCount = ContinueManager.ContinuePrice;
         Assert.Equal(ContinueType.Coins, ContinueManager.GetContinueType());
         Hyper.Ads.SetAvailable(false);
