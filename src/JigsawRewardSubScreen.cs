@@ -22,6 +22,14 @@ public class JigsawRewardSubScreen : RewardSubScreen
         JigsawPictureScreen.Instance.homeButton.onClick.AddListener(OnJigsawPictureScreenHomeButtonPress);
     }
 
+    /// <summary>
+    /// The picture screen outlives this scene object, so the listener is removed here.
+    /// </summary>
+    void OnDestroy()
+    {
+        JigsawPictureScreen.Instance.homeButton.onClick.RemoveListener(OnJigsawPictureScreenHomeButtonPress);
+    }
+
     public override void Open()
     {
         base.Open();

@@ -16,8 +16,8 @@ public class LevelPlayedTutorialBlock : TutorialBlockBase
     {
         base.Awake();
 
-        // The confirm-screen events hide the level hand on open and show the confirm hand once its
-        // animation ends, without checking whether this step is triggered.
+        // The confirm-screen events hide the level hand on open and, while this step is triggered,
+        // show the confirm hand once its animation ends.
         Singleton<LevelSelectorManager>.Instance.confirmScreen.onScreenOpen.AddListener(OnLevelSelectorConfirmScreenOpen);
         Singleton<LevelSelectorManager>.Instance.confirmScreen.onScreenOpenAnimationEnd.AddListener(OnLevelSelectorConfirmScreenOpenAnimationEnd);
 
@@ -40,7 +40,10 @@ public class LevelPlayedTutorialBlock : TutorialBlockBase
 
     void OnLevelSelectorConfirmScreenOpenAnimationEnd()
     {
-        confirmTappyHand.gameObject.SetActive(true);
+        if (TutorialManager.Triggered(key))
+        {
+            confirmTappyHand.gameObject.SetActive(true);
+        }
     }
 
     void OnMainMenuDropdownItemOpen()

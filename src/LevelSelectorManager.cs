@@ -102,10 +102,13 @@ public class LevelSelectorManager : Singleton<LevelSelectorManager>
     }
     
     /// <summary>
-    /// CurrencyManager's event outlives this scene object, so the listener is removed here.
+    /// CurrencyManager's event and the mountain data outlive this scene object, so the listeners
+    /// are removed here.
     /// </summary>
     private void OnDestroy()
     {
+        CurrentMountain.MountainData.onRestock.RemoveListener(OnMountainRestock);
+        CurrentMountain.MountainData.onRestockTimerStart.RemoveListener(OnMountainRestockTimerStart);
         CurrencyManager.onCoinCountChange.RemoveListener(OnCoinCountChange);
     }
     #endregion

@@ -97,12 +97,13 @@ public class LevelSelectorMountain : MonoBehaviour
         // Waits one frame before starting.
         yield return null;
 
-        // The last level's animation ends the sequence. The listener is added before the loop and
-        // removed in OnRestockEnd so it fires only once.
-        levels[levels.Length - 1].onRestockAnimationEnd.AddListener(OnRestockEnd);
+        // The last level with data ends the sequence with its animation; extra elements stay as
+        // they are. The listener is added before the loop and removed in OnRestockEnd so it fires
+        // only once.
+        levels[mountainData.LevelsData.Count - 1].onRestockAnimationEnd.AddListener(OnRestockEnd);
 
         int currentLevelIndex = 0;
-        while (currentLevelIndex < levels.Length)
+        while (currentLevelIndex < mountainData.LevelsData.Count)
         {
             levels[currentLevelIndex].Initialize(mountainData.LevelsData[currentLevelIndex]);
 
@@ -117,7 +118,7 @@ public class LevelSelectorMountain : MonoBehaviour
     {
         onRestockEnd.Invoke();
 
-        levels[levels.Length - 1].onRestockAnimationEnd.RemoveListener(OnRestockEnd);
+        levels[mountainData.LevelsData.Count - 1].onRestockAnimationEnd.RemoveListener(OnRestockEnd);
     }
     #endregion
 }

@@ -21,7 +21,7 @@ public class MainMenuController : Singleton<MainMenuController>
     private void Start()
     {   
         if (TutorialManager.Finished(TutorialKey.Climb))
-            EnableInteraction();
+            CheckMainMenuEvents();
         
         MusicManager.Instance.PlayMusic(MusicType.MainMenu);
     }

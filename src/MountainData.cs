@@ -409,11 +409,12 @@ public class MountainData : ScriptableObject
     }
 
     /// <summary>
-    /// Picks the first picture, in list order, that still has unlockable pieces.
+    /// Picks the first picture, in list order, that still has unlockable pieces; with none left,
+    /// the first picture, and nothing is unlocked.
     /// </summary>
     public void UnlockRandomJigsaw(out int pictureDataIndex)
     {
-        JigsawPictureData pictureData = null;
+        JigsawPictureData pictureData = jigsawPicturesData[0];
 
         foreach (JigsawPictureData _pictureData in jigsawPicturesData)
         {
@@ -424,7 +425,6 @@ public class MountainData : ScriptableObject
             }
         }
 
-        // pictureData stays null here when no picture has pieces left.
         pictureData.UnlockRandomJigsaw();
         pictureDataIndex = jigsawPicturesData.IndexOf(pictureData);
     }

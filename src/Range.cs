@@ -119,7 +119,8 @@ public class RangeGroup
         Range right = ranges[rangeIndex + 1];
         Range left = ranges[rangeIndex];
 
-        value = Mathf.Clamp(value, left.start, right.end);
+        // The upper bound keeps the right range from inverting.
+        value = Mathf.Clamp(value, left.start, right.end - Offset);
 
         right.start = value + Offset;
         left.end = value;

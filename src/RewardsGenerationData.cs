@@ -112,11 +112,15 @@ public class RewardsGenerationData : ScriptableObject
                         if (rewardedCollectionItemsInWorld)
                         {
                             // This check uses up a jigsaw. When none is left the collection item
-                            // is kept, and the item taken from the count earlier stays counted.
+                            // is kept; else the item taken from the count earlier is given back.
                             levelReward = CheckRewardAvaliability(RewardType.Jigsaw);
                             if (levelReward == RewardType.None)
                             {
                                 levelReward = RewardType.CollectionItem;
+                            }
+                            else
+                            {
+                                leftUnlockeableCollectionItems++;
                             }
                         }
                         else
@@ -134,6 +138,10 @@ public class RewardsGenerationData : ScriptableObject
                             if (levelReward == RewardType.None)
                             {
                                 levelReward = RewardType.Jigsaw;
+                            }
+                            else
+                            {
+                                leftUnlockeableJigsaws++;
                             }
                         }
                         else

@@ -101,6 +101,8 @@ public class RewardsScreen : Singleton<RewardsScreen>
 
     void OnClaimButtonPress()
     {
+        // The claimed reward's sub screen, hidden again by Next.
+        currentSubScreen = subScreensDictionary[currentRewardData.type];
         nextButton.interactable = true;
         claimButton.interactable = false;
         animator.SetTrigger("Tap");

@@ -120,12 +120,20 @@ public class RuntimeRewardsData : ScriptableObject
     }
 
     /// <summary>
-    /// Restocks only when no chunk 0 key is saved yet, so existing saves are kept.
+    /// Restocks only when no chunk 0 key is saved yet, so existing saves are kept; then reads the
+    /// saved chunks, from chunk 0 up to the first index with no key.
     /// </summary>
     private void LoadData()
     {
         if (!PlayerPrefs.HasKey(RewardChunkKeyPrefix + 0))
             RestockData();
+
+        chunks.Clear();
+        for (int i = 0; PlayerPrefs.HasKey(RewardChunkKeyPrefix + i); i++)
+        {
+            chunks.Add(ParseChunkData(i));
+        }
+        loaded = true;
     }
 
     private void RestockData()

@@ -111,8 +111,8 @@ public class StoreManager : MonoBehaviour
         currentScreen.Close();
         animator.SetTrigger("Exit");
 
-        // onClose runs right away, without waiting for the exit animation, and stays set for later
-        // closes.
+        // onClose runs right away, without waiting for the exit animation, and stays set until the
+        // next Open, which sets it again (to null when given none).
         if (onClose != null) onClose();
     }
 
@@ -133,6 +133,7 @@ public class StoreManager : MonoBehaviour
 
     public static void Open(StoreScreenType screenType, params StoreScreenType[] excludedScreens)
     {
+        Instance.onClose = null;
         Instance.DoOpen(screenType, excludedScreens);
     }
 

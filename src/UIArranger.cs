@@ -37,7 +37,7 @@ public class UIArrangeElement {
 
 /// <summary>
 /// One entry per transform; the first BringToFront call fixes the original parent and index used by
-/// every later Reset.
+/// every later Reset, and each call sets the element to sit above.
 /// </summary>
 public static class UIArranger {
 
@@ -47,6 +47,7 @@ public static class UIArranger {
 		if (!elements.ContainsKey(transform)) {
 			elements.Add(transform, new UIArrangeElement(transform, transformBelow));
 		}
+		elements[transform].transformBelow = transformBelow;
 		elements[transform].BringToFront();
 	}
 

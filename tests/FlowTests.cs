@@ -188,6 +188,35 @@ public class FlowTests
         Assert.True(Active(Tutorials + "LevelPlayed/Screen/LevelHand"));
     }
 
+    [Fact]
+    public void TheConfirmHandStaysHiddenOnceLevelPlayedIsFinished()
+    {
+        ToPlainMenu();
+        Play.Input("click " + Levels + "Level1/SelectButton", "wait 0.5");
+        Assert.True(Active("Canvas/LevelSelector/ConfirmScreen"));
+        Assert.False(StandIn.Find(Tutorials + "LevelPlayed/Screen/ConfirmHand").activeSelf);
+    }
+
+    // UIArranger, which the restock tutorial lifts its counter with: each call lifts the element
+    // above the one it names; Reset puts it back where it first was.
+    [Fact]
+    public void UIArrangerLiftsAboveTheNamedElementAndPutsItBack()
+    {
+        Play.Fresh();
+        Transform home = new GameObject("Home").transform, other = new GameObject("Other").transform;
+        Transform element = new GameObject("Element").transform, first = new GameObject("First").transform, second = new GameObject("Second").transform;
+        element.SetParent(home);
+        first.SetParent(other);
+        second.SetParent(other);
+        UIArranger.BringToFront(element, first);
+        Assert.Equal((other, 1), (element.parent, element.GetSiblingIndex()));
+        UIArranger.Reset(element);
+        UIArranger.BringToFront(element, second);
+        Assert.Equal((other, 2), (element.parent, element.GetSiblingIndex()));
+        UIArranger.Reset(element);
+        Assert.Equal((home, 0), (element.parent, element.GetSiblingIndex()));
+    }
+
     #endregion
 
     #region J24 funnel
@@ -341,6 +370,9 @@ public class FlowTests
         Assert.Equal(new[] { (0, 0), (1, 10) }, group.ranges.Select(r => (r.start, r.end)));
         Assert.Equal((0, 1, -1), (group.GetRangeIndexOfValue(0), group.GetRangeIndexOfValue(5), group.GetRangeIndexOfValue(11)));
         Assert.Equal((0f, 0f, 1f), (group.GetPercentOfMinimun(1), group.GetPercentOfMaximun(0), group.GetPercentOfMaximun(1)));
+        // Clamped, a left range's end stops one short of its neighbour's end.
+        group.SetMaximun(0, 100);
+        Assert.Equal(new[] { (0, 9), (10, 10) }, group.ranges.Select(r => (r.start, r.end)));
         group.RemoveRange();
         Assert.Equal((0, 10), (group.ranges.Single().start, group.ranges.Single().end));
     }
@@ -366,6 +398,16 @@ public class FlowTests
         Assert.Equal(0.5f, read.initialDelay);
         Assert.Equal(("Appear", 1.5f, 2f), (read.appear.StateName, read.appear.executionDelay, read.appear.ExecutionSpeed));
         Assert.Equal(("Disappear", 2f, 2f), (read.disappear.StateName, read.disappear.executionDelay, read.disappear.ExecutionSpeed));
+    }
+
+    [Fact]
+    public void SavedRewardChunksAreReadBack()
+    {
+        Play.Fresh();
+        int coins = RewardsAdministrator.GetDataByType(RewardType.Coins).UniqueId;
+        PlayerPrefs.SetString("RewardChunk_M1_0", "(12,True," + coins + ")(13,False," + coins + ")");
+        RuntimeRewardChunk chunk = Assert.Single(RuntimeRewardsData.Create(1, null).Chunks);
+        Assert.Equal(new[] { (12, true), (13, false) }, chunk.rewards.Select(r => (r.Id, r.taked)));
     }
 
     #endregion

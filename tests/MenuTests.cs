@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -99,6 +100,24 @@ public class MenuTests
         Play.Fresh();
         Menu(() => CurrencyManager.CoinCount = 42);
         Assert.Equal("42", Text(Selector + "CoinsCounter/Text"));
+    }
+
+    // Events queued before the menu starts play, and the menu takes input once they end.
+    [Fact]
+    public void EventsQueuedBeforeTheMenuStartsPlayThenTheMenuTakesInput()
+    {
+        Play.Fresh();
+        int started = 0;
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name == "MainMenu") MainMenuController.Instance.AddEvent("Event", new MainMenuEvent(0, () => started++));
+        };
+        Menu();
+        Assert.Equal(1, started);
+        Assert.True(Active("Canvas/InteractionBlocker"));
+        MainMenuController.Instance.EndEvent("Event");
+        Play.Input("wait 1");
+        Assert.False(Active("Canvas/InteractionBlocker"));
     }
 
     // The climb button follows the character chosen before the confirm screen first opens too.
@@ -238,6 +257,62 @@ public class MenuTests
         Assert.False(Active(Selector + "RestockButton"));
     }
 
+    // A mountain with fewer levels than its selector has elements restocks its levels and ends.
+    [Fact]
+    public void ARestockOfFewerLevelsThanElementsEndsWithTheLastLevel()
+    {
+        Play.Fresh();
+        Menu();
+        Mountain.LevelsData.RemoveAt(4);
+        bool ended = false;
+        Play.Find<LevelSelectorMountain>(Selector + "Mountains/Mountain1").onRestockEnd.AddListener(() => ended = true);
+        Mountain.Restock();
+        Play.Input("wait 3");
+        Assert.True(ended);
+    }
+
+    // A menu loaded again leaves the earlier one's restock button alone.
+    [Fact]
+    public void ARestockAfterTheMenuReloadsReachesOnlyTheNewMenu()
+    {
+        Play.Fresh();
+        Menu();
+        Animator before = Play.Find<Animator>(Selector + "RestockButton");
+        GameManager.LoadMainMenu();
+        Play.Input("wait 1");
+        Mountain.Restock();
+        Assert.Equal("Exit", Play.Find<Animator>(Selector + "RestockButton").LastTrigger);
+        Assert.DoesNotContain("Exit", before.Triggers);
+    }
+
+    // RewardsGenerationData: a second jigsaw or collection item turns into the other kind and
+    // leaves the one it replaced to later levels.
+    [Fact]
+    public void ARewardSwappedForTheOtherKindStaysForLaterLevels()
+    {
+        Play.Fresh();
+        const RewardType J = RewardType.Jigsaw, I = RewardType.CollectionItem, C = RewardType.Coins;
+        RewardType[] Restocked()
+        {
+            Mountain.Restock();
+            return Mountain.LevelsData.Select(l => l.Reward.Type).ToArray();
+        }
+        foreach (CharacterData character in Mountain.CharactersData.Characters) character.Lock = false;
+        var pieces = Mountain.jigsawPicturesData.SelectMany(p => p.jigsawsData).ToList();
+
+        // Levels ask [J, I], [I, J], [M, J], [C], [M, I]; two pieces left: level 3's jigsaw turns
+        // into an item, level 5's item into the second piece.
+        foreach (JigsawPictureDataElement piece in pieces.Skip(2)) piece.Lock = false;
+        Assert.Equal(new[] { J, I, I, C, J }, Restocked());
+
+        // Pieces enough, three items left, level 4 asking [I]: its item turns into a jigsaw and
+        // level 5 still finds one (and turns it into a jigsaw too).
+        foreach (JigsawPictureDataElement piece in pieces) piece.Lock = true;
+        foreach (CollectionItemData item in Mountain.collectionData.itemsData.Skip(3)) item.Lock = false;
+        Mountain.LevelsData[3].rewardGenerationConfig.posibleRewards[0] = I;
+        Assert.Equal(new[] { J, I, I, J, J }, Restocked());
+    }
+
     // J13
     [Fact]
     public void FreeLivesAccrueAndAreClaimedAndTheTotalButtonOpensTheLivesStore()
@@ -341,7 +416,8 @@ public class MenuTests
     {
         Play.Fresh();
         Menu();
-        StoreManager.Open(StoreScreenType.Lives, StoreScreenType.Gacha, StoreScreenType.IAP);
+        int closes = 0;
+        StoreManager.Open(StoreScreenType.Lives, () => closes++, StoreScreenType.Gacha, StoreScreenType.IAP);
         Play.Input("wait 0.5");
         Assert.False(Active(Store + "PageSelector"));
         Play.Input("click " + Store + "Header/CloseButton", "wait 1");
@@ -355,6 +431,8 @@ public class MenuTests
         Assert.Equal("Coins", Text(Store + "Header/ScreenName"));
         Assert.True(Active(Store + "Pages/IAP"));
         Play.Input("click " + Store + "Header/CloseButton", "wait 1");
+        // The close callback goes with the opening that gave it.
+        Assert.Equal(1, closes);
 
         StoreManager.Open(StoreScreenType.IAP);
         Play.Input("wait 0.5");

@@ -42,6 +42,19 @@ public class ScreenTests
         Assert.Equal("Game", StandIn.ActiveSceneName);
     }
 
+    // Level 1 with a jigsaw reward on layout 131, climbed right, left, ... from the spawn to the reward.
+    static void ClimbToAJigsawReward()
+    {
+        LevelData level = Mountain.LevelsData[0];
+        level.UpdateReward(RewardType.Jigsaw);
+        level.UpdateGenerationDataId(131);
+        GameManager.LoadLevel(level, Mountain.CharactersData.Characters[0]);
+        StandIn.Run(1f);
+        for (int flip = 0; flip < 40 && !Active("Canvas/RewardScreen"); flip++)
+            Play.Input(flip % 2 == 0 ? "UpArrow RightArrow" : "UpArrow LeftArrow", "wait 0.4");
+        Play.Input("wait 1.5");
+    }
+
     static void OpenFromDropdown(string entry)
     {
         Play.Input("click Canvas/Dropdown/MenuButton", "click " + Menu + entry, "wait 1");
@@ -144,16 +157,7 @@ public class ScreenTests
     public void JigsawRewardOpensItsPictureWithTheNewPieceAnimatingOnceAndHomeGoesToTheMenu()
     {
         ToMenu(() => UnlockedEarlier(0, JigsawPictureData.JigsawCount));
-        LevelData level = Mountain.LevelsData[0];
-        level.UpdateReward(RewardType.Jigsaw);
-        level.UpdateGenerationDataId(131);
-        GameManager.LoadLevel(level, Mountain.CharactersData.Characters[0]);
-        StandIn.Run(1f);
-
-        // The layout climbs right, left, ... from the spawn up to the reward.
-        for (int flip = 0; flip < 40 && !Active("Canvas/RewardScreen"); flip++)
-            Play.Input(flip % 2 == 0 ? "UpArrow RightArrow" : "UpArrow LeftArrow", "wait 0.4");
-        Play.Input("wait 1.5");
+        ClimbToAJigsawReward();
 
         // Picture 0 is complete, so the piece comes from picture 1, whose page opens.
         List<JigsawPictureDataElement> unlocked = Mountain.jigsawPicturesData[1].GetJigsawsWithLockState(false);
@@ -177,6 +181,20 @@ public class ScreenTests
         Assert.True(Active(Pictures + "PageSelector"));
         Assert.False(Active(Pictures + "HomeButton"));
         Assert.Equal(new[] { "Unlock", "StaticUnlock" }, PieceTriggers(1, piece));
+    }
+
+    // With every piece unlocked, a jigsaw reward shows the first picture, whose home button leaves.
+    [Fact]
+    public void AJigsawRewardWithNoPieceLeftShowsTheFirstPictureAndHomeGoesToTheMenu()
+    {
+        ToMenu(() =>
+        {
+            for (int i = 0; i < Mountain.jigsawPicturesData.Count; i++) UnlockedEarlier(i, JigsawPictureData.JigsawCount);
+        });
+        ClimbToAJigsawReward();
+        Assert.True(Active(Pictures + "Pictures/Picture0"));
+        Play.Input("click " + Pictures + "HomeButton", "wait 2");
+        Assert.Equal("MainMenu", StandIn.ActiveSceneName);
     }
 
     [Fact]
