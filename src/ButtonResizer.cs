@@ -30,11 +30,11 @@ public class ButtonResizer : MonoBehaviour
         // Compute the center of the RectTransform in world coordinates
         Vector3 center = new Vector2((worldCorners[0].x + worldCorners[2].x) / 2, (worldCorners[1].y + worldCorners[3].y) / 2);
 
-        // Scale each corner Vector3 away from the center
+        // Scale each corner Vector3 away from the center as much as Create grows the hitbox
         for (int i = 0; i < worldCorners.Length; i++)
         {
             Vector3 directionFromCenter = worldCorners[i] - center;
-            worldCorners[i] = center + directionFromCenter * scaleMutiplier;
+            worldCorners[i] = center + directionFromCenter * (1 + scaleMutiplier / 2);
         }
         Gizmos.color = Color.green;
         // Draw lines between the scaled corners

@@ -44,6 +44,7 @@ public class MusicManager : MonoBehaviour
             return;
         }
 
+        instance = this;
         audioMixer = AudioManager.Mixer;
     }
 
