@@ -25,14 +25,14 @@ public class CharacterHoleInteraction : CharacterBase
         {
             // Kill runs before the hole closes; the fall only plays if this call actually failed
             // the level, but the hole covers either way.
-            bool canKill = Health.Kill(true);
+            bool killed = Health.Kill(true);
 
             // Play close hole animation and play fall animation
-            hole.DownCover(() => { if (canKill) PlayFallAnimation(); });
+            hole.DownCover(() => { if (killed) PlayFallAnimation(); });
             
             // Returns false when the level had already failed, so the caller treats the hole as
             // not handled.
-            return canKill;
+            return killed;
         }
 
         return false;

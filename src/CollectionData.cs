@@ -63,7 +63,7 @@ public class CollectionData : ScriptableObject
 		// ends only when a free id is found.
 		var randomId = Random.Range(10, 1000);
 
-		while (itemsData.Exists(platformData => platformData.UniqueId == randomId))
+		while (itemsData.Exists(itemData => itemData.UniqueId == randomId))
 		{
 			randomId = Random.Range(10, 100);
 		}

@@ -112,16 +112,16 @@ public class CollectionScreen : Singleton<CollectionScreen>
     }
     List<CollectionItem> GetPageItemsForCurrentPage()
     {
-        List<CollectionItem> items = new List<CollectionItem>();
-        int firstRoomIndex = FirstPageItemIndex;
+        List<CollectionItem> pageItems = new List<CollectionItem>();
+        int firstItemIndex = FirstPageItemIndex;
         // The end index is clamped on the last page. With 10 items and 4 per page, page 2 starts
         // at 8 and ends at 10.
-        int lastRoomIndex = firstRoomIndex + ((firstRoomIndex + ItemsPerPage) > (this.items.Count - 1) ? (this.items.Count - firstRoomIndex) : ItemsPerPage);
-        for (int counter = firstRoomIndex; counter < lastRoomIndex; counter++)
+        int endItemIndex = firstItemIndex + ((firstItemIndex + ItemsPerPage) > (items.Count - 1) ? (items.Count - firstItemIndex) : ItemsPerPage);
+        for (int counter = firstItemIndex; counter < endItemIndex; counter++)
         {
-            items.Add(this.items[counter]);
+            pageItems.Add(items[counter]);
         }
-        return items;
+        return pageItems;
     }
     void OnPageSelectorChange(int previousSelected, int currentSelected)
     {

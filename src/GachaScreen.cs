@@ -112,14 +112,13 @@ public class GachaScreen : Singleton<GachaScreen>
 
         Bounds bounds = characterModelMeshRenderer.bounds;
 
-        // Only the Y of each world point is used; names follow the code, with "bottom" taken from
-        // bounds.max.y.
-        float bottom = characterModelObject.parent.InverseTransformPoint(Vector3.up * bounds.max.y).y;
+        // Only the Y of each world point is used.
+        float top = characterModelObject.parent.InverseTransformPoint(Vector3.up * bounds.max.y).y;
         float pivot = characterModelObject.parent.InverseTransformPoint(Vector3.up * bounds.center.y).y;
-        float top = characterModelObject.parent.InverseTransformPoint(Vector3.up * bounds.min.y).y;
+        float bottom = characterModelObject.parent.InverseTransformPoint(Vector3.up * bounds.min.y).y;
 
-        // Example: bottom 2, pivot 1, top -1 gives -(2 - 1) + 1 = 0.
-        characterModelObject.transform.localPosition = Vector3.up * (-(bottom - pivot) + Mathf.Abs(top));
+        // Example: top 2, pivot 1, bottom -1 gives -(2 - 1) + 1 = 0.
+        characterModelObject.transform.localPosition = Vector3.up * (-(top - pivot) + Mathf.Abs(bottom));
     }
 
     void OnShareButtonPress()

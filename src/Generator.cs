@@ -114,9 +114,9 @@ public class Generator : Singleton<Generator>
 
             // Centres the row on x = 0: with 5 platforms the offset is 3.54, so the centres run
             // from -2.83 to 2.83.
-            Vector3 centerBehaviour = Vector3.right * ((floor.Length * PlatformWidth) / 2);
+            Vector3 centerOffset = Vector3.right * ((floor.Length * PlatformWidth) / 2);
             Vector3 platformPosition = Vector3.right * (PlatformWidth * platformIndex + PlatformWidth / 2)
-                + floorTransform.position - centerBehaviour;
+                + floorTransform.position - centerOffset;
 
             Vector3 platformRotation = platformData.GetRotation();
             GameObject platformGameObject = Instantiate(platformData.platformPrefab, platformPosition, Quaternion.Euler(platformRotation));

@@ -12,30 +12,30 @@ public class HierarchyReorder : MonoBehaviour
     [ContextMenu("Reorder")]
     public void Reorder()
     {
-        List<Transform> transforms = new List<Transform>();
-        List<Transform> transforms2 = new List<Transform>();
+        List<Transform> sourceChildren = new List<Transform>();
+        List<Transform> targetChildren = new List<Transform>();
 
         // Loop bound is a's child count, so b needs at least as many children or GetChild throws.
         for (int i = 0; i < a.childCount; i++)
         {
-            transforms.Add(a.GetChild(i));
-            transforms2.Add(b.GetChild(i));
+            sourceChildren.Add(a.GetChild(i));
+            targetChildren.Add(b.GetChild(i));
         }
 
-        for (int i = 0; i < transforms2.Count; i++)
+        for (int i = 0; i < targetChildren.Count; i++)
         {
-            Transform transform2 = transforms2[i];
-            List<Transform> transforms3 = new List<Transform>();
+            Transform targetChild = targetChildren[i];
+            List<Transform> grandchildren = new List<Transform>();
 
-            for (int j = 0; j < transform2.childCount; j++) { transforms3.Add(transform2.GetChild(j)); }
+            for (int j = 0; j < targetChild.childCount; j++) { grandchildren.Add(targetChild.GetChild(j)); }
 
             // Detaching first keeps the grandchildren at their world positions while their parent
             // moves.
-            foreach (Transform t in transforms3) { t.SetParent(null); }
+            foreach (Transform t in grandchildren) { t.SetParent(null); }
 
-            transform2.position = transforms[i].position;
+            targetChild.position = sourceChildren[i].position;
 
-            foreach (Transform t in transforms3) { t.SetParent(transform2); }
+            foreach (Transform t in grandchildren) { t.SetParent(targetChild); }
         }
  
     }

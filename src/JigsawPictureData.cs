@@ -53,22 +53,22 @@ public class JigsawPictureData : ScriptableObject {
 	/// Returns null when every piece is already unlocked.
 	/// </summary>
 	public JigsawPictureDataElement UnlockRandomJigsaw () {
-		List<JigsawPictureDataElement> jigsawsWithDefaultLock = GetJigsawsWithLockState(true);
-		if (jigsawsWithDefaultLock.Count == 0) {
+		List<JigsawPictureDataElement> lockedJigsaws = GetJigsawsWithLockState(true);
+		if (lockedJigsaws.Count == 0) {
 			return null;
 		}
-		JigsawPictureDataElement element = jigsawsWithDefaultLock[UnityEngine.Random.Range(0, jigsawsWithDefaultLock.Count)];
+		JigsawPictureDataElement element = lockedJigsaws[UnityEngine.Random.Range(0, lockedJigsaws.Count)];
 		element.Lock = false;
 		return element;
 	}
 
 	public List<JigsawPictureDataElement> GetJigsawsWithLockState (bool lockState) {
-		List<JigsawPictureDataElement> jigsawsWithDefaultLock = new List<JigsawPictureDataElement>();
+		List<JigsawPictureDataElement> matchingJigsaws = new List<JigsawPictureDataElement>();
 		foreach (JigsawPictureDataElement element in jigsawsData) {
 			if (element.Lock == lockState) {
-				jigsawsWithDefaultLock.Add(element);
+				matchingJigsaws.Add(element);
 			}
 		}
-		return jigsawsWithDefaultLock;
+		return matchingJigsaws;
 	}
 }

@@ -42,7 +42,7 @@ public class LevelData : ScriptableObject
         set { PlayerPrefs.SetInt(GenerationDataIdKey, value); }
     }
 
-    public LevelGenerationData GenerationDataa { get; private set; }
+    public LevelGenerationData GenerationData { get; private set; }
 
     public string RewardDataKey { get { return string.Format("LevelReward_M{0}_L{1}", mountainId, UniqueId); } }
     private string RewardRawData
@@ -98,13 +98,13 @@ public class LevelData : ScriptableObject
     public RuntimeLevelGenerationData GetRuntimeLevelGenerationData()
     {
         // ReadDataAsset can return null for unreadable json; the next access would then throw.
-        RuntimeLevelGenerationData result = GenerationDataa.ReadDataAsset();
+        RuntimeLevelGenerationData result = GenerationData.ReadDataAsset();
 
         // Set the reward box
         ChunkPlatformData rewardBoxPlatformData = MountainData.GetPlatformByGenericType(GenericLevelPlatformType.Flag);
 
         // The flag platform always replaces the middle slot of the reward floor.
-        result.floors[GenerationDataa.RewardSpawnFloorIndex].platforms[LevelGenerationData.MiddlePlatformIndex] = new RuntimeLevelGenerationPlatform(rewardBoxPlatformData);
+        result.floors[GenerationData.RewardSpawnFloorIndex].platforms[LevelGenerationData.MiddlePlatformIndex] = new RuntimeLevelGenerationPlatform(rewardBoxPlatformData);
 
         return result;
     }
@@ -113,10 +113,10 @@ public class LevelData : ScriptableObject
     {
         if (hasCustomGenerationData)
         {
-            GenerationDataa = customGenerationData;
+            GenerationData = customGenerationData;
             return;
         }
-        GenerationDataa = MountainData.GetLevelGenerationDataById(GenerationDataId);
+        GenerationData = MountainData.GetLevelGenerationDataById(GenerationDataId);
     }
     public void UpdateGenerationDataId(int newId)
     {
@@ -128,10 +128,10 @@ public class LevelData : ScriptableObject
     {
         // Stored as the reward's unique id in text; an empty or non-numeric value makes int.Parse
         // throw.
-        string taskKey = RewardRawData.Trim();
-        int uniqueId = int.Parse(taskKey);
+        string rewardIdText = RewardRawData.Trim();
+        int rewardUniqueId = int.Parse(rewardIdText);
 
-        RuntimeRewardData reward = new RuntimeRewardData(this, RewardsAdministrator.GetDataByUniqueId(uniqueId));
+        RuntimeRewardData reward = new RuntimeRewardData(this, RewardsAdministrator.GetDataByUniqueId(rewardUniqueId));
 
         // An already taken reward is swapped for the configured fallback type.
         if (reward.Taked)

@@ -250,16 +250,16 @@ public class LevelGenerationDataElement
     {
         // Walks cumulative percents; GetPercent must be a 0 to 1 fraction to compare with
         // Random.value.
-        float num = UnityEngine.Random.value;
+        float roll = UnityEngine.Random.value;
 
         for (int i = 0; i < difficultiesRangeGroup.Count; i++)
         {
-            if (num < difficultiesRangeGroup.GetPercent(i))
+            if (roll < difficultiesRangeGroup.GetPercent(i))
             {
                 return (LevelDifficult)(i + 1);
             }
 
-            num -= difficultiesRangeGroup.GetPercent(i);
+            roll -= difficultiesRangeGroup.GetPercent(i);
         }
         return LevelDifficult.Hard;
     }

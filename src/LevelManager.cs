@@ -46,7 +46,7 @@ public class LevelManager : Singleton<LevelManager>
         }
         else
         {
-            LevelGeneratorr.GenerateLevel();
+            LevelGenerator.GenerateLevel();
 
             CharacterBase.Character.onFlipEnd.AddListener(UpdateLevelProgress);
         }
@@ -97,7 +97,7 @@ public class LevelManager : Singleton<LevelManager>
     {
         // Progress is measured from height 8. For example, y 28 with a playable length of 40 gives
         // 0.5. It can go below 0 or above 1.
-        LevelProgress = (float)(CharacterBase.Character.PositionInLevel.y - 8) / (float)GameManager.LoadedLevelData.GenerationDataa.PlayableLenght;
+        LevelProgress = (float)(CharacterBase.Character.PositionInLevel.y - 8) / (float)GameManager.LoadedLevelData.GenerationData.PlayableLenght;
 
         onLevelProgressChange.Invoke(LevelProgress);
     }

@@ -62,15 +62,15 @@ public class LevelSelectorElement : MonoBehaviour
     {
         LevelData = levelData;
 
-        bool loadDefaultSprite = false;
+        bool rewardUpdated = false;
 
-        // Sets loadDefaultSprite to true when the level data reports it was reset. That triggers
+        // Sets rewardUpdated to true when the level data reports it was reset. That triggers
         // the restock animation, but only after the Climb tutorial.
-        LevelData.Initialize(out loadDefaultSprite);
+        LevelData.Initialize(out rewardUpdated);
 
         CheckRewardInformation();
 
-        if (TutorialManager.Finished(TutorialKey.Climb) && loadDefaultSprite)
+        if (TutorialManager.Finished(TutorialKey.Climb) && rewardUpdated)
         {
             animator.SetTrigger("Restock");
         }

@@ -36,7 +36,7 @@ public class MainMenuController : Singleton<MainMenuController>
         {
             if (events.Count > 1)
             {
-                events = events.OrderBy(keySelector => keySelector.Value.priority)
+                events = events.OrderBy(entry => entry.Value.priority)
                     .ToDictionary(t => t.Key, t => t.Value);
             }
 

@@ -37,7 +37,7 @@ public class MountainFace : MonoBehaviour
     {
         // Placed against the last generated floor using the offset saved in the editor. This
         // relies on floors being filled by the time Start runs.
-        transform.position = LevelGeneratorr.Instance.floors[LevelGeneratorr.Instance.floors.Count - 1].transform.position
+        transform.position = LevelGenerator.Instance.floors[LevelGenerator.Instance.floors.Count - 1].transform.position
                             - offset;
     }
 

@@ -119,7 +119,7 @@ public class Peaks : MonoBehaviour
     {
         // Movement begins only after moveDelay. The handle is kept so a fail or a completion can
         // cancel it.
-        moveDelayBeforeContinue = Tween.Delay(gameObject, "MoveDelay", false, moveDelay, (TweenElement onFinish) =>
+        moveDelayBeforeContinue = Tween.Delay(gameObject, "MoveDelay", false, moveDelay, (TweenElement tween) =>
         {
             move = true;
         });
@@ -138,7 +138,7 @@ public class Peaks : MonoBehaviour
     private void OnLevelContinue()
     {
         // Resuming uses its own delay, continueMoveDelay, rather than moveDelay.
-        moveDelayBeforeContinue = Tween.Delay(gameObject, "MoveDelay", false, continueMoveDelay, (TweenElement onFinish) =>
+        moveDelayBeforeContinue = Tween.Delay(gameObject, "MoveDelay", false, continueMoveDelay, (TweenElement tween) =>
         {
             move = true;
         });

@@ -34,7 +34,7 @@ public class RewardsAdministrator : ScriptableObject
     public static int GetRandomIdForRewardData()
     {
         int randomId = Random.Range(100, 1000);
-        while (Instance.rewardsData.Exists(platformData => platformData.UniqueId == randomId))
+        while (Instance.rewardsData.Exists(rewardData => rewardData.UniqueId == randomId))
         {
             randomId = Random.Range(100, 1000);
         }

@@ -32,12 +32,12 @@ public class RuntimeLevelData
     {
         int count = 0;
 
-        for (int floorXIndex = 0; floorXIndex < floors.Count; floorXIndex++)
+        for (int floorIndex = 0; floorIndex < floors.Count; floorIndex++)
         {
-            RuntimeLevelFloor floor = floors[floorXIndex];
-            for (int floor3ZIndex = 0; floor3ZIndex < floor.Lenght; floor3ZIndex++)
+            RuntimeLevelFloor floor = floors[floorIndex];
+            for (int platformIndex = 0; platformIndex < floor.Lenght; platformIndex++)
             {
-                RuntimeLevelPlatform platform = floor.platforms[floor3ZIndex];
+                RuntimeLevelPlatform platform = floor.platforms[platformIndex];
                 if (platform.genericType == platformType)
                 {
                     count++;
@@ -56,15 +56,15 @@ public class RuntimeLevelData
     {
         List<Vector2Int> positions = new List<Vector2Int>();
 
-        for (int floorXIndex = 0; floorXIndex < floors.Count; floorXIndex++)
+        for (int floorIndex = 0; floorIndex < floors.Count; floorIndex++)
         {
-            RuntimeLevelFloor floor = floors[floorXIndex];
-            for (int floor3ZIndex = 0; floor3ZIndex < floor.Lenght; floor3ZIndex++)
+            RuntimeLevelFloor floor = floors[floorIndex];
+            for (int platformIndex = 0; platformIndex < floor.Lenght; platformIndex++)
             {
-                RuntimeLevelPlatform platform = floor.platforms[floor3ZIndex];
+                RuntimeLevelPlatform platform = floor.platforms[platformIndex];
                 if (platform.genericType == platformType)
                 {
-                    positions.Add(new Vector2Int(floor3ZIndex, floorXIndex));
+                    positions.Add(new Vector2Int(platformIndex, floorIndex));
                 }
             }
         }

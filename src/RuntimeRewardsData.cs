@@ -106,11 +106,11 @@ public class RuntimeRewardsData : ScriptableObject
 
     public static RuntimeRewardsData Create(int mountainId, UnityEngine.Object parentObject)
     {
-        RuntimeRewardsData create = CreateInstance<RuntimeRewardsData>();
-        create.name = "RuntimeRewardsData";
-        create.mountainId = mountainId;
+        RuntimeRewardsData rewardsData = CreateInstance<RuntimeRewardsData>();
+        rewardsData.name = "RuntimeRewardsData";
+        rewardsData.mountainId = mountainId;
 
-        return create;
+        return rewardsData;
     }
 
     [ContextMenu("Delete")]

@@ -30,11 +30,11 @@ public class TakenRewardsData : ScriptableObject
 
     public static TakenRewardsData Create(int mountainId, UnityEngine.Object parentObject)
     {
-        TakenRewardsData create = CreateInstance<TakenRewardsData>();
-        create.name = "TakenRewardsData";
-        create.mountainId = mountainId;
+        TakenRewardsData takenRewardsData = CreateInstance<TakenRewardsData>();
+        takenRewardsData.name = "TakenRewardsData";
+        takenRewardsData.mountainId = mountainId;
 
-        return create;
+        return takenRewardsData;
     }
 
     [ContextMenu("Delete")]
@@ -62,8 +62,8 @@ public class TakenRewardsData : ScriptableObject
         // Clears before reading, so loading twice never duplicates entries.
         takenRewards.Clear();
 
-        var chunkSavedData = PlayerPrefs.GetString(TakenRewardsDataKey);
-        var rewardsData = chunkSavedData.Split('(', ')');
+        var savedData = PlayerPrefs.GetString(TakenRewardsDataKey);
+        var rewardsData = savedData.Split('(', ')');
 
         foreach (var rewardData in rewardsData)
         {

@@ -13,7 +13,7 @@ public class BootTests
         Assert.Equal("Game", StandIn.ActiveSceneName);
         Assert.Same(MountainsAdministrator.TutorialLevelData, GameManager.LoadedLevelData);
         Assert.Same(mountain.CharactersData.Characters[0], GameManager.LoadedCharacterData);
-        Assert.Same(MountainsAdministrator.TutorialLevelData.customGenerationData, GameManager.LoadedLevelData.GenerationDataa);
+        Assert.Same(MountainsAdministrator.TutorialLevelData.customGenerationData, GameManager.LoadedLevelData.GenerationData);
         RuntimeRewardData tutorialReward = MountainsAdministrator.TutorialLevelData.Reward;
         Assert.Equal(MountainsAdministrator.TutorialLevelData.rewardGenerationConfig.posibleRewards[0], tutorialReward.RewardData.type);
         Assert.Equal(1, mountain.RestockTimes);

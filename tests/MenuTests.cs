@@ -200,7 +200,7 @@ public class MenuTests
             LevelData level = Mountain.LevelsData[i - 1];
             Assert.False(level.Reward.Taked);
             Assert.Same(level.Reward.RewardData.icon, Play.Find<Image>(Levels + "Level" + i + "/Reward/Reward").sprite);
-            Assert.Equal(level.difficult, level.GenerationDataa.difficult);
+            Assert.Equal(level.difficult, level.GenerationData.difficult);
         }
         Assert.Equal(RewardType.Jigsaw, Mountain.LevelsData[0].Reward.Type);
     }

@@ -67,7 +67,7 @@ public class PlayTests
 
     static bool Active(string path) => StandIn.Find(path).activeInHierarchy;
 
-    static ChunkBasePlatform PlatformAt(int x, int y) => LevelGeneratorr.Instance.GetChunkBasePlatform(new Vector2Int(x, y));
+    static ChunkBasePlatform PlatformAt(int x, int y) => LevelGenerator.Instance.GetChunkBasePlatform(new Vector2Int(x, y));
 
     // The block stands on the platform at (x, y) and reads that position.
     static void AssertOn(int x, int y)
@@ -108,7 +108,7 @@ public class PlayTests
         AssertOn(4, 10);
         Swipe(30, 20);
         AssertOn(4, 11);
-        Assert.Equal(3f / level.GenerationDataa.PlayableLenght, Level.LevelProgress, 4);
+        Assert.Equal(3f / level.GenerationData.PlayableLenght, Level.LevelProgress, 4);
 
         // Down: the arrow keys, and a flip button while S is held
         Flips("Down Left");
@@ -117,7 +117,7 @@ public class PlayTests
         Play.Input("click Canvas/FlipButtons/RightButton", "wait 0.4");
         StandIn.HoldKeys();
         AssertOn(4, 9);
-        Assert.Equal(1f / level.GenerationDataa.PlayableLenght, Level.LevelProgress, 4);
+        Assert.Equal(1f / level.GenerationData.PlayableLenght, Level.LevelProgress, 4);
     }
 
     [Fact]

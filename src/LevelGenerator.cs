@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// Builds the whole loaded level floor by floor from the stored layout of
 /// GameManager.LoadedLevelData.
 /// </summary>
-public class LevelGeneratorr : Singleton<LevelGeneratorr>
+public class LevelGenerator : Singleton<LevelGenerator>
 {
     public const float PlatformWidth = 1.4142f; // the square root of 2
     public const int LevelEdgePadding = 2;
@@ -25,7 +25,7 @@ public class LevelGeneratorr : Singleton<LevelGeneratorr>
     /// </summary>
     public static void GenerateLevel()
     {
-        LevelGeneratorr generator = new GameObject("LevelGenerator", typeof(LevelGeneratorr)).GetComponent<LevelGeneratorr>();
+        LevelGenerator generator = new GameObject("LevelGenerator", typeof(LevelGenerator)).GetComponent<LevelGenerator>();
         generator.DoGenerateLevel();
     }
 
@@ -66,9 +66,9 @@ public class LevelGeneratorr : Singleton<LevelGeneratorr>
             RuntimeLevelGenerationPlatform platform = floor.platforms[platformIndex];
             ChunkPlatformData platformData = LevelData.MountainData.GetPlatformById(platform.uniqueId);
 
-            Vector3 centerBehaviour = Vector3.right * ((floor.Length * PlatformWidth) / 2);
+            Vector3 centerOffset = Vector3.right * ((floor.Length * PlatformWidth) / 2);
             Vector3 platformPosition = Vector3.right * (PlatformWidth * platformIndex + PlatformWidth / 2)
-                + floorTransform.position - centerBehaviour;
+                + floorTransform.position - centerOffset;
 
             Vector3 platformRotation = platformData.GetRotation();
             GameObject platformGameObject = Instantiate(platformData.platformPrefab, platformPosition, Quaternion.Euler(platformRotation));
