@@ -258,7 +258,7 @@ public class Character : CharacterBase
     {
         Ray ray = new Ray(origin, Vector3.down);
 
-        if (Physics.Raycast(ray, out RaycastHit hit, distance, (int)layerMask))
+        if (Physics.Raycast(ray, out RaycastHit hit, distance, layerMask))
         {
             return hit.collider.GetComponentInParent<T>();
         }

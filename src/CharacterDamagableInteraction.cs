@@ -21,7 +21,7 @@ public class CharacterDamagableInteraction : CharacterBase
         Ray ray = new Ray(transform.position + Vector3.up * 0.375f * FlipInfo.Direction.y, FlipInfo.Forward);
 
         // Check for collision
-        if (Physics.Raycast(ray, out RaycastHit hit, 1f, (int)solidObstacleLayerMask))
+        if (Physics.Raycast(ray, out RaycastHit hit, 1f, solidObstacleLayerMask))
         {
             // Get the damagable reference
             IDamagable damagable = hit.collider.GetComponent<IDamagable>();

@@ -64,7 +64,7 @@ public class CharacterData : ScriptableObject
 	{
 		CharacterData characterData = CreateInstance<CharacterData>();
 
-		characterData.name = $"Unnamed";
+		characterData.name = "Unnamed";
 
         characterData.localId = localId;
         characterData.uniqueId = uniqueId;

@@ -38,7 +38,7 @@ public class CharacterModel : MonoBehaviour
 		Bounds bounds = meshRenderer.bounds;
 		// Height of the mesh top above the pivot in world units; recomputed after the mesh is
 		// swapped, since bounds depend on it.
-		topPoint = (bounds.max.y - transform.position.y);
+		topPoint = bounds.max.y - transform.position.y;
 	}
 
 	/// <summary>

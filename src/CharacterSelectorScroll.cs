@@ -108,11 +108,11 @@ public class CharacterSelectorScroll : MonoBehaviour, IBeginDragHandler, IEndDra
 			// appears endless.
 			if (xPosition > maximunDistanceToCenter)
 			{
-				elements[i].rectTransform.anchoredPosition -= Vector2.right * defaultDistanceBetweenElements * (float) elements.Count;
+				elements[i].rectTransform.anchoredPosition -= Vector2.right * defaultDistanceBetweenElements * elements.Count;
 			}
 			else if (xPosition < -maximunDistanceToCenter)
 			{
-				elements[i].rectTransform.anchoredPosition += Vector2.right * defaultDistanceBetweenElements * (float) elements.Count;
+				elements[i].rectTransform.anchoredPosition += Vector2.right * defaultDistanceBetweenElements * elements.Count;
 			}
 
 			// Scale falls linearly to zero at visibleElements/2 steps from centre, e.g. with 3

@@ -28,7 +28,7 @@ public class CollectionScreen : Singleton<CollectionScreen>
     /// <summary>
     /// Pages round up, so 10 items in 4 slots give 3 pages, the last holding 2.
     /// </summary>
-    public int TotalPages => Mathf.CeilToInt((float)items.Count / (float)ItemsPerPage);
+    public int TotalPages => Mathf.CeilToInt((float)items.Count / ItemsPerPage);
     public int ItemsPerPage => slots.Count;
     /// <summary>
     /// Page 2 with 4 slots starts at item index 8.
@@ -93,7 +93,7 @@ public class CollectionScreen : Singleton<CollectionScreen>
         }
         // An item at index 5 with 4 per page gives ceil(6/4) - 1 = 1. An id that is not found
         // falls back to page 0.
-        return Mathf.CeilToInt((float)(itemIndex + 1) / (float)ItemsPerPage) - 1;
+        return Mathf.CeilToInt((float)(itemIndex + 1) / ItemsPerPage) - 1;
     }
     void ChangeItemsForCurrentPage()
     {

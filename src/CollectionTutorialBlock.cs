@@ -28,11 +28,11 @@ public class CollectionTutorialBlock : TutorialBlockBase
 
         okButton.onClick.AddListener(OnOkButtonPress);
 
-        Singleton<MainMenuDropdown>.Instance.onOpen.AddListener(OnDropdownMenuOpen);
-        Singleton<MainMenuDropdown>.Instance.onItemOpen.AddListener(OnDropdownMenuItemOpen);
+        MainMenuDropdown.Instance.onOpen.AddListener(OnDropdownMenuOpen);
+        MainMenuDropdown.Instance.onItemOpen.AddListener(OnDropdownMenuItemOpen);
 
         // Registered, but the handler is empty.
-        Singleton<CollectionScreen>.Instance.onScreenClose.AddListener(OnCollectionScreenClose);
+        CollectionScreen.Instance.onScreenClose.AddListener(OnCollectionScreenClose);
     }
 
     void Start()
@@ -45,7 +45,7 @@ public class CollectionTutorialBlock : TutorialBlockBase
         base.OnTrigger();
 
         // Blocks the second level of the first mountain so the player follows the guided path.
-        Singleton<LevelSelectorManager>.Instance.mountains[0].levels[1].SetInteractableState(false);
+        LevelSelectorManager.Instance.mountains[0].levels[1].SetInteractableState(false);
         screen.SetActive(true);
 
         dropdownMenuStep.gameObject.SetActive(true);
@@ -57,7 +57,7 @@ public class CollectionTutorialBlock : TutorialBlockBase
         if (!TutorialManager.Blocks[key].Triggered) return;
 
         // Stops the player closing the menu mid-step; it is re-enabled once an item opens.
-        Singleton<MainMenuDropdown>.Instance.closeButton.interactable = false;
+        MainMenuDropdown.Instance.closeButton.interactable = false;
 
         dropdownMenuStep.SetActive(false);
         dropdownMenuOpenStep.SetActive(true);
@@ -67,7 +67,7 @@ public class CollectionTutorialBlock : TutorialBlockBase
     {
         if (!TutorialManager.Blocks[key].Triggered) return;
 
-        Singleton<MainMenuDropdown>.Instance.closeButton.interactable = true;
+        MainMenuDropdown.Instance.closeButton.interactable = true;
 
         dropdownMenuOpenStep.SetActive(false);
         collectionTutorial.SetActive(true);
@@ -79,7 +79,7 @@ public class CollectionTutorialBlock : TutorialBlockBase
         
         collectionTutorial.gameObject.SetActive(false);
         // The menu button is hidden once the step is done.
-        Singleton<MainMenuDropdown>.Instance.menuButton.gameObject.SetActive(false);
+        MainMenuDropdown.Instance.menuButton.gameObject.SetActive(false);
         
         TutorialManager.Finish(key);
     }

@@ -38,7 +38,7 @@ public class GameOverScreen : MonoBehaviour
     /// </summary>
     public void Open()
     {
-        CameraController cameraController = Singleton<CameraController>.Instance;
+        CameraController cameraController = CameraController.Instance;
 
         // Loosens the camera confiner and damping so the camera eases toward the new framing after
         // the fail.
@@ -145,7 +145,7 @@ public class GameOverScreen : MonoBehaviour
     private void OnRetryAnimationEnd()
     {
         animator.SetTrigger("Retry");
-        Singleton<LevelManager>.Instance.ContinueLevel();
+        LevelManager.Instance.ContinueLevel();
         levelProgressSlider.value = 0;
 
         gameObject.SetActive(false);
@@ -169,7 +169,7 @@ public class GameOverScreen : MonoBehaviour
         // progress 0.6 at halfway gives 0.3.
         Tween.Create(gameObject, "GameOverLevelProgress", false, 0f, 1f, 0.5f, startTween =>
         {
-            levelProgressSlider.value = Mathf.Lerp(0f, Singleton<LevelManager>.Instance.LevelProgress, startTween.Progress);
+            levelProgressSlider.value = Mathf.Lerp(0f, LevelManager.Instance.LevelProgress, startTween.Progress);
         }, endTween =>
         {
             // Picks the button layout from the continue type stored when the screen opened.

@@ -110,7 +110,7 @@ public class Generator : Singleton<Generator>
         for (int platformIndex = 0; platformIndex < floor.platforms.Count; platformIndex++)
         {
             RuntimeChunkPlatform platform = floor.platforms[platformIndex];
-            ChunkPlatformData platformData = this.MountainData.GetPlatformById(platform.uniqueId);
+            ChunkPlatformData platformData = MountainData.GetPlatformById(platform.uniqueId);
 
             // Centres the row on x = 0: with 5 platforms the offset is 3.54, so the centres run
             // from -2.83 to 2.83.
@@ -131,7 +131,7 @@ public class Generator : Singleton<Generator>
 
                 if (platformData.randomPlatformTexture)
                 {
-                    platformBase.SetPlatformTexture(this.MountainData.GetRandomBasePlatformTexture());
+                    platformBase.SetPlatformTexture(MountainData.GetRandomBasePlatformTexture());
                 }
 
                 // Only platforms that have a ChunkBasePlatform are added, so an index in this list

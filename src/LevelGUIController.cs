@@ -18,8 +18,8 @@ public class LevelGUIController : Singleton<LevelGUIController>
     {
         base.Awake();
 
-        Singleton<LevelManager>.Instance.onLevelFail.AddListener(OnLevelFail);
-        Singleton<LevelManager>.Instance.onCoinCountChangeOnUI.AddListener(OnCoinCountChangeOnUI);
+        LevelManager.Instance.onLevelFail.AddListener(OnLevelFail);
+        LevelManager.Instance.onCoinCountChangeOnUI.AddListener(OnCoinCountChangeOnUI);
     }
 
     private void OnLevelFail()

@@ -166,7 +166,7 @@ public class LevelGenerationData : ScriptableObject
     public void WriteDataAsset(RuntimeLevelGenerationData runtimeData)
     {
         if (runtimeData == null)
-            throw new Exception(string.Format("Data cannot be null.", Name));
+            throw new Exception("Data cannot be null.");
 
         if (runtimeData.floors.Count > 1)
         {

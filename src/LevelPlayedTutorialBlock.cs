@@ -18,11 +18,11 @@ public class LevelPlayedTutorialBlock : TutorialBlockBase
 
         // The confirm-screen events hide the level hand on open and, while this step is triggered,
         // show the confirm hand once its animation ends.
-        Singleton<LevelSelectorManager>.Instance.confirmScreen.onScreenOpen.AddListener(OnLevelSelectorConfirmScreenOpen);
-        Singleton<LevelSelectorManager>.Instance.confirmScreen.onScreenOpenAnimationEnd.AddListener(OnLevelSelectorConfirmScreenOpenAnimationEnd);
+        LevelSelectorManager.Instance.confirmScreen.onScreenOpen.AddListener(OnLevelSelectorConfirmScreenOpen);
+        LevelSelectorManager.Instance.confirmScreen.onScreenOpenAnimationEnd.AddListener(OnLevelSelectorConfirmScreenOpenAnimationEnd);
 
-        Singleton<MainMenuDropdown>.Instance.onItemOpen.AddListener(OnMainMenuDropdownItemOpen);
-        Singleton<CollectionScreen>.Instance.onScreenClose.AddListener(OnCollectionScreenClose);
+        MainMenuDropdown.Instance.onItemOpen.AddListener(OnMainMenuDropdownItemOpen);
+        CollectionScreen.Instance.onScreenClose.AddListener(OnCollectionScreenClose);
     }
 
     public override void OnTrigger()

@@ -22,7 +22,7 @@ public class LevelSelectorConfirmScreen : MonoBehaviour
     /// <summary>
     /// Read from the manager at each access, so it always reflects the latest selection.
     /// </summary>
-    private LevelSelectorElement SelectedLevel => Singleton<LevelSelectorManager>.Instance.SelectedLevel;
+    private LevelSelectorElement SelectedLevel => LevelSelectorManager.Instance.SelectedLevel;
 
     private void Awake()
     {
@@ -31,7 +31,7 @@ public class LevelSelectorConfirmScreen : MonoBehaviour
         closeButton.onClick.AddListener(OnCloseButtonPress);
         climbButton.onClick.AddListener(OnClimbButtonPress);
         // The Climb button is hidden while the selected character is locked.
-        Singleton<CharacterSelectorManager>.Instance.scroll.onElementSelectionChange.AddListener(OnCharacterSelectionChange);
+        CharacterSelectorManager.Instance.scroll.onElementSelectionChange.AddListener(OnCharacterSelectionChange);
     }
 
     /// <summary>
@@ -58,9 +58,9 @@ public class LevelSelectorConfirmScreen : MonoBehaviour
 
     private void UpdateLevelInformation()
     {
-        LevelSelectorElement selectedLevel = Singleton<LevelSelectorManager>.Instance.SelectedLevel;
+        LevelSelectorElement selectedLevel = LevelSelectorManager.Instance.SelectedLevel;
         levelFaceImage.sprite = selectedLevel.LevelData.mountainFaceSprite;
-        climbButton.gameObject.SetActive(!Singleton<CharacterSelectorManager>.Instance.CurrentCharacter.characterData.Lock);
+        climbButton.gameObject.SetActive(!CharacterSelectorManager.Instance.CurrentCharacter.characterData.Lock);
 
         // The reward icon is hidden when the level has no reward, so the sprite is only read when
         // there is one.
@@ -97,13 +97,13 @@ public class LevelSelectorConfirmScreen : MonoBehaviour
         // show the close button.
         TutorialManager.Blocks[TutorialKey.LevelPlayed].Finish();
 
-        GameManager.LoadLevel(SelectedLevel.LevelData, Singleton<CharacterSelectorManager>.Instance.CurrentCharacter.characterData);
+        GameManager.LoadLevel(SelectedLevel.LevelData, CharacterSelectorManager.Instance.CurrentCharacter.characterData);
         Hyper.AudioManager.PlaySoundFromCollection(RensaVia.AudioManagement.ACollectionType.PlayButtonPress);
     }
 
     private void OnGachaButtonPress()
     {
-        Singleton<GachaScreen>.Instance.Open();
+        GachaScreen.Instance.Open();
         Hyper.AudioManager.PlaySoundFromCollection(RensaVia.AudioManagement.ACollectionType.PlayButtonPress);
     }
 

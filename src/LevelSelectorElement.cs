@@ -78,7 +78,7 @@ public class LevelSelectorElement : MonoBehaviour
 
     private void OnSelectButtonPress()
     {
-        Singleton<LevelSelectorManager>.Instance.SelectLevel(this);
+        LevelSelectorManager.Instance.SelectLevel(this);
     }
 
     private void CheckRewardInformation()

@@ -170,7 +170,7 @@ public class LevelSelectorManager : Singleton<LevelSelectorManager>
 
     private void OnEndlessButtonPress()
     {
-        GameManager.LoadEndlessLevel(Singleton<CharacterSelectorManager>.Instance.CurrentCharacter.characterData);
+        GameManager.LoadEndlessLevel(CharacterSelectorManager.Instance.CurrentCharacter.characterData);
     }
 
     private void OnCoinCountChange(int newCoinCount)

@@ -45,7 +45,7 @@ public class LevelTutorialManager : Singleton<LevelTutorialManager>
     {
         base.Awake();
 
-        Singleton<LevelManager>.Instance.onLevelComplete.AddListener(OnLevelComplete);
+        LevelManager.Instance.onLevelComplete.AddListener(OnLevelComplete);
 		CharacterBase.Character.onFlipEnd.AddListener(OnFlipEnd);
 
 		CurrencyManager.onCoinCountChange.AddListener(OnCoinCountChange);
@@ -67,7 +67,7 @@ public class LevelTutorialManager : Singleton<LevelTutorialManager>
     {
         TutorialDone = true;
 
-		Singleton<VignetteEffect>.Instance.LerpFromCurrent(0f, 0.7f);
+		VignetteEffect.Instance.LerpFromCurrent(0f, 0.7f);
         // The one-second delay lets the vignette fade before the main menu loads.
         Tween.Delay(gameObject, "TutorialComplete", false, 1f, (tween) => SceneManager.LoadScene("MainMenu"));
     }
@@ -108,7 +108,7 @@ public class LevelTutorialManager : Singleton<LevelTutorialManager>
 
 	public void InstantiateCoin(Vector3 position)
     {
-        GameObject coin = Instantiate(Singleton<LevelManager>.Instance.coinPrefab, position, Quaternion.identity);
+        GameObject coin = Instantiate(LevelManager.Instance.coinPrefab, position, Quaternion.identity);
         PickupCoin(coin.transform);
     }
 

@@ -74,7 +74,7 @@ public class LivesStoreScreen : StoreScreen
             LivesManager.TotalLives += LivesManager.LivesObtainedForCoins;
 
             // The lives HUD exists only in some scenes, so it is updated only when present.
-            if (Singleton<LivesController>.Instance != null) Singleton<LivesController>.Instance.UpdateTotalLivesOnUI();
+            if (LivesController.Instance != null) LivesController.Instance.UpdateTotalLivesOnUI();
         }
     }
 

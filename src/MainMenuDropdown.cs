@@ -47,7 +47,7 @@ public class MainMenuDropdown : Singleton<MainMenuDropdown>
     private void Start()
     {
         // The menu button shows a badge while either collection has something newly unlocked.
-        notificationIcon.gameObject.SetActive((CollectionScreen.ItemRencentlyUnlocked || CharactersCollectionScreen.CharacterRencentlyUnlocked));
+        notificationIcon.gameObject.SetActive(CollectionScreen.ItemRencentlyUnlocked || CharactersCollectionScreen.CharacterRencentlyUnlocked);
     }
 
     private void OnMenuButtonPress()
@@ -91,7 +91,7 @@ public class MainMenuDropdown : Singleton<MainMenuDropdown>
     public void Close()
     {
         closeButton.gameObject.SetActive(false);
-        notificationIcon.gameObject.SetActive((CollectionScreen.ItemRencentlyUnlocked || CharactersCollectionScreen.CharacterRencentlyUnlocked));
+        notificationIcon.gameObject.SetActive(CollectionScreen.ItemRencentlyUnlocked || CharactersCollectionScreen.CharacterRencentlyUnlocked);
 
         animator.SetTrigger("Exit");
     }

@@ -68,7 +68,7 @@ public class MountainData : ScriptableObject
 
             // Marks a locked-to-unlocked transition so Initialize can raise onUnlock once; setting
             // false again while already unlocked does not re-mark it.
-            if(Lock == true && value == false)
+            if(Lock && !value)
             {
                 unlocked = true;
             }
@@ -153,7 +153,7 @@ public class MountainData : ScriptableObject
         get
         {
             // Also true when the mountain has no levels.
-            return LevelsData.FindAll((LevelData levelData) => levelData.Reward.Taked == false).Count == 0;
+            return LevelsData.FindAll((LevelData levelData) => !levelData.Reward.Taked).Count == 0;
         }
     }
 

@@ -58,7 +58,7 @@ public class MountainFace : MonoBehaviour
     public void StartAnimation(Action onAnimationEnd)
     {
         // Replaces any earlier callback. OnAnimationEnd throws if none was set.
-        this.animationEndAction = onAnimationEnd;
+        animationEndAction = onAnimationEnd;
         animator.SetTrigger("Prize");
     }
 

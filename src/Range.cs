@@ -171,25 +171,25 @@ public class RangeGroup
         Range range = ranges[rangeIndex];
         if (rangeIndex == 0)
         {
-            return (float)(range.start - limitRange.start) / (float)Lenght;
+            return (float)(range.start - limitRange.start) / Lenght;
         }
         else
         {
             // Offset is taken away so the slider handle meets the previous range's end.
-            return (float)(range.start - Offset - limitRange.start) / (float)Lenght;
+            return (float)(range.start - Offset - limitRange.start) / Lenght;
         }
     }
     public float GetPercentOfMaximun(int rangeIndex)
     {
         Range range = ranges[rangeIndex];
-        return (float)(range.end - limitRange.start) / (float)Lenght;
+        return (float)(range.end - limitRange.start) / Lenght;
     }
     public float GetPercent(int rangeIndex)
     {
         Range range = ranges[rangeIndex];
         // This divides by limitRange.end and not by Lenght, so the result matches a proportion
         // only when the limit starts at 0.
-        return (float)range.Lenght / (float)limitRange.end;
+        return (float)range.Lenght / limitRange.end;
     }
     public Range GetRange(int index)
     {

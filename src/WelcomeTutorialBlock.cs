@@ -14,7 +14,7 @@ public class WelcomeTutorialBlock : BasicTutorialBlock
     {
         base.Awake();
 
-        Singleton<LevelSelectorManager>.Instance.mountains[0].onRestockEnd.AddListener(OnMountainRestockEnd);
+        LevelSelectorManager.Instance.mountains[0].onRestockEnd.AddListener(OnMountainRestockEnd);
     }
 
     public override void OnOkButtonPress()
@@ -27,7 +27,7 @@ public class WelcomeTutorialBlock : BasicTutorialBlock
     void OnMountainRestockEnd()
     {
         // Menu interaction is enabled before triggering, so the player can press OK.
-        Singleton<MainMenuController>.Instance.EnableInteraction();
+        MainMenuController.Instance.EnableInteraction();
 
         TutorialManager.Trigger(key);
     }
