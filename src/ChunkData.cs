@@ -90,8 +90,7 @@ public class ChunkData : ScriptableObject
 
     public void CreateJsonDataAsset(string savePathInResources, string fileName)
     {
-        string path = "Assets/Resources/" + savePathInResources;
-        string file = string.Format("{0}/{1}.txt", path, fileName);
+        string path = MountainsAdministratorPaths.ResourcesPath + '/' + savePathInResources;
         if (!Directory.Exists(path))
             Directory.CreateDirectory(path);
     }

@@ -10,8 +10,8 @@ public class EndlessLevelGeneratorChunk : MonoBehaviour
     /// <summary>
     /// Each floor step goes up 0.5 and forward half of this width, e.g. 0.7071.
     /// </summary>
-    private float ChunkWidth { get { return 1.4142f; } }
-    private int ChunkEdgePadding { get { return 2; } }
+    private float ChunkWidth { get { return LevelGenerator.PlatformWidth; } }
+    private int ChunkEdgePadding { get { return LevelGenerator.LevelEdgePadding; } }
 
     public LevelGenerationData GenerationData { get; private set; }
     public RuntimeLevelGenerationData FullRuntimeGenerationData { get; private set; }
@@ -46,7 +46,7 @@ public class EndlessLevelGeneratorChunk : MonoBehaviour
         EndlessLevelGeneratorChunk chunk = chunkGO.GetComponent<EndlessLevelGeneratorChunk>();
         chunk.transform.SetParent(parent);
         chunk.GenerationData = generationData;
-        RuntimeLevelGenerationData runtimeFullGenerationData = null;
+        RuntimeLevelGenerationData runtimeFullGenerationData;
         chunk.SubRuntimeGenerationData = generationData.ReadDataAssetForEndless(out runtimeFullGenerationData);
         chunk.FullRuntimeGenerationData = runtimeFullGenerationData;
         Vector3 lastPiecePosition = Vector3.zero;

@@ -8,8 +8,8 @@ using UnityEngine;
 /// </summary>
 public class EndlessLevelGeneratorSubChunk : MonoBehaviour
 {
-    private float ChunkWidth { get { return 1.4142f; } }
-    private int ChunkEdgePadding { get { return 2; } }
+    private float ChunkWidth { get { return LevelGenerator.PlatformWidth; } }
+    private int ChunkEdgePadding { get { return LevelGenerator.LevelEdgePadding; } }
 
     public RuntimeLevelGenerationData RuntimeGenerationData { get; private set; }
     public List<LevelFloor> floors = new List<LevelFloor>();

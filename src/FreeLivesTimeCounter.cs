@@ -47,7 +47,7 @@ public class FreeLivesTimeCounter : MonoBehaviour
     }
     /// <summary>
     /// With no free lives banked the bare count is shown; otherwise it gets a "+" prefix, and the
-    /// claim animation plays only when the count reaches 3.
+    /// claim animation plays only when the count reaches MaxFreeLives.
     /// </summary>
     private void OnFreeLivesChange(int newFreeLives)
     {
@@ -60,6 +60,6 @@ public class FreeLivesTimeCounter : MonoBehaviour
             livesText.text = string.Format("+{0}", newFreeLives);
         }
 
-        SetClaimState(newFreeLives == 3);
+        SetClaimState(newFreeLives == LivesManager.MaxFreeLives);
     }
 }

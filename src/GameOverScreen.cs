@@ -122,9 +122,9 @@ public class GameOverScreen : MonoBehaviour
         switch (buttonType)
         {
             case ContinueType.Coins:
-                // Deducts a fixed 25 coins with no balance check here. The Coins option is only
+                // Deducts ContinuePrice coins with no balance check here. The Coins option is only
                 // shown when ContinueManager returns that type.
-                CurrencyManager.CoinCount -= 25;
+                CurrencyManager.CoinCount -= ContinueManager.ContinuePrice;
                 break;
 
             case ContinueType.Ad:

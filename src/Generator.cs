@@ -78,7 +78,7 @@ public class Generator : Singleton<Generator>
                     continue;
                 }
             }
-            ChunkFloor generatedFloor = GenerateFloor(floorIndex, floor, container);
+            GenerateFloor(floorIndex, floor, container);
         }
 
         // The first chunk is not added to the running floor count, so the next chunk starts where

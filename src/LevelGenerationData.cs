@@ -83,8 +83,7 @@ public class LevelGenerationData : ScriptableObject
 
     public void CreateJsonDataAsset(string savePathInResources, string fileName)
     {
-        string savePathInAssets = "Assets/Resources/" + savePathInResources;
-        string assetsPathInResources = string.Format("{0}/{1}.txt", savePathInAssets, fileName);
+        string savePathInAssets = MountainsAdministratorPaths.ResourcesPath + '/' + savePathInResources;
 
         if (!Directory.Exists(savePathInAssets))
         {

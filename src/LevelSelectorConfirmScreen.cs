@@ -64,9 +64,7 @@ public class LevelSelectorConfirmScreen : MonoBehaviour
 
         // The reward icon is hidden when the level has no reward, so the sprite is only read when
         // there is one.
-        bool hasReward = selectedLevel.LevelData.Reward.HasReward;
-
-        if (hasReward)
+        if (selectedLevel.LevelData.Reward.HasReward)
         {
             levelRewardImage.gameObject.SetActive(true);
             levelRewardImage.sprite = selectedLevel.LevelData.Reward.RewardData.icon;

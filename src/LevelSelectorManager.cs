@@ -43,8 +43,7 @@ public class LevelSelectorManager : Singleton<LevelSelectorManager>
         set
         {
             // Setting a mountain not in the array stores -1, which makes the getter throw.
-            int index = Array.IndexOf(mountains, value);
-            CurrentMountainIndex = index;
+            CurrentMountainIndex = Array.IndexOf(mountains, value);
         }
     }
     public LevelSelectorElement SelectedLevel { get; private set; }

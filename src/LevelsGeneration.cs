@@ -49,11 +49,10 @@ public class ChunkBasePlatform : MonoBehaviour
     public void SetPlatformTexture(Texture texture)
     {
         MeshRenderer meshRenderer = GetComponent<MeshRenderer>();
-        Material platformMaterial = null;
 
         // Renderer.material gives this renderer its own material instance, so the texture change
         // does not reach other platforms.
-        platformMaterial = meshRenderer.material;
+        Material platformMaterial = meshRenderer.material;
 
         platformMaterial.SetTexture("_MainTex", texture);
     }

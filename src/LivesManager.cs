@@ -234,7 +234,7 @@ public class LivesManager : ScriptableObject
         // Backdating by three full intervals makes FreeLives read 3 at once.
         DateTime newDate = DateTime.Now.Subtract(TimeSpan.FromSeconds(TimeForAddFreeLive * MaxFreeLives));
         DatesManager.UpdateDate(LastFreeLivesClaimDateKey, newDate);
-        onFreeLivesChange.Invoke(3);
+        onFreeLivesChange.Invoke(MaxFreeLives);
     }
 
 

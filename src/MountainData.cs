@@ -139,7 +139,7 @@ public class MountainData : ScriptableObject
     public string LevelsGenerationJsonDataPathInResources
     {
         // Same folder layout as the disk path, but relative to Resources for loading.
-        get { return string.Format("{0}/JsonData_{1}", "MountainsData/Mountains", mountainId); }
+        get { return string.Format("{0}/JsonData_{1}", MountainsAdministratorPaths.MountainsDataPathInResources, mountainId); }
     }
     public string LevelsGenerationJsonDataPath
     {
@@ -348,9 +348,7 @@ public class MountainData : ScriptableObject
     }
     public ChunkPlatformData GetPlatformByRewardType(RewardType rewardType)
     {
-        GenericLevelPlatformType genericLevelPlatformType = RewardTypeToGenericLevelPlatformType(rewardType);
-
-        return GetPlatformByGenericType(genericLevelPlatformType);
+        return GetPlatformByGenericType(RewardTypeToGenericLevelPlatformType(rewardType));
     }
 
     public LevelData GetLevelDataByName(string name)
@@ -361,9 +359,8 @@ public class MountainData : ScriptableObject
     {
         foreach (LevelData data in LevelsData)
         {
-            bool rewardUpdated = false;
             // The out value is discarded; this only forces each level to load.
-            data.Initialize(out rewardUpdated);
+            data.Initialize(out _);
         }
     }
 

@@ -90,8 +90,7 @@ public class MountainsAdministrator : ScriptableObject
         // The tutorial always gets its first possible reward; this throws if posibleRewards is
         // empty.
         TutorialLevelData.UpdateReward(TutorialLevelData.rewardGenerationConfig.posibleRewards[0]);
-        bool dataChanged;
-        TutorialLevelData.Initialize(out dataChanged);
+        TutorialLevelData.Initialize(out _);
     }
 
     #endregion

@@ -39,8 +39,7 @@ public class ParticleManager : MonoBehaviour
     private void Awake()
     {
         int poolCount = ParticleManagerData.PoolCount;
-        List<ParticleManagerElement> data = ParticleManagerData.Particles;
-        foreach (ParticleManagerElement item in data)
+        foreach (ParticleManagerElement item in ParticleManagerData.Particles)
         {
             List<ParticleSystem> poolParticles = new List<ParticleSystem>();
             for (int poolIndex = 0; poolIndex < poolCount; poolIndex++)

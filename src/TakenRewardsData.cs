@@ -101,8 +101,7 @@ public class TakenRewardsData : ScriptableObject
 
     public RewardType GetFirstReward()
     {
-        var first = takenRewards[0];
-        return first;
+        return takenRewards[0];
     }
 
     public int GetCountOfRewardType(RewardType rewardType)
