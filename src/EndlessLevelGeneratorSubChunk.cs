@@ -52,8 +52,8 @@ public class EndlessLevelGeneratorSubChunk : MonoBehaviour
             ChunkPlatformData platformGenerationData = MountainData.GetPlatformById(platformData.uniqueId);
             // Platforms are centred on the floor. With a length of 3, slot 0 is at -width and slot
             // 2 is at +width.
-            Vector3 halfForwardOffset = Vector3.right * (floor.Length * ChunkWidth / 2f);
-            Vector3 platformPosition = Vector3.right * (ChunkWidth * iPlatform + ChunkWidth / 2f) + floorTransform.position - halfForwardOffset;
+            Vector3 centerOffset = Vector3.right * (floor.Length * ChunkWidth / 2f);
+            Vector3 platformPosition = Vector3.right * (ChunkWidth * iPlatform + ChunkWidth / 2f) + floorTransform.position - centerOffset;
             Vector3 eulerRotation = platformGenerationData.GetRotation();
             GameObject platformGO = Instantiate(platformGenerationData.platformPrefab, platformPosition, Quaternion.Euler(eulerRotation));
             platformGO.name = platformGenerationData.platformName;
