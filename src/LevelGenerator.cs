@@ -53,7 +53,7 @@ public class LevelGenerator : Singleton<LevelGenerator>
         Transform floorTransform = new GameObject(string.Format("Floor{0}", index), typeof(LevelFloor)).transform;
         floorTransform.SetParent(levelRoot);
 
-        // Floors below the spawn floor (8) stay at height 0 and then rise 0.5 per floor. Their z still moves
+        // The first 8 floors stay at height 0 and then rise 0.5 per floor. Their z still moves
         // with index - 8, so floor 0 sits at z ≈ -5.66.
         float floorHeight = index < LevelGenerationData.SpawnFloorIndex ? 0 : (index - LevelGenerationData.SpawnFloorIndex) / 2f;
         floorTransform.position = new Vector3(0, floorHeight, ((index - LevelGenerationData.SpawnFloorIndex) * PlatformWidth) / 2);

@@ -95,7 +95,7 @@ public class LevelManager : Singleton<LevelManager>
 
     public void UpdateLevelProgress()
     {
-        // Progress is measured from the spawn floor (8). For example, y 28 with a playable length of 40 gives
+        // Progress is measured from height 8. For example, y 28 with a playable length of 40 gives
         // 0.5. It can go below 0 or above 1.
         LevelProgress = (float)(CharacterBase.Character.PositionInLevel.y - LevelGenerationData.SpawnFloorIndex) / GameManager.LoadedLevelData.GenerationData.PlayableLenght;
 
