@@ -62,7 +62,7 @@ public class LevelSelectorElement : MonoBehaviour
     {
         LevelData = levelData;
 
-        bool rewardUpdated = false;
+        bool rewardUpdated;
 
         // Sets rewardUpdated to true when the level data reports it was reset. That triggers
         // the restock animation, but only after the Climb tutorial.
